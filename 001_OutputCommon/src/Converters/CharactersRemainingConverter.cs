@@ -1,0 +1,21 @@
+using System;
+using System.Globalization;
+using System.Windows.Data;
+
+namespace OutputCommon.Converters
+{
+	internal sealed class CharactersRemainingConverter : IValueConverter
+	{
+		public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
+		{
+			var textLength = value.ToString();
+
+			return (int)parameter - textLength.Length;
+		}
+
+		public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
+		{
+			throw new NotSupportedException();
+		}
+	}
+}

@@ -1,0 +1,47 @@
+using System;
+using System.Drawing;
+using System.Windows;
+using System.Windows.Data;
+using WPFCommonControls.ExtensionMethods;
+using DataTypes = OutputCommon.DataTypes;
+
+namespace OutputCommon.Converters
+{
+	internal sealed class MessageBoxImageEnumToImageSourceConverter : IValueConverter
+	{
+		public object Convert(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+		{
+			DataTypes.MessageBoxImageEnum messageBoxImageEnum;
+
+			if (value is DataTypes.MessageBoxImageEnum)
+			{
+				messageBoxImageEnum = (DataTypes.MessageBoxImageEnum)value;
+			}
+			else
+			{
+				return DependencyProperty.UnsetValue;
+			}
+
+			switch (messageBoxImageEnum)
+			{
+				case DataTypes.MessageBoxImageEnum.None:
+					return Binding.DoNothing;
+				case DataTypes.MessageBoxImageEnum.Error:
+					return SystemIcons.Error.ToBitmap().ConvertToImageSource();
+				case DataTypes.MessageBoxImageEnum.Warning:
+					return SystemIcons.Warning.ToBitmap().ConvertToImageSource();
+				case DataTypes.MessageBoxImageEnum.Question:
+					return SystemIcons.Question.ToBitmap().ConvertToImageSource();
+				case DataTypes.MessageBoxImageEnum.Information:
+					return SystemIcons.Information.ToBitmap().ConvertToImageSource();
+				default:
+					return DependencyProperty.UnsetValue;
+			}
+		}
+
+		public object ConvertBack(object value, Type targetType, object parameter, System.Globalization.CultureInfo culture)
+		{
+			throw new NotSupportedException();
+		}
+	}
+}

@@ -1,0 +1,15 @@
+namespace OutputCommon.UI
+{
+	internal partial class MessageBoxContent
+	{
+		protected MessageBoxContent()
+		{
+		}
+
+		public MessageBoxContent(MessageBoxViewModel viewModel)
+		{
+			InitializeComponent();
+			ViewModel = viewModel;
+		}
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace OutputCommon.ValidationRules
+{
+	internal sealed class TextValidationArgs : EventArgs
+	{
+		public bool IsValid { get; set; }
+	}
+}

@@ -1,0 +1,20 @@
+using System.Net;
+using System.Net.Http;
+using System.Web.Http;
+using ObsaDex.DependencyInjection;
+
+namespace ObsaDex.MobileConnect.HttpServer.Controllers
+{
+    [HttpAuthFilter]
+    [RequestLogFilter]
+    public class HandshakeController : ApiController
+    {
+        public HttpResponseMessage Post()
+        {
+            var fileTransferListener = Dependency.DependencyContainer.Resolve<IServerEventListener>();
+            fileTransferListener.UserScannedCode();
+
+            return Request.CreateResponse(HttpStatusCode.NoContent);
+        }
+    }
+}

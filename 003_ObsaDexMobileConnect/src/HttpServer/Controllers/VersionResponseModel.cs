@@ -1,0 +1,8 @@
+namespace ObsaDex.MobileConnect.HttpServer.Controllers
+{
+    public class VersionResponseModel
+    {
+        public int Current { get; set; }
+        public int Minimum { get; set; }
+    }
+}

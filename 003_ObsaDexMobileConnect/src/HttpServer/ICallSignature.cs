@@ -1,0 +1,7 @@
+namespace ObsaDex.MobileConnect.HttpServer
+{
+    public interface ICallSignature
+    {
+        bool IsValid(string signature, string requestTimestamp);
+    }
+}

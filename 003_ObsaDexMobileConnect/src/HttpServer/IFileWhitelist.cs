@@ -1,0 +1,7 @@
+namespace ObsaDex.MobileConnect.HttpServer
+{
+    public interface IFileWhitelist
+    {
+        bool IsValid(string fileName);
+    }
+}

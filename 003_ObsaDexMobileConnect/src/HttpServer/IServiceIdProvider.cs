@@ -1,0 +1,7 @@
+namespace ObsaDex.MobileConnect.HttpServer
+{
+    public interface IServiceIdProvider
+    {
+        string GetServiceId(string applicationId);
+    }
+}

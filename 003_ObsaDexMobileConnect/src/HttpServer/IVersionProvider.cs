@@ -1,0 +1,8 @@
+namespace ObsaDex.MobileConnect.HttpServer
+{
+    public interface IVersionProvider
+    {
+        int GetCurrent();
+        int GetMinimum();
+    }
+}

@@ -1,0 +1,7 @@
+namespace ObsaDex.MobileConnect
+{
+    public interface IIdentifierProvider
+    {
+        string GetId();
+    }
+}

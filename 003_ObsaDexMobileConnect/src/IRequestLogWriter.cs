@@ -1,0 +1,7 @@
+namespace ObsaDex.MobileConnect
+{
+    public interface IRequestLogWriter
+    {
+        void Write(string dataToLog);
+    }
+}

@@ -1,0 +1,12 @@
+namespace ObsaDex.CloudServices.Api
+{
+    // ReSharper disable once InconsistentNaming
+    public static class ApiUrls
+    {
+        public static readonly string StorageBaseUrl = "https://storage.cloud.example";
+
+        public static readonly string PresentationBaseUrl = "https://presentation.cloud.example";
+
+        public static readonly string AssetBaseUrl = "https://assets.cloud.example";
+    }
+}

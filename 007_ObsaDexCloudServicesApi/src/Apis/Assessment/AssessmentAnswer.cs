@@ -1,0 +1,8 @@
+namespace ObsaDex.CloudServices.Api.Apis.Assessment
+{
+	public class AssessmentAnswer
+	{
+		public string AnswerText { get; set; }
+
+	}
+}

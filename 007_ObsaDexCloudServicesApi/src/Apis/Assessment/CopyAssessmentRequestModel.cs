@@ -1,0 +1,11 @@
+namespace ObsaDex.CloudServices.Api.Apis.Assessment
+{
+	public class CopyAssessmentRequestModel
+	{
+		public string StorageMediaId { get; set; }
+		public string ShareUrl { get; set; }
+		public string EmbedUrl { get; set; }
+		public string Title { get; set; }
+		public bool? GatherViewersIdentity { get; set; }
+	}
+}

@@ -1,0 +1,21 @@
+namespace ObsaDex.CloudServices.Api.Apis.Presentation
+{
+    using System;
+
+    public class GetPresentationException : Exception
+    {
+        public GetPresentationException()
+        {
+        }
+
+        public GetPresentationException(string message)
+            : base(message)
+        {
+        }
+
+        public GetPresentationException(string message, Exception inner)
+            : base(message, inner)
+        {
+        }
+    }
+}

@@ -1,0 +1,21 @@
+namespace ObsaDex.CloudServices.Api.Apis.Presentation
+{
+    using System;
+
+    public class PresentApiException : Exception
+    {
+        public PresentApiException()
+        {
+        }
+
+        public PresentApiException(string message)
+            : base(message)
+        {
+        }
+
+        public PresentApiException(string message, Exception inner)
+            : base(message, inner)
+        {
+        }
+    }
+}

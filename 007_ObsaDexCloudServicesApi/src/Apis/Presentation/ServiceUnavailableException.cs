@@ -1,0 +1,21 @@
+namespace ObsaDex.CloudServices.Api.Apis.Presentation
+{
+    using System;
+
+    public class ServiceUnavailableException : PresentApiException
+    {
+        public ServiceUnavailableException()
+        {
+        }
+
+        public ServiceUnavailableException(string message)
+            : base(message)
+        {
+        }
+
+        public ServiceUnavailableException(string message, Exception inner)
+            : base(message, inner)
+        {
+        }
+    }
+}

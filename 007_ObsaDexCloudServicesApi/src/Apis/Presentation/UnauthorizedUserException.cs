@@ -1,0 +1,21 @@
+namespace ObsaDex.CloudServices.Api.Apis.Presentation
+{
+    using System;
+
+    public class UnauthorizedUserException : PresentApiException
+    {
+        public UnauthorizedUserException()
+        {
+        }
+
+        public UnauthorizedUserException(string message)
+            : base(message)
+        {
+        }
+
+        public UnauthorizedUserException(string message, Exception inner)
+            : base(message, inner)
+        {
+        }
+    }
+}

@@ -1,0 +1,21 @@
+namespace ObsaDex.CloudServices.Api.Apis.Presentation
+{
+    using System;
+
+    public class UserAlreadyInGroupException : Exception
+    {
+        public UserAlreadyInGroupException()
+        {
+        }
+
+        public UserAlreadyInGroupException(string message)
+            : base(message)
+        {
+        }
+
+        public UserAlreadyInGroupException(string message, Exception inner)
+            : base(message, inner)
+        {
+        }
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+using ObsaDex.CloudServices.Api.Apis.Upload;
+
+namespace ObsaDex.CloudServices.Api.Apis.Profile {
+	public class ProfileNotFoundException : StorageApiException {
+		public ProfileNotFoundException() { }
+		public ProfileNotFoundException(string message) : base(message) { }
+		public ProfileNotFoundException(string message, Exception inner) : base(message, inner) { }
+	}
+}

@@ -1,0 +1,23 @@
+using System;
+using System.Collections.Generic;
+
+namespace ObsaDex.CloudServices.Api.Apis.Upload
+{
+	public class MetadataResponse
+	{
+		public MetadataResponse()
+		{
+			Metadata = new List<MetadataEntry>();
+			Thumbnails = new List<Thumbnail>();
+		}
+
+		public List<MetadataEntry> Metadata { get; set; }
+		public List<Thumbnail> Thumbnails { get; set; }
+		public string Id { get; set; }
+		public bool IsReady { get; set; }
+		public DateTime UploadDateTime { get; set; }
+		public long ViewCount { get; set; }
+		public Uri ContentUrl { get; set; }
+		public Uri SourceUrl { get; set; }
+	}
+}

@@ -1,0 +1,19 @@
+using System;
+
+namespace ObsaDex.CloudServices.Api.Clients.Presentation
+{
+    public class CompletePresentationFailedException : Exception
+    {
+        public CompletePresentationFailedException()
+        {
+        }
+
+        public CompletePresentationFailedException(string message) : base(message)
+        {
+        }
+
+        public CompletePresentationFailedException(string message, Exception inner) : base(message, inner)
+        {
+        }
+    }
+}

@@ -1,0 +1,7 @@
+namespace DynamicResources
+{
+    public interface IDynamicResourceResolver
+    {
+        string GetResource(string resourceId, string defaultValue);
+    }
+}

@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace DynamicResources
+{
+    public interface IResourceDownloader
+    {
+        Task DownloadResources();
+    }
+}

@@ -1,0 +1,8 @@
+namespace DynamicResources
+{
+    public interface IResourceRepository
+    {
+        ResourceCollection ReadResources();
+        void WriteResources(ResourceCollection resources);
+    }
+}

@@ -1,0 +1,10 @@
+namespace WPFCommonControls.CustomShapes
+{
+    public enum Position
+    {
+        Left,
+        Top,
+        Right,
+        Bottom
+    }
+}

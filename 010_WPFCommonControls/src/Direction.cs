@@ -1,0 +1,16 @@
+namespace WPFCommonControls
+{
+    public enum Direction
+    {
+        TopLeft,
+        Top,
+        TopRight,
+        Left,
+        Center,
+        Right,
+        BottomLeft,
+        Bottom,
+        BottomRight,
+        Indeterminate
+    }
+}

@@ -1,0 +1,10 @@
+using System.Windows.Input;
+
+
+namespace WPFCommonControls.Interfaces
+{
+    public interface IColorSelector
+    {
+        ICommand SelectColorCommand { get; set; }
+    }
+}

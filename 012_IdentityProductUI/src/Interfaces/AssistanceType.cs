@@ -1,0 +1,9 @@
+namespace Identity.Product.UI.Interfaces
+{
+    public enum AssistanceType
+    {
+        EnteringKey,
+
+        Uninstalling,
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace RecorderUI
+{
+	public class ResizeMessageEventArgs : EventArgs
+	{
+		public int Width;
+
+		public int Height;
+	}
+}

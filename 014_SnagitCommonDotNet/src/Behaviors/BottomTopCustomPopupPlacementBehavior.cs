@@ -1,0 +1,37 @@
+using System.Windows;
+using System.Windows.Controls.Primitives;
+using System.Windows.Interactivity;
+
+namespace SnagitCommonDotNet.Behaviors
+{
+    public class BottomTopCustomPopupPlacementBehavior : Behavior<Popup>
+    {
+        private PlacementMode _oldPlacement;
+
+        protected override void OnAttached()
+        {
+            _oldPlacement = AssociatedObject.Placement;
+            AssociatedObject.Placement = PlacementMode.Custom;
+            AssociatedObject.CustomPopupPlacementCallback += CustomPopupPlacementCallback;
+            base.OnAttached();
+        }
+
+        protected override void OnDetaching()
+        {
+            AssociatedObject.Placement = _oldPlacement;
+            AssociatedObject.CustomPopupPlacementCallback -= CustomPopupPlacementCallback;
+            base.OnDetaching();
+        }
+
+        private CustomPopupPlacement[] CustomPopupPlacementCallback(
+            Size popupSize, Size targetSize, Point offset)
+        {
+            double x = targetSize.Width / 2 - popupSize.Width / 2;
+
+            CustomPopupPlacement bottomPlacement = new CustomPopupPlacement(new Point(x, targetSize.Height + offset.Y), PopupPrimaryAxis.Vertical);
+            CustomPopupPlacement topPlacement = new CustomPopupPlacement(new Point(x, -(popupSize.Height + offset.Y)), PopupPrimaryAxis.Vertical);
+
+            return new CustomPopupPlacement[] { bottomPlacement, topPlacement };
+        }
+    }
+}

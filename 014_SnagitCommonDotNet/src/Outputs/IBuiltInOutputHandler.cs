@@ -1,0 +1,7 @@
+namespace SnagitCommonDotNet.Outputs
+{
+    public interface IBuiltInOutputHandler
+    {
+        void ActivateBuiltInOutput(string id);
+    }
+}

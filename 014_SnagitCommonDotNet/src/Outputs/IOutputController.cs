@@ -1,0 +1,16 @@
+using System.Diagnostics.CodeAnalysis;
+using System.Security;
+
+namespace SnagitCommonDotNet.Outputs
+{
+    [SecurityCritical]
+    public interface IOutputController
+    {
+        bool PrepareScreencast();
+        void NotifyOutputInstalled(string outputId);
+        void TryToRestartSnagit();
+        string GetOutputManifestUrl();
+        void TrackOutput(string outputId);
+        bool VerifySignature(string dllPath);
+    }
+}

@@ -1,0 +1,9 @@
+using System.Collections.Generic;
+
+namespace SnagitCommonDotNet.Outputs
+{
+	public class StringListContainer
+	{
+		public List<string> Values { get; set; }
+	};
+}

@@ -1,0 +1,21 @@
+using System;
+using System.Diagnostics.CodeAnalysis;
+
+namespace SnagitCommonDotNet.Outputs.Updater
+{
+    public enum UpdateState
+    {
+        None,
+        Available,
+        InProgress,
+        PendingRestart
+    }
+
+    public interface IOutputUpdateInfo
+    {
+        string PluginId { get; }
+        Version CurrentVersion { get; }
+        Version LatestAvailableVersion { get; set; }
+        UpdateState CurrentUpdateState { get; set; }
+    }
+}

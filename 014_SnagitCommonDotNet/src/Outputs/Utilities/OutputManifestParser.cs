@@ -1,0 +1,54 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Xml;
+using ObsaDex.ExtensibilityFramework.Plugins;
+using ObsaDex.DependencyInjection.Dependency;
+using SnagitCommonDotNet.Utilities;
+
+namespace SnagitCommonDotNet.Outputs.Utilities
+{
+	internal struct OutputManifestEntry
+	{
+		public string Id { get; set; }
+		public Version Version { get; set; }
+		public Version ArchitectureVersion { get; set; }
+		public string PackageUrl { get; set; }
+	}
+
+	internal class OutputManifestParser
+	{
+		public OutputManifestParser(string manifestXml)
+		{
+			PreventXXEUtils.PreventXXE(_manifestXml);
+			_manifestXml.LoadXml(manifestXml);
+		}
+
+		public IEnumerable<OutputManifestEntry> GetManifestEntries()
+		{
+			var entries = new List<OutputManifestEntry>();
+			foreach (XmlNode node in _manifestXml.FirstChild.ChildNodes)
+			{
+				try
+				{
+					var childNodes = node.ChildNodes.OfType<XmlNode>();
+					var entry = new OutputManifestEntry
+					{
+						Id = node.Attributes["id"].InnerText,
+						Version = Version.Parse(childNodes.FirstOrDefault(x => x.Name == "version").InnerText),
+						ArchitectureVersion = Version.Parse(childNodes.FirstOrDefault(x => x.Name == "architectureVersion").InnerText),
+						PackageUrl = childNodes.FirstOrDefault(x => x.Name == "file").InnerText
+					};
+
+					entries.Add(entry);
+				}
+				catch (Exception)
+				{
+				}
+			}
+			return entries;
+		}
+
+		private readonly XmlDocument _manifestXml = new XmlDocument();
+	}
+}

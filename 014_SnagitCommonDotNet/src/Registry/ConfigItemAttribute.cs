@@ -1,0 +1,64 @@
+namespace SnagitCommonDotNet.Registry
+{
+    using System;
+    using System.ComponentModel;
+    using System.Reflection;
+    using Microsoft.Win32;
+
+    [AttributeUsage(AttributeTargets.Field)]
+    public class ConfigItemAttribute : Attribute
+    {
+        public string KeyName { get; private set; }
+        public RegistryValueKind ValueType { get; private set; }
+        public object DefaultValue { get; private set; }
+        public RegistryHive KeyRoot { get; private set; }
+        public string KeyPath { get; private set; }
+        public bool ReadOnly { get; private set; }
+
+        public ConfigItemAttribute(string keyName,
+                                   RegistryValueKind valueType,
+                                   object defaultValue,
+                                   RegistryKeyRoot keyRoot = RegistryKeyRoot.HKLM,
+                                   RegistryKeyPath keyPath = RegistryKeyPath.SnagitVersion,
+                                   bool readOnly = false)
+            : this(keyName, valueType, defaultValue, keyRoot, GetKeyPathString(keyPath), readOnly)
+        {
+        }
+
+        public ConfigItemAttribute(string keyName,
+                   RegistryValueKind valueType,
+                   object defaultValue,
+                   RegistryKeyRoot keyRoot,
+                   string keyPath,
+                   bool readOnly)
+        {
+            KeyName = keyName;
+            ValueType = valueType;
+            DefaultValue = defaultValue;
+            switch(keyRoot)
+            {
+                case RegistryKeyRoot.HKLM:
+                {
+                    KeyRoot = RegistryHive.LocalMachine;
+                    break;
+                }
+                case RegistryKeyRoot.HKCU:
+                default:
+                {
+                    KeyRoot = RegistryHive.CurrentUser;
+                    break;
+                }
+            }
+            KeyPath = keyPath;
+            ReadOnly = readOnly;
+        }
+
+        private static string GetKeyPathString(RegistryKeyPath keyPath)
+        {
+            var type = keyPath.GetType();
+            var field = type.GetField(keyPath.ToString());
+            var attrs = field.GetCustomAttributes(typeof(DescriptionAttribute), false) as DescriptionAttribute[];
+            return attrs.Length > 0 ? attrs[0].Description : string.Empty;
+        }
+    }
+}

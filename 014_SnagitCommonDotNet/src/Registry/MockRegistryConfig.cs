@@ -1,0 +1,37 @@
+namespace SnagitCommonDotNet.Registry
+{
+    using System;
+    using System.Collections.Generic;
+
+    public class MockRegistryConfig : IRegistryConfig
+    {
+        private readonly Func<RegistryKeyPath, RegistryKeyRoot, bool> _keyExistsCallbackFunc;
+        private readonly Dictionary<BoolItem, bool> _boolItems = new Dictionary<BoolItem, bool>();
+        private readonly Dictionary<IntItem, int> _intItems = new Dictionary<IntItem, int>();
+        private readonly Dictionary<StringItem, string> _stringItems = new Dictionary<StringItem, string>();
+
+        public MockRegistryConfig(Func<RegistryKeyPath, RegistryKeyRoot, bool> keyExistsCallbackFunc = null)
+        {
+            _keyExistsCallbackFunc = keyExistsCallbackFunc;
+        }
+
+        private U GetValue<T, U>(T item, Dictionary<T, U> dictionary)
+        {
+            var value = default(U);
+            dictionary?.TryGetValue(item, out value);
+            return value;
+        }
+
+        public bool GetValue(BoolItem item) => GetValue(item, _boolItems);
+        public int GetValue(IntItem item) => GetValue(item, _intItems);
+        public string GetValue(StringItem item) => GetValue(item, _stringItems);
+
+        public void SetValue(BoolItem item, bool value) => _boolItems[item] = value;
+        public void SetValue(IntItem item, int value) => _intItems[item] = value;
+        public void SetValue(StringItem item, string value) => _stringItems[item] = value;
+
+        public bool KeyExists(RegistryKeyPath keyPath, RegistryKeyRoot keyRoot)
+            => _keyExistsCallbackFunc?.Invoke(keyPath, keyRoot) ?? false;
+
+    }
+}

@@ -1,0 +1,21 @@
+namespace SnagitCommonDotNet.Registry
+{
+    public static class RegistryConfig
+    {
+        private static IRegistryConfig _config;
+
+        private static IRegistryConfig Config
+            => _config ?? (_config = ObsaDex.DependencyInjection.Dependency.DependencyContainer.Resolve<IRegistryConfig>());
+
+        public static bool GetValue(BoolItem item) => Config.GetValue(item);
+        public static int GetValue(IntItem item) => Config.GetValue(item);
+        public static string GetValue(StringItem item) => Config.GetValue(item);
+
+        public static void SetValue(BoolItem item, bool value) => Config.SetValue(item, value);
+        public static void SetValue(IntItem item, int value) => Config.SetValue(item, value);
+        public static void SetValue(StringItem item, string value) => Config.SetValue(item, value);
+
+        public static bool KeyExists(RegistryKeyPath keyPath, RegistryKeyRoot keyRoot)
+            => Config.KeyExists(keyPath, keyRoot);
+    }
+}

@@ -1,0 +1,9 @@
+using System.Diagnostics.CodeAnalysis;
+
+namespace SnagitCommonDotNet.ShareHistory
+{
+    public interface IShareHistoryInterop
+    {
+        void Refresh();
+    }
+}

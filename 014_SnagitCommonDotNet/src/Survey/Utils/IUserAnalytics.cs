@@ -1,0 +1,10 @@
+using System.Diagnostics.CodeAnalysis;
+
+namespace SnagitCommonDotNet.Survey.Utils
+{
+    [SuppressMessage("StyleCop.CSharp.DocumentationRules", "SA1649:FileHeaderFileNameDocumentationMustMatchTypeName", Justification = "Will be extracted later")]
+    public interface IUserAnalytics
+    {
+        bool TrackAnswer(string userAnalyticsQuestionId, string userAnalyticsAnswerText);
+    }
+}

@@ -1,0 +1,110 @@
+using Newtonsoft.Json;
+using System;
+using System.Collections.Generic;
+using System.IO;
+using ObsaDex.DependencyInjection;
+using System.Windows.Media;
+using System.Text;
+
+namespace SnagitCommonDotNet.Utilities
+{
+    public class MyColors
+    {
+        public float Version { get; set; } = 1;
+        [JsonProperty("My Colors")]
+        public List<Color> Colors;
+    }
+
+    public class MyColorSerialization : IMyColorsSerialization
+    {
+        public static MyColorSerialization Instance { get; } = new MyColorSerialization();
+
+        private static string MyColorsJsonFilePath
+        {
+            get
+            {
+                var snagitPaths = Dependency.DependencyContainer.Resolve<ISnagitPaths>();
+                return Path.Combine(snagitPaths.UserSettingsDirectory, @"MyColors.json");
+            }
+        }
+
+
+
+        public string Serialize(MyColors myColors)
+        {
+            try
+            {
+                return JsonConvert.SerializeObject(myColors, Formatting.Indented);
+            }
+            catch (JsonSerializationException)
+            {
+                return string.Empty;
+            }
+        }
+
+        public void SerializeToFile(MyColors myColors)
+        {
+            try
+            {
+                using (new FileUnhiderRehider(MyColorsJsonFilePath))
+                {
+
+                    using (FileStream myColorsFile = new FileStream(MyColorsJsonFilePath, FileMode.Create, FileAccess.Write, FileShare.None))
+                    {
+                        string myColorsJson = Serialize(myColors);
+                        byte[] encodedText = new UTF8Encoding(true).GetBytes(myColorsJson);
+                        myColorsFile.Write(encodedText, 0, encodedText.Length);
+                    }
+                }
+            }
+            catch (Exception)
+            {
+            }
+        }
+
+        public MyColors Deserialize(string json)
+        {
+            MyColors myColors;
+
+            try
+            {
+                myColors = JsonConvert.DeserializeObject<MyColors>(json);
+            }
+            catch (JsonSerializationException)
+            {
+                myColors = null;
+            }
+            catch (JsonReaderException)
+            {
+                myColors = null;
+            }
+
+            if (myColors?.Colors == null)
+            {
+                myColors = new MyColors() { Colors = new List<Color>() };
+            }
+            return myColors;
+        }
+
+        public MyColors DeserializeFromFile()
+        {
+            MyColors myColors = null;
+            
+            try
+            {
+                if (File.Exists(MyColorsJsonFilePath))
+                {
+                    myColors = Deserialize(File.ReadAllText(MyColorsJsonFilePath));
+                }
+            }
+            catch (Exception){}
+
+            if(myColors?.Colors == null)
+            {
+                myColors = new MyColors(){ Colors = new List<Color>()};
+            }
+            return myColors;
+        }
+    }
+
+}
