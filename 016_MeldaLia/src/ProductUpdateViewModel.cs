@@ -11,6 +11,7 @@ using System.Security.Permissions;
 using System.Security.Principal;
 using System.Xml;
 using System.Xml.Serialization;
+using SnagitCommonDotNet.Utilities;
 #endregion
 
 namespace MeldaLia
@@ -449,6 +450,8 @@ namespace MeldaLia
                         // we run into issues with users not being able to update their product.
 
                         // Get the access control list, add the user rule, and set the file access control
+                        try
+                        {
                         FileSecurity fileSecurity = File.GetAccessControl(fileLocation);
                         SecurityIdentifier securityId = new SecurityIdentifier(WellKnownSidType.BuiltinUsersSid, null);
                         fileSecurity.AddAccessRule(new FileSystemAccessRule(
@@ -457,6 +460,12 @@ namespace MeldaLia
                                                        AccessControlType.Allow)
                                                    );
                         File.SetAccessControl(fileLocation, fileSecurity);
+                        }
+                        catch (PlatformNotSupportedException e)
+                        {
+                            // No Windows access rules under Mono: passed over
+                            Logging.Exception(e);
+                        }
 
                         _settingsFileSaved = true;
                     }

@@ -69,9 +69,8 @@ namespace FenraTix
             // the current UI culture.
             trayIcon.Text = resMan.GetString("WindowTitleText");
             string exePath = Assembly.GetExecutingAssembly().Location;
-            // Cuts the file name after the last backslash to get the folder, e.g.
-            // C:\App\FenraTix.exe becomes C:\App; the icon file must be in that folder.
-            exePath = exePath.Remove(exePath.LastIndexOf('\\'));
+            // The exe's folder; the icon file must be in that folder.
+            exePath = Path.GetDirectoryName(exePath);
             trayIcon.Icon = new Icon(Path.Combine(exePath, "SOLVOFENIcon.ico"));
             trayIcon.Visible = true;
 

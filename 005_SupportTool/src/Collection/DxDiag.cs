@@ -16,8 +16,15 @@ namespace SupportTool.Collection
             if (File.Exists(path))
                 File.Delete(path);
 
-            CreateDxDiagFile(tool, path);
-            _dxDiagPath = path;
+            try
+            {
+                CreateDxDiagFile(tool, path);
+                _dxDiagPath = path;
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine(e.Message);
+            }
         }
 
         public static string GetPath()

@@ -48,7 +48,7 @@ namespace SupportTool.Internet
         /// Host for the control calls (start, end and notification). File metadata and uploads go
         /// instead to the server that Start returns.
         /// </summary>
-        private const string ApiEndpoint = "api.sendthisfile.com";
+        private static string ApiEndpoint => Product.Default?.SendApiHost;
 
         public Sender(string ticket, string email, CancellationToken cancellationToken)
         {
@@ -61,7 +61,7 @@ namespace SupportTool.Internet
 
         private static string ServiceUrl(string server)
         {
-            return $"https://{server}";
+            return $"{Product.Default?.SendApiScheme}://{server}";
         }
 
         public SendResult SendFiles(params string[] files)

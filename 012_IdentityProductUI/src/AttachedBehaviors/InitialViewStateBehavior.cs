@@ -21,7 +21,7 @@ namespace Identity.Product.UI.AttachedBehaviors
 
         private void OnWindowLoaded(object sender, RoutedEventArgs e)
         {
-            if (ViewModel.CurrentViewState != IdentityViewModel.ViewState.ProfileForm)
+            if (ViewModel.CurrentViewState != IdentityViewModel.ViewState.InvalidViewState)
                 return;
 
             var requiresPurchase = !ViewModel.HasKey || ViewModel.HasKey && !ViewModel.KeyRegistered;
@@ -29,14 +29,14 @@ namespace Identity.Product.UI.AttachedBehaviors
             if (ViewModel.PurchaseVm.TrialExpired && requiresPurchase)
             {
                 ViewModel.CurrentViewState = ViewModel.PurchaseVm.IsExtendedTrial
-                    ? IdentityViewModel.ViewState.ExpiredExtendedIdentityTrialPurchaseView
-                    : IdentityViewModel.ViewState.ExpiredIdentityTrialPurchaseView;
+                    ? IdentityViewModel.ViewState.TrialEndedViewState
+                    : IdentityViewModel.ViewState.ExpiredViewState;
             }
             else if (requiresPurchase)
             {
                 ViewModel.CurrentViewState = ViewModel.ProfileVm.SignInMandatory ?
-                    IdentityViewModel.ViewState.SignInForm :
-                    IdentityViewModel.ViewState.SignInSwitcherForm;
+                    IdentityViewModel.ViewState.WelcomeViewState :
+                    IdentityViewModel.ViewState.ContinueTrialViewState;
             }
         }
     }

@@ -1,14 +1,17 @@
+using System;
+
 namespace ValneRa.Server
 {
     static class UpdateServerFactory
     {
         /// <summary>
-        /// Gets the web service implementation of IUpdateServer.
+        /// Gets the implementation of IUpdateServer that Settings.UpdateServer names (assembly!type).
         /// </summary>
         /// <returns>IUpdateServer</returns>
         public static IUpdateServer GetUpdateServer()
         {
-            var updateServer = new ObsaDexWebService();
+            var assemblyAndType = Settings.UpdateServer.Split('!');
+            var updateServer = (IUpdateServer)Activator.CreateInstance(assemblyAndType[0], assemblyAndType[1]).Unwrap();
             return updateServer;
         }
     }

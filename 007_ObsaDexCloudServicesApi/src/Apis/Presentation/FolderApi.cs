@@ -35,7 +35,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Presentation
                 HttpMethod.Post,
                 createFolderRequest,
                 _accessTokenProvider,
-                exceptionCreationFunction: TranslateException).ConfigureAwait(false);
+                exceptionTranslator: TranslateException).ConfigureAwait(false);
 
             return response.Body;
         }
@@ -48,7 +48,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Presentation
             var response = await _httpClient.ExecuteRequestAsync<Model.FolderDto>(url,
                 HttpMethod.Get,
                 accessTokenProvider: _accessTokenProvider,
-                exceptionCreationFunction: TranslateException).ConfigureAwait(false);
+                exceptionTranslator: TranslateException).ConfigureAwait(false);
 
             return response.Body;
         }

@@ -28,7 +28,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Presentation
             var response = await _httpClient.ExecuteRequestAsync<List<Model.GroupMember>>(url,
                 HttpMethod.Get,
                 accessTokenProvider: _accessTokenProvider,
-                exceptionCreationFunction: TranslateException).ConfigureAwait(false);
+                exceptionTranslator: TranslateException).ConfigureAwait(false);
 
             return response.Body;
         }
@@ -45,7 +45,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Presentation
                 HttpMethod.Post,
                 content,
                 _accessTokenProvider,
-                exceptionCreationFunction: TranslateException).ConfigureAwait(false);
+                exceptionTranslator: TranslateException).ConfigureAwait(false);
         }
 
         public async Task RemoveMediaFromGroupAsync(string hash, string groupId)
@@ -60,7 +60,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Presentation
                 HttpMethod.Delete,
                 content,
                 _accessTokenProvider,
-                exceptionCreationFunction: TranslateException).ConfigureAwait(false);
+                exceptionTranslator: TranslateException).ConfigureAwait(false);
         }
 
         public async Task AddMemberToGroupAsync(string memberEmail, string role, string groupId)
@@ -76,7 +76,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Presentation
                 HttpMethod.Post,
                 content,
                 _accessTokenProvider,
-                exceptionCreationFunction: TranslateException).ConfigureAwait(false);
+                exceptionTranslator: TranslateException).ConfigureAwait(false);
         }
 
         private static Exception TranslateException(HttpOperationException ex)

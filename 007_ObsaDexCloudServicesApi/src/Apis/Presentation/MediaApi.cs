@@ -28,9 +28,9 @@ namespace ObsaDex.CloudServices.Api.Apis.Presentation
         {
             var response = await _httpClient.ExecuteRequestAsync<BaseMediaDto>(_mediaApiBaseUrl,
                 HttpMethod.Post,
-                content: createMediaRequest,
+                serializableBody: createMediaRequest,
                 accessTokenProvider: _accessTokenProvider,
-                exceptionCreationFunction: TranslateException).ConfigureAwait(false);
+                exceptionTranslator: TranslateException).ConfigureAwait(false);
 
             if (response.Response.StatusCode != HttpStatusCode.Created)
             {
@@ -47,7 +47,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Presentation
             var response = await _httpClient.ExecuteRequestAsync<BaseMediaDto>(url,
                 HttpMethod.Get,
                 accessTokenProvider: _accessTokenProvider,
-                exceptionCreationFunction: TranslateException).ConfigureAwait(false);
+                exceptionTranslator: TranslateException).ConfigureAwait(false);
 
             if (response.Response.StatusCode != HttpStatusCode.OK)
             {
@@ -65,7 +65,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Presentation
                 HttpMethod.Put,
                 completeMediaRequest,
                 _accessTokenProvider,
-                exceptionCreationFunction: TranslateException).ConfigureAwait(false);
+                exceptionTranslator: TranslateException).ConfigureAwait(false);
 
             if (response.Response.StatusCode != HttpStatusCode.Accepted)
             {
@@ -82,7 +82,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Presentation
                 var response = await _httpClient.ExecuteRequestAsync<BaseMediaDto>(url,
                     HttpMethod.Delete,
                     accessTokenProvider: _accessTokenProvider,
-                    exceptionCreationFunction: TranslateException).ConfigureAwait(false);
+                    exceptionTranslator: TranslateException).ConfigureAwait(false);
 
                 if (response.Response.StatusCode != HttpStatusCode.NoContent)
                 {

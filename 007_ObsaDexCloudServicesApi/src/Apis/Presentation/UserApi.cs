@@ -54,7 +54,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Presentation
             var response = await _httpClient.ExecuteRequestAsync<PresentProfile>(url,
                 HttpMethod.Get,
                 accessTokenProvider: _accessTokenProvider,
-                exceptionCreationFunction: TranslateException).ConfigureAwait(false);
+                exceptionTranslator: TranslateException).ConfigureAwait(false);
 
             return response.Body;
         }
@@ -65,7 +65,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Presentation
                 HttpMethod.Post,
                 request,
                 _accessTokenProvider,
-                exceptionCreationFunction: TranslateException).ConfigureAwait(false);
+                exceptionTranslator: TranslateException).ConfigureAwait(false);
             return response.Body;
         }
 

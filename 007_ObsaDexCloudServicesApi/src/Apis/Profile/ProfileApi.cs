@@ -34,7 +34,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Profile {
 		public async Task CreateProfileAsync(UserProfile userProfile) {
 			var requestUri = new Uri(_profileApiBaseUrl, $"profiles/{userProfile.ObsaDexId}/{userProfile.ProfileName}");
 			var profileData = JsonConvert.DeserializeObject<Dictionary<string, object>>(userProfile.DataAsJson());
-			await HttpClient.ExecuteRequestAsync(requestUri, HttpMethod.Post, profileData, _accessTokenProvider, exTranslator: TranslateException).ConfigureAwait(false);
+			await HttpClient.ExecuteRequestAsync(requestUri, HttpMethod.Post, profileData, _accessTokenProvider, exceptionTranslator: TranslateException).ConfigureAwait(false);
 		}
 
 		public async Task<UserProfile> GetProfileAsync(string obsaDexId, string profileName) {
@@ -48,7 +48,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Profile {
 
 			// profiles/{obsaDexId}/{profile}
 			var requestUri = new Uri(_profileApiBaseUrl, $"profiles/{obsaDexId}/{profileName}");
-			using(var api = await HttpClient.ExecuteRequestAsync(requestUri, HttpMethod.Get, accessTokenProvider: _accessTokenProvider, exTranslator: TranslateException).ConfigureAwait(false)) {
+			using(var api = await HttpClient.ExecuteRequestAsync(requestUri, HttpMethod.Get, accessTokenProvider: _accessTokenProvider, exceptionTranslator: TranslateException).ConfigureAwait(false)) {
 				var profileContent = JObject.Parse(api.Body);
 				if(obsaDexId.ToLowerInvariant() == "me" && profileContent.TryGetValue("obsaDexId", out var foundId)) {
 					obsaDexId = foundId.ToString();
@@ -93,7 +93,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Profile {
 				requestUri = requestUri.AddQueryString("keys", string.Join(",", keys));
 			}
 
-			using(var api = await HttpClient.ExecuteRequestAsync(requestUri, HttpMethod.Get, accessTokenProvider: _accessTokenProvider, exTranslator: TranslateException).ConfigureAwait(false)) {
+			using(var api = await HttpClient.ExecuteRequestAsync(requestUri, HttpMethod.Get, accessTokenProvider: _accessTokenProvider, exceptionTranslator: TranslateException).ConfigureAwait(false)) {
 				var results = ParseProfileQueryResponse(api.Body);
 				if(obsaDexId == "me") {
 					// Support query API using 'me' for the user's ObsaDexId
@@ -120,7 +120,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Profile {
 				requestBody["keys"] = string.Join(",", keys);
 			}
 
-			using(var api = await HttpClient.ExecuteRequestAsync(requestUri, HttpMethod.Post, requestBody, _accessTokenProvider, exTranslator: TranslateException).ConfigureAwait(false)) {
+			using(var api = await HttpClient.ExecuteRequestAsync(requestUri, HttpMethod.Post, requestBody, _accessTokenProvider, exceptionTranslator: TranslateException).ConfigureAwait(false)) {
 				return ParseProfileQueryResponse(api.Body);
 			}
 		}
@@ -141,7 +141,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Profile {
 				requestBody["keys"] = string.Join(",", keys);
 			}
 
-			using(var api = await HttpClient.ExecuteRequestAsync(requestUri, HttpMethod.Post, requestBody, _accessTokenProvider, exTranslator: TranslateException).ConfigureAwait(false)) {
+			using(var api = await HttpClient.ExecuteRequestAsync(requestUri, HttpMethod.Post, requestBody, _accessTokenProvider, exceptionTranslator: TranslateException).ConfigureAwait(false)) {
 				return ParseProfileQueryResponse(api.Body);
 			}
 		}
@@ -150,7 +150,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Profile {
 			var requestUri = new Uri(_profileApiBaseUrl, $"profiles/{userProfile.ObsaDexId}/{userProfile.ProfileName}");
 			var profileData = JsonConvert.DeserializeObject<Dictionary<string, object>>(userProfile.DataAsJson());
 			var patch = new HttpMethod("PATCH");
-			await HttpClient.ExecuteRequestAsync(requestUri, patch, profileData, _accessTokenProvider, exTranslator: TranslateException).ConfigureAwait(false);
+			await HttpClient.ExecuteRequestAsync(requestUri, patch, profileData, _accessTokenProvider, exceptionTranslator: TranslateException).ConfigureAwait(false);
 		}
 
 		public async Task<bool> DeleteProfileAsync(UserProfile userProfile) => await DeleteProfileAsync(userProfile.ObsaDexId, userProfile.ProfileName).ConfigureAwait(false);
@@ -158,7 +158,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Profile {
 		public async Task<bool> DeleteProfileAsync(string obsaDexId, string profileName) {   // DELETE /profiles/:userId/:profileName
 			var requestUri = new Uri(_profileApiBaseUrl, $"profiles/{obsaDexId}/{profileName}");
 			try {
-				await HttpClient.ExecuteRequestAsync(requestUri, HttpMethod.Delete, accessTokenProvider: _accessTokenProvider, exTranslator: TranslateException).ConfigureAwait(false);
+				await HttpClient.ExecuteRequestAsync(requestUri, HttpMethod.Delete, accessTokenProvider: _accessTokenProvider, exceptionTranslator: TranslateException).ConfigureAwait(false);
 				return true;
 			} catch(ProfileNotFoundException) {
 				return false;

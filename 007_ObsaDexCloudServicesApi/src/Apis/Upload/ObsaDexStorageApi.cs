@@ -55,7 +55,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Upload
 			};
 			var header = GetMultiplexingHintHeader(newUploadDetails.MultiplexingHint).ToList();
 
-			using (var response = await HttpClient.ExecuteRequestAsync<NewResult>(uploadUri, HttpMethod.Post, body, _accessTokenProvider, headers: header, translateException: TranslateException).ConfigureAwait(false))
+			using (var response = await HttpClient.ExecuteRequestAsync<NewResult>(uploadUri, HttpMethod.Post, body, _accessTokenProvider, additionalHeaders: header, exceptionTranslator: TranslateException).ConfigureAwait(false))
 			{
 				return response.Body;
 			}
@@ -71,7 +71,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Upload
 				fileName = newUploadDetails.FileName
 			};
 			var header = GetMultiplexingHintHeader(newUploadDetails.MultiplexingHint).ToList();
-			using (var response = await HttpClient.ExecuteRequestAsync<NewResult>(url, HttpMethod.Post, body, _accessTokenProvider, headers: header, translateException: TranslateException).ConfigureAwait(false))
+			using (var response = await HttpClient.ExecuteRequestAsync<NewResult>(url, HttpMethod.Post, body, _accessTokenProvider, additionalHeaders: header, exceptionTranslator: TranslateException).ConfigureAwait(false))
 			{
 				return response.Body;
 			}
@@ -95,7 +95,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Upload
 				newObsaDexId
 			};
 
-			using (var response = await HttpClient.ExecuteRequestAsync<FileMetadata>(url, HttpMethod.Put, body, _accessTokenProvider, translateException: TranslateException).ConfigureAwait(false))
+			using (var response = await HttpClient.ExecuteRequestAsync<FileMetadata>(url, HttpMethod.Put, body, _accessTokenProvider, exceptionTranslator: TranslateException).ConfigureAwait(false))
 			{
 				return response.Body;
 			}
@@ -116,7 +116,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Upload
 				values
 			};
 
-			await HttpClient.ExecuteRequestAsync(processEndpoint, HttpMethod.Post, body, _accessTokenProvider, translateException: TranslateException).ConfigureAwait(false);
+			await HttpClient.ExecuteRequestAsync(processEndpoint, HttpMethod.Post, body, _accessTokenProvider, exceptionTranslator: TranslateException).ConfigureAwait(false);
 		}
 
 		public async Task UploadFileChunkAsync(string id, long chunkIndex, IReadOnlyStreamWrap stream, int sizeInBytes)
@@ -133,7 +133,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Upload
 			stream.Read(chunkData, 0, sizeInBytes);
 			var content = new List<(string, string, object)> { ($"chunkData.{chunkIndex}", "chunkData", chunkData) };
 
-			await HttpClient.ExecuteFileUploadRequestAsync(uploadEndpoint, HttpMethod.Put, content, _accessTokenProvider, translateException: TranslateException).ConfigureAwait(false);
+			await HttpClient.ExecuteFileUploadRequestAsync(uploadEndpoint, HttpMethod.Put, content, _accessTokenProvider, exceptionTranslator: TranslateException).ConfigureAwait(false);
 		}
 
 		public async Task UploadFileChunkMultipleAsync(string id, IDictionary<ChunkMetadata, IReadOnlyStreamWrap> chunks)
@@ -212,7 +212,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Upload
 				url = url.AddQueryString("expiryTime", expiryTime.Value.ToString(@"yyyy'-'MM'-'dd'T'HH':'mm':'ss'Z'"));
 			}
 
-			using (var response = await HttpClient.ExecuteRequestAsync<FileMetadata>(url, HttpMethod.Get, null, _accessTokenProvider, translateException: TranslateException).ConfigureAwait(false))
+			using (var response = await HttpClient.ExecuteRequestAsync<FileMetadata>(url, HttpMethod.Get, null, _accessTokenProvider, exceptionTranslator: TranslateException).ConfigureAwait(false))
 			{
 				return response.Body;
 			}
@@ -233,7 +233,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Upload
 				conflictHandlingMode
 			};
 
-			await HttpClient.ExecuteRequestAsync(uploadEndpoint, HttpMethod.Post, body, _accessTokenProvider, translateException: TranslateException).ConfigureAwait(false);
+			await HttpClient.ExecuteRequestAsync(uploadEndpoint, HttpMethod.Post, body, _accessTokenProvider, exceptionTranslator: TranslateException).ConfigureAwait(false);
 		}
 
 		public async Task<NewResult> CopyFileAsync(CopyFileDetails copyFileDetails)
@@ -247,7 +247,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Upload
 			var body = new { fileId = copyFileDetails.ExistingFileId };
 			var header = GetMultiplexingHintHeader(copyFileDetails.MultiplexingHint).ToList();
 
-			using (var response = await HttpClient.ExecuteRequestAsync<NewResult>(url, HttpMethod.Post, body, _accessTokenProvider, headers: header, translateException: TranslateException).ConfigureAwait(false))
+			using (var response = await HttpClient.ExecuteRequestAsync<NewResult>(url, HttpMethod.Post, body, _accessTokenProvider, additionalHeaders: header, exceptionTranslator: TranslateException).ConfigureAwait(false))
 			{
 				return response.Body;
 			}
@@ -261,7 +261,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Upload
 			}
 
 			var url = new Uri(_storageApiBaseUrl, fileId);
-			await HttpClient.ExecuteRequestAsync(url, HttpMethod.Delete, null, _accessTokenProvider,  translateException: TranslateException).ConfigureAwait(false);
+			await HttpClient.ExecuteRequestAsync(url, HttpMethod.Delete, null, _accessTokenProvider,  exceptionTranslator: TranslateException).ConfigureAwait(false);
 		}
 
 		/**

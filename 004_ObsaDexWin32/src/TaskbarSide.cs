@@ -1,0 +1,11 @@
+namespace ObsaDex.Win32
+{
+	public enum TaskbarSide
+	{
+		None,
+		Left,
+		Top,
+		Right,
+		Bottom
+	}
+}

@@ -1,0 +1,9 @@
+using System.Threading.Tasks;
+
+namespace Identity.Product.Services.Interfaces
+{
+    public interface IKeyConveyor
+    {
+        Task<string> RetrieveKeyAsync();
+    }
+}

@@ -1,0 +1,11 @@
+using System;
+
+namespace Identity.Product.Services.Interfaces
+{
+    public interface IServerUri
+    {
+        Uri GetUri(ServerEnum server);
+
+        Uri GetServerUriFromSettings();
+    }
+}

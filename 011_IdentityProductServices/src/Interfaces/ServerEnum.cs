@@ -1,0 +1,9 @@
+namespace Identity.Product.Services.Interfaces
+{
+    public enum ServerEnum
+    {
+        Development,
+        Live,
+        Stage
+    }
+}

@@ -1,0 +1,6 @@
+namespace ObsaDex.CloudServices
+{
+    public class License
+    {
+    }
+}

@@ -1,0 +1,22 @@
+using Identity.Product.UI.Interfaces;
+using WPFCommonViewModel.ViewModel;
+
+namespace Identity.Product.UI.ViewModel
+{
+    public sealed class ProductViewModel : ViewModelBase
+    {
+        private readonly IProductAction _callback;
+        private string _productName;
+
+        public ProductViewModel(IProductAction callback)
+        {
+            _callback = callback;
+        }
+
+        public string ProductName
+        {
+            get { return _productName; }
+            set { SetProperty(ref _productName, value, nameof(ProductName)); }
+        }
+    }
+}

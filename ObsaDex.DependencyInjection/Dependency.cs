@@ -1,0 +1,7 @@
+namespace ObsaDex.DependencyInjection
+{
+    public static class Dependency
+    {
+        public static IDependencyContainer DependencyContainer { get; set; }
+    }
+}

@@ -1,0 +1,6 @@
+namespace ObsaDex.DependencyInjection
+{
+    public class UnityInjectionMemberAdapter
+    {
+    }
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace WPFCommonViewModel.Annotations
+{
+    [AttributeUsage(AttributeTargets.All)]
+    public sealed class NotNullAttribute : Attribute
+    {
+    }
+}
