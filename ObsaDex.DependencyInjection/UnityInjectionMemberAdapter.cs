@@ -4,3 +4,10 @@ namespace ObsaDex.DependencyInjection
     {
     }
 }
+
+namespace ObsaDex.DependencyInjection
+{
+    public class UnityLifetimeManagerAdapter
+    {
+    }
+}

@@ -20,6 +20,8 @@ namespace ObsaDex.CloudServices.Api
 
         public static readonly string SolvofenEmbedTrustedWriteScope = "solvofen.embed.trusted.write";
 
+        public static readonly string SolvofenStorageTrustedScope = "solvofen.storage.trusted";
+
         public static readonly string SolvofenStorageTrustedReadScope = "solvofen.storage.trusted.read";
 
         public static readonly string SolvofenStorageTrustedWriteScope = "solvofen.storage.trusted.write";

@@ -63,7 +63,7 @@ namespace DynamicResources
 
                 if (closestAsset != null)
                 {
-                    var newResources = JsonConvert.DeserializeObject<ResourceCollection>(closestAsset.Content);
+                    var newResources = JsonConvert.DeserializeObject<ResourceCollection>((await _assetClient.GetAssetAsync(collectionName, closestAsset.AssetKey)).Content);
                     var existingResources = _resourceRepository.ReadResources();
 
                     if (existingResources == null || newResources.Timestamp > existingResources.Timestamp)

@@ -10,9 +10,9 @@ using System.Windows.Markup;
 using System.Windows.Media;
 using System.Xml;
 
-namespace WPFCommonControls
+namespace WPFCommonControls.ExtensionMethods
 {
-    public static class ExtensionMethods
+    public static class DependencyObjectExtensionMethods
     {
         #region Logical and Visual Tree Extension Methods
 
@@ -450,6 +450,24 @@ namespace WPFCommonControls
         public static Size ExpandBy(this Size theSize, double widthAmount, double heightAmount)
         {
             return new Size(theSize.Width + widthAmount, theSize.Height + heightAmount);
+        }
+
+        public static void MoveWindow(this Window window, double x, double y)
+        {
+            var handle = new WindowInteropHelper(window).Handle;
+            ObsaDex.Win32.User32.GetWindowRect(handle, out var rect);
+            ObsaDex.Win32.User32.MoveWindow(handle, (int)Math.Round(x), (int)Math.Round(y), rect.Right - rect.Left, rect.Bottom - rect.Top, true);
+        }
+
+        public static void MoveWindow(this Window window, double x, double y, double width, double height)
+        {
+            var handle = new WindowInteropHelper(window).Handle;
+            ObsaDex.Win32.User32.MoveWindow(handle, (int)Math.Round(x), (int)Math.Round(y), (int)Math.Round(width), (int)Math.Round(height), true);
+        }
+
+        public static Point GetRelativeMousePosition(this Visual visual)
+        {
+            return visual.PointFromScreen(ObsaDex.Win32.MouseUtils.GetMousePosition());
         }
     }
 }

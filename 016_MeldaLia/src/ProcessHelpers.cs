@@ -18,8 +18,15 @@ namespace MeldaLia
             {
                 using (process)
                 {
-                    running |= String.Equals(process.ProcessName, name, StringComparison.OrdinalIgnoreCase)
-                        || (process.ProcessName.StartsWith("mono", StringComparison.Ordinal) && MonoProgramName(process.Id) == name.ToUpperInvariant());
+                    try
+                    {
+                        running |= String.Equals(process.ProcessName, name, StringComparison.OrdinalIgnoreCase)
+                            || (process.ProcessName.StartsWith("mono", StringComparison.Ordinal) && MonoProgramName(process.Id) == name.ToUpperInvariant());
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        // exited meanwhile
+                    }
                 }
             }
             return running;

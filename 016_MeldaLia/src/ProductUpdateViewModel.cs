@@ -464,7 +464,7 @@ namespace MeldaLia
                         catch (PlatformNotSupportedException e)
                         {
                             // No Windows access rules under Mono: passed over
-                            Logging.Exception(e);
+                            Logging.Info("SaveToSettingsFile: access rule: " + e.Message);
                         }
 
                         _settingsFileSaved = true;

@@ -1,6 +1,6 @@
 // Stand-in for the host program's side of the identity windows: its content, its user actions,
 // its trial manager and its unlocker. Plain: the unlocker's licence check refuses every key, and the
-// trial cannot be extended or reset here. Commands: identity-signin, identity-unlock <key>, identity-signout.
+// trial cannot be extended or reset here. Commands: identity-signin <email> <password>, identity-unlock <key>, identity-signout.
 using System;
 using System.IO;
 using AccountController;
@@ -83,7 +83,15 @@ namespace Host
 
         private static int IdentitySignIn(string[] args)
         {
-            var controller = IdentityController(out _);
+            if (args.Length < 3)
+            {
+                Console.Error.WriteLine("usage: Host identity-signin <email> <password>   (the account the person at the browser signs in with)");
+                return 2;
+            }
+
+            var controller = IdentityController(out var browser);
+            browser.Email = args[1];
+            browser.Password = args[2];
             controller.SignInToAccountAsync();
             var ok = controller.LastSignIn.Result;
             Console.WriteLine(ok ? $"signed in: {controller.Profile.User.DisplayName} <{controller.Profile.User.EmailAddress}> id {controller.Profile.Token.ObsaDexId}" : "sign-in failed");

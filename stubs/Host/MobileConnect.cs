@@ -1,12 +1,13 @@
 using System;
 using System.Globalization;
+using System.Net;
 using ObsaDex.MobileConnect.HttpServer;
 
 namespace Host
 {
     internal static partial class Program
     {
-        // mobileconnect <port> [appId] [friendlyName] [maxDimension]: runs the phone file server until Enter.
+        // mobileconnect <port> [appId] [friendlyName] [maxDimension]: runs the phone file server on 127.0.0.1 until Enter.
         private static int MobileConnect(string[] args)
         {
             var port = int.Parse(args[1], CultureInfo.InvariantCulture);
@@ -16,6 +17,7 @@ namespace Host
 
             using (var server = new HttpConnectServer(appId, friendlyName, maxDimension))
             {
+                server.ListenAddress = IPAddress.Loopback;
                 server.CodeScanned += (s, e) => Console.WriteLine("CodeScanned");
                 server.TransferStarted += (s, e) => Console.WriteLine($"TransferStarted {e.TransferId} {e.FileName}{e.FileExtension}");
                 server.Progress += (s, e) => Console.WriteLine($"Progress {e.TransferId} {e.Progress:P0}");

@@ -10,6 +10,11 @@ namespace Host
         private static readonly Dictionary<string, Func<string[], int>> Commands = new Dictionary<string, Func<string[], int>>(StringComparer.OrdinalIgnoreCase)
         {
             { "mobileconnect", MobileConnect },
+            { "identity-signin", IdentitySignIn },
+            { "identity-unlock", IdentityUnlock },
+            { "identity-signout", IdentitySignOut },
+            { "updatecheck", UpdateCheck },
+            { "updateinstall", UpdateInstall },
         };
 
         private static int Main(string[] args)

@@ -27,6 +27,11 @@ namespace ObsaDex.MobileConnect.HttpServer
         public event EventHandler<TransferStartedEventArgs> TransferStarted;
         public event EventHandler<TransferFaultedEventArgs> TransferFaulted;
 
+        /// <summary>
+        /// The address the server binds to; runs on this machine set it to the loopback address.
+        /// </summary>
+        public IPAddress ListenAddress { get; set; } = IPAddress.Any;
+
         public HttpConnectServer(string appId, string friendlyName, int maxImageDimension)
         {
             // Usually, a composition root would do this - but this is the library entry point, so... 
@@ -74,7 +79,7 @@ namespace ObsaDex.MobileConnect.HttpServer
         public void Listen(int port)
         {
             _port = port;
-            string address = string.Format("http://{0}:{1}/solvofen", IPAddress.Any, _port);
+            string address = string.Format("http://{0}:{1}/solvofen", ListenAddress, _port);
             _selfHostConfiguration = new HttpSelfHostConfiguration(address);
 
             RegisterRouteForController<FileTransferController>("File Transfer API", "v1/files");

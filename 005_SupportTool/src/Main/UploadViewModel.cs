@@ -164,7 +164,7 @@ namespace SupportTool.Main
                         // Set to true by default. If the window can close, set that property later.
                         e.Cancel = true;
 
-                        if (!ProcessCancelled)
+                        if (ProcessRunning && !ProcessCancelled)
                         {
                             ProcessCancelled = true;
                             _cancellationTokenSource?.Cancel();

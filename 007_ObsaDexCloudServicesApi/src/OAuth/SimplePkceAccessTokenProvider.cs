@@ -2,6 +2,7 @@ using System;
 using System.Net.Http;
 using System.Threading.Tasks;
 using Microsoft.Rest;
+using ObsaDex.CloudServices.Api.SystemExtensions;
 
 namespace ObsaDex.CloudServices.Api.OAuth
 {

@@ -4,6 +4,7 @@ using System.Linq;
 using System.Threading.Tasks;
 using Newtonsoft.Json.Linq;
 using System.Net.Http;
+using ObsaDex.CloudServices.Api.SystemExtensions;
 
 namespace ObsaDex.CloudServices.Api.OAuth {
 	public static class TokenValidator

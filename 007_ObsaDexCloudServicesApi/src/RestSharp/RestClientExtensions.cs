@@ -15,7 +15,7 @@ namespace ObsaDex.CloudServices.Api.RestSharp
             if (accessTokenProvider != null)
             {
                 PopulateUserAgent(client, accessTokenProvider);
-                accessToken = await accessTokenProvider.GetAccessTokenAsync().ConfigureAwait(false);
+                accessToken = (await accessTokenProvider.GetAuthorizationHeadersAsync().ConfigureAwait(false)).AccessToken;
             }
 
             var authHeaderPresent = request.Parameters
@@ -35,7 +35,7 @@ namespace ObsaDex.CloudServices.Api.RestSharp
             if (accessTokenProvider != null)
             {
                 PopulateUserAgent(client, accessTokenProvider);
-                accessToken = await accessTokenProvider.GetAccessTokenAsync().ConfigureAwait(false);
+                accessToken = (await accessTokenProvider.GetAuthorizationHeadersAsync().ConfigureAwait(false)).AccessToken;
             }
 
             var authHeaderPresent = request.Parameters

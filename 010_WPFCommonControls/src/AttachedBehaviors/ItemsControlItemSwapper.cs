@@ -11,7 +11,6 @@ using Microsoft.Xaml.Behaviors;
 using MonitorAware.Models;
 using NeverTranslateNS;
 using WPFCommonControls.ExtensionMethods;
-using WPFCommonViewModel.ExtensionMethods;
 using DragDrop = System.Windows.DragDrop;
 using Rectangle = System.Windows.Shapes.Rectangle;
 using ObsaDex.Win32;

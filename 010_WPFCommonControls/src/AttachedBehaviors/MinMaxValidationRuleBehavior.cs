@@ -4,7 +4,6 @@ using System.Windows.Interactivity;
 using System.Windows.Controls;
 using System.Windows.Data;
 using System.Windows;
-using WPFCommonControls.Properties;
 using System.Globalization;
 
 namespace WPFCommonControls.AttachedBehaviors
@@ -122,12 +121,12 @@ namespace WPFCommonControls.AttachedBehaviors
                 {
                     if (theValue < ValueMin || theValue > ValueMax)
                     {
-                        return new ValidationResult(false, String.Format(Resources.MinMaxValidationRuleText, ValueMin, ValueMax));
+                        return new ValidationResult(false, String.Format(CommonManagedRes.WPFCommonControls.MinMaxValidationRuleText, ValueMin, ValueMax));
                     }
                 }
                 else
                 {
-                    return new ValidationResult(false, String.Format(Resources.MinMaxValidationRuleText, ValueMin, ValueMax));
+                    return new ValidationResult(false, String.Format(CommonManagedRes.WPFCommonControls.MinMaxValidationRuleText, ValueMin, ValueMax));
                 }
 
                 return new ValidationResult(true, null);

@@ -51,12 +51,12 @@ namespace WPFCommonControls.AttachedBehaviors
             if (AssociatedObject.Placement == PlacementMode.Bottom
                 || AssociatedObject.Placement == PlacementMode.Top)
             {
-                PointingRectangle.PointPosition = PopupIsAboveTarget() ? Position.BOTTOM : Position.TOP;
+                PointingRectangle.PointPosition = PopupIsAboveTarget() ? Position.Bottom : Position.Top;
             }
             else if (AssociatedObject.Placement == PlacementMode.Left
                      || AssociatedObject.Placement == PlacementMode.Right)
             {
-                PointingRectangle.PointPosition = PopupIsLeftOfTarget() ? Position.LEFT : Position.RIGHT;
+                PointingRectangle.PointPosition = PopupIsLeftOfTarget() ? Position.Left : Position.Right;
             }
         }
 

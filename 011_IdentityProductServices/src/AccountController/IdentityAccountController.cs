@@ -126,7 +126,7 @@ namespace AccountController
         public bool TrialReset()
         {
             var purchase = ViewModel?.PurchaseVm;
-            if (purchase == null || !Helpers.CanExtendTrialNow(Identity.Product.UI.Constants.TrialExtensionText, purchase.DaysRemaining, purchase.IsExtendedTrial))
+            if (purchase == null || !Identity.Product.UI.Helpers.CanExtendTrialNow(Identity.Product.UI.Constants.TrialExtensionText, purchase.DaysRemaining, purchase.IsExtendedTrial))
             {
                 return false;
             }

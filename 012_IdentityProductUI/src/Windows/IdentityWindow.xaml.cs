@@ -123,10 +123,19 @@ namespace Identity.Product.UI.Windows
             Close();
         }
 
+        // Goes to the view named by an "#anchor" link, or back to a view given as the parameter (none to go back to: cancel).
         private void InternalAnchorCommandExecute(object sender, ExecutedRoutedEventArgs e)
         {
-            var anchor = (e.Parameter as string)?.TrimStart('#');
-            if (IdentityVm != null && Enum.TryParse(anchor + NeverTranslateClass.NeverTranslate("ViewState"), true, out IdentityViewModel.ViewState state))
+            if (IdentityVm == null)
+                return;
+            if (e.Parameter is IdentityViewModel.ViewState back)
+            {
+                if (back == IdentityViewModel.ViewState.InvalidViewState)
+                    ((RoutedCommand)IdentityWindowCommands.CloseCommand).Execute(Outcome.Canceled, this);
+                else
+                    IdentityVm.CurrentViewState = back;
+            }
+            else if (Enum.TryParse((e.Parameter as string)?.TrimStart('#') + NeverTranslateClass.NeverTranslate("ViewState"), true, out IdentityViewModel.ViewState state))
                 IdentityVm.CurrentViewState = state;
         }
     }

@@ -1,5 +1,4 @@
 using System.Windows;
-using System.Windows.Input;
 
 namespace RecorderUI.Behaviors
 {
@@ -21,7 +20,9 @@ namespace RecorderUI.Behaviors
         bool IsResizing { get; set; }
         bool CanResize { get; set; }
         Rect ElementPosition { get; set; }
-        Cursor CursorOverride { get; set; }
+        ResizeCursor CursorOverride { get; set; }
+        double MinimumHorizontalDragDistance { get; }
+        double MinimumVerticalDragDistance { get; }
         bool Force1X1Ratio { get; }
         bool Force16X9Ratio { get; }
         bool Force4X3Ratio { get; }

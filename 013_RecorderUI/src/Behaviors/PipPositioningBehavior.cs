@@ -104,7 +104,7 @@ namespace RecorderUI.Behaviors
 
         private void AssociatedObject_MouseDown(object sender, MouseButtonEventArgs e)
         {
-            if (e.LeftButton != MouseButtonState.Pressed || !_behavior.Enabled || _behavior.Placement == PipPlacement.None)
+            if (e.LeftButton != MouseButtonState.Pressed || !_behavior.Enabled || _behavior.Placement == PipPlacement.Fullscreen)
             {
                 _behavior.OnResizeCompleted();
                 return;
@@ -212,7 +212,7 @@ namespace RecorderUI.Behaviors
 
         public void ApplyPlacement()
         {
-            if (_behavior.Placement == PipPlacement.None)
+            if (_behavior.Placement == PipPlacement.Fullscreen)
             {
                 SetPosition(Selection);
                 return;
@@ -227,7 +227,7 @@ namespace RecorderUI.Behaviors
             SetPosition(position);
         }
 
-        private void SetPosition(Rect position)
+        protected virtual void SetPosition(Rect position)
         {
             Rect transformedPosition = _dpiChecker.ScaleUIPointToPixelTransformBounds(position);
 

@@ -4,7 +4,7 @@ using System.Windows.Input;
 using System.Windows.Interactivity;
 using System.Windows.Controls;
 using RecorderUI.Utilities;
-using ObsaDex.Win32.ScaleUI;
+using static ObsaDex.Win32.ScaleUI;
 
 namespace RecorderUI.Behaviors
 {
@@ -51,7 +51,7 @@ namespace RecorderUI.Behaviors
                 return;
             }
 
-            CursorOverride = null;
+            CursorOverride = ResizeCursor.None;
             SetMouseActivity(false);
 
             AssociatedObject.Unloaded -= AssociatedObject_Unloaded;
@@ -253,11 +253,34 @@ namespace RecorderUI.Behaviors
             behavior?.SetMouseActivity((bool)e.NewValue);
         }
 
-        public Cursor CursorOverride
+        private ResizeCursor _cursorOverride;
+
+        public ResizeCursor CursorOverride
         {
-            get { return Mouse.OverrideCursor; }
-            set { Mouse.OverrideCursor = value; }
+            get { return _cursorOverride; }
+            set
+            {
+                _cursorOverride = value;
+                Mouse.OverrideCursor = ToCursor(value);
+            }
         }
+
+        private static Cursor ToCursor(ResizeCursor cursor)
+        {
+            switch (cursor)
+            {
+                case ResizeCursor.SizeWE: return Cursors.SizeWE;
+                case ResizeCursor.SizeNS: return Cursors.SizeNS;
+                case ResizeCursor.SizeAll: return Cursors.SizeAll;
+                case ResizeCursor.SizeNWSE: return Cursors.SizeNWSE;
+                case ResizeCursor.SizeNESW: return Cursors.SizeNESW;
+                default: return null;
+            }
+        }
+
+        public double MinimumHorizontalDragDistance => SystemParameters.MinimumHorizontalDragDistance;
+
+        public double MinimumVerticalDragDistance => SystemParameters.MinimumVerticalDragDistance;
 
         #region Force Ratio dependency properties
         /// <summary>

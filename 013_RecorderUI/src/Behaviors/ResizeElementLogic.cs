@@ -1,9 +1,8 @@
 using System;
 using System.Windows;
-using System.Windows.Input;
 using MonitorAware.Models;
 using RecorderUI.Utilities;
-using ObsaDex.Win32.ScaleUI;
+using static ObsaDex.Win32.ScaleUI;
 using WPFCommonControls;
 
 namespace RecorderUI.Behaviors
@@ -85,7 +84,7 @@ namespace RecorderUI.Behaviors
                 return;
             }
 
-            _behavior.CursorOverride = null;
+            _behavior.CursorOverride = ResizeCursor.None;
             _resizeDirection = Direction.None;
             _behavior.IsResizing = false;
             _behavior.ReleaseMouseCapture();
@@ -105,7 +104,7 @@ namespace RecorderUI.Behaviors
         /// </summary>
         public void MouseLeave()
         {
-            _behavior.CursorOverride = null;
+            _behavior.CursorOverride = ResizeCursor.None;
         }
 
         public void MouseMove()
@@ -130,8 +129,8 @@ namespace RecorderUI.Behaviors
                     return;
                 }
 
-                if (Math.Abs(pxDragDelta.X) >= SystemParameters.MinimumHorizontalDragDistance ||
-                    Math.Abs(pxDragDelta.Y) >= SystemParameters.MinimumVerticalDragDistance)
+                if (Math.Abs(pxDragDelta.X) >= _behavior.MinimumHorizontalDragDistance ||
+                    Math.Abs(pxDragDelta.Y) >= _behavior.MinimumVerticalDragDistance)
                 {
                     _dragStarted = true;
                     _behavior.FireDragStarted();
@@ -257,26 +256,26 @@ namespace RecorderUI.Behaviors
             {
                 case Direction.West:
                 case Direction.East:
-                    _behavior.CursorOverride = Cursors.SizeWE;
+                    _behavior.CursorOverride = ResizeCursor.SizeWE;
                     break;
 
                 case Direction.North:
                 case Direction.South:
-                    _behavior.CursorOverride = Cursors.SizeNS;
+                    _behavior.CursorOverride = ResizeCursor.SizeNS;
                     break;
 
                 case Direction.Any:
-                    _behavior.CursorOverride = Cursors.SizeAll;
+                    _behavior.CursorOverride = ResizeCursor.SizeAll;
                     break;
 
                 case Direction.NorthWest:
                 case Direction.SouthEast:
-                    _behavior.CursorOverride = Cursors.SizeNWSE;
+                    _behavior.CursorOverride = ResizeCursor.SizeNWSE;
                     break;
 
                 case Direction.NorthEast:
                 case Direction.SouthWest:
-                    _behavior.CursorOverride = Cursors.SizeNESW;
+                    _behavior.CursorOverride = ResizeCursor.SizeNESW;
                     break;
             }
         }

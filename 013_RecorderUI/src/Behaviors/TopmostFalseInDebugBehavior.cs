@@ -9,6 +9,10 @@ namespace RecorderUI.Behaviors
         {
 #if DEBUG
             Window window = this.AssociatedObject;
+            if (window != null)
+            {
+                window.Topmost = false;
+            }
 #endif
         }
 

@@ -1,12 +1,12 @@
 using System.Linq;
 using System.Windows;
-using Unity.Attributes;
+using Unity;
 using SnagitCommonDotNet.Licensing;
 using SnagitCommonDotNet.Registry;
 using SnagitCommonDotNet.Survey;
 using SnagitCommonDotNet.Survey.Utils;
 using SnagitCommonDotNet.Utilities;
-using ObsaDex.DependencyInjection.Dependency;
+using static ObsaDex.DependencyInjection.Dependency;
 
 namespace SnagitCommonDotNet.IdentityIntegration
 {

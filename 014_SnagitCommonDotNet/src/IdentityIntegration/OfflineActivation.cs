@@ -2,7 +2,7 @@ using IdentityIntegration;
 using IdentityIntegration.UI;
 using SnagitCommonDotNet.Utilities;
 using SnagitCommonDotNet.Utilities.MessageBoxes;
-using ObsaDex.DependencyInjection.Dependency;
+using static ObsaDex.DependencyInjection.Dependency;
 
 namespace SnagitCommonDotNet.IdentityIntegration
 {

@@ -12,7 +12,7 @@ using System.Threading.Tasks;
 using System.Reflection;
 using ObsaDex.ExtensibilityFramework.Plugins;
 using ObsaDex.ExtensibilityFramework.Plugins.Output;
-using ObsaDex.DependencyInjection.Dependency;
+using static ObsaDex.DependencyInjection.Dependency;
 using WPFCommonViewModel.Command;
 using WPFCommonViewModel.ViewModel;
 using SnagitCommonDotNet.Utilities.MessageBoxes;

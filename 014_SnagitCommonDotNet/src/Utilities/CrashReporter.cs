@@ -1,6 +1,6 @@
 using System;
 using CrashReporting;
-using ObsaDex.DependencyInjection.Dependency;
+using static ObsaDex.DependencyInjection.Dependency;
 
 namespace SnagitCommonDotNet.Utilities
 {

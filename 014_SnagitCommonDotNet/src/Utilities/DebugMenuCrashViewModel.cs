@@ -1,7 +1,7 @@
 using WPFCommonViewModel.Command;
 using SnagitCommonDotNet.FeatureSwitch;
 using WPFCommonViewModel.ViewModel;
-using ObsaDex.DependencyInjection.Dependency;
+using static ObsaDex.DependencyInjection.Dependency;
 
 namespace SnagitCommonDotNet.Utilities
 {

@@ -84,7 +84,7 @@ namespace ObsaDex.CloudServices.Api.Clients.Presentation
         {
             if (string.IsNullOrWhiteSpace(filePath)) return null;
             var storedFile = await _storageClient.UploadAndCompleteAsync(filePath, file).ConfigureAwait(false);
-            return storedFile.Id;
+            return storedFile.FileId;
         }
 
         private async Task<string> ValidateAndUploadRequiredFileAsync(string filePath, IFile file)
@@ -93,7 +93,7 @@ namespace ObsaDex.CloudServices.Api.Clients.Presentation
                 throw new ArgumentException("File is required", filePath);
 
             var storedFile = await _storageClient.UploadAndCompleteAsync(filePath, file).ConfigureAwait(false);
-            return storedFile.Id;
+            return storedFile.FileId;
         }
 
     }

@@ -175,7 +175,7 @@ namespace Identity.Product.Services.Impl.ServerAccess
 			var emailAddress = userProfile.Data.ContainsKey(CloudUserProfile.DefaultKeys.Email) ? userProfile.Data[CloudUserProfile.DefaultKeys.Email].RawValue : string.Empty;
 			var firstName = userProfile.Data.ContainsKey(CloudUserProfile.DefaultKeys.FirstName) ? userProfile.Data[CloudUserProfile.DefaultKeys.FirstName].RawValue : string.Empty;
 			var lastName = userProfile.Data.ContainsKey(CloudUserProfile.DefaultKeys.LastName) ? userProfile.Data[CloudUserProfile.DefaultKeys.LastName].RawValue : string.Empty;
-			var picture = userProfile.Data.ContainsKey("profileImageUrl") ? userProfile.Data["profileImageUrl"].RawValue : string.Empty;
+			var picture = userProfile.Data.ContainsKey(CloudUserProfile.DefaultKeys.ProfilePictureUrl) ? userProfile.Data[CloudUserProfile.DefaultKeys.ProfilePictureUrl].RawValue : string.Empty;
 			return new User
 			{
 				DisplayName = displayName,

@@ -5,7 +5,7 @@ using SnagitCommonDotNet.Outputs.Utilities;
 
 using SnagitCommonDotNetRes;
 
-using ObsaDex.DependencyInjection.Dependency;
+using static ObsaDex.DependencyInjection.Dependency;
 using ObsaDex.ExtensibilityFramework.Plugins.Output;
 
 namespace SnagitCommonDotNet.Outputs.Dialogs

@@ -5,7 +5,7 @@ using System.Windows.Media.Imaging;
 
 using SnagitCommonDotNet.Outputs.Resolver;
 
-using ObsaDex.DependencyInjection.Dependency;
+using static ObsaDex.DependencyInjection.Dependency;
 using ObsaDex.ExtensibilityFramework.Plugins.Output;
 
 namespace SnagitCommonDotNet.Outputs.Utilities

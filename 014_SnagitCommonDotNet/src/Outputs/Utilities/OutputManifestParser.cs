@@ -3,7 +3,7 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Xml;
 using ObsaDex.ExtensibilityFramework.Plugins;
-using ObsaDex.DependencyInjection.Dependency;
+using static ObsaDex.DependencyInjection.Dependency;
 using SnagitCommonDotNet.Utilities;
 
 namespace SnagitCommonDotNet.Outputs.Utilities

@@ -6,7 +6,7 @@ using SnagitCommonDotNet.Survey.Model;
 using SnagitCommonDotNet.Utilities;
 using SnagitCommonDotNet.Utilities.Wrappers;
 using Newtonsoft.Json;
-using ObsaDex.DependencyInjection.Dependency;
+using static ObsaDex.DependencyInjection.Dependency;
 
 namespace SnagitCommonDotNet.Survey.Utils
 {

@@ -2,6 +2,7 @@ namespace Identity.Product.Services.Impl.ServerAccess.Profile
 {
     using System;
     using System.Collections.Generic;
+    using System.Net;
     using System.Net.Http;
     using System.Text;
     using System.Threading.Tasks;
@@ -33,11 +34,11 @@ namespace Identity.Product.Services.Impl.ServerAccess.Profile
 
         public async Task<SurveyControllerResponseModel> SurveyAsync(string surveyId, string obsaDexId, string product)
         {
-            var url = $"api/v1/survey?surveyId={Uri.EscapeDataString(surveyId ?? string.Empty)}&obsaDexId={Uri.EscapeDataString(obsaDexId ?? string.Empty)}&product={Uri.EscapeDataString(product ?? string.Empty)}";
+            var url = $"api/v1/survey/{Uri.EscapeDataString(surveyId)}/{Uri.EscapeDataString(obsaDexId)}?product={Uri.EscapeDataString(product ?? string.Empty)}";
             using (var request = new HttpRequestMessage(HttpMethod.Get, new Uri(new Uri(BaseUrl), url)))
             {
-                var body = await SendAsync(request).ConfigureAwait(false);
-                return JsonConvert.DeserializeObject<SurveyControllerResponseModel>(body);
+                var body = await SendAsync(request, HttpStatusCode.NotFound).ConfigureAwait(false);
+                return body == null ? new SurveyControllerResponseModel { SurveyId = surveyId } : JsonConvert.DeserializeObject<SurveyControllerResponseModel>(body);
             }
         }
 
@@ -50,11 +51,17 @@ namespace Identity.Product.Services.Impl.ServerAccess.Profile
             }
         }
 
-        private async Task<string> SendAsync(HttpRequestMessage request)
+        // Returns null when the server answers with the status that means "none" (a survey with no answers yet).
+        private async Task<string> SendAsync(HttpRequestMessage request, HttpStatusCode? none = null)
         {
             (await _configuration.AccessTokenProvider.GetAuthorizationHeadersAsync().ConfigureAwait(false)).PopulateRequestHeaders(request);
             using (var response = await _httpClient.SendAsync(request).ConfigureAwait(false))
             {
+                if (response.StatusCode == none)
+                {
+                    return null;
+                }
+
                 var content = await response.Content.ReadAsStringAsync().ConfigureAwait(false);
                 if (!response.IsSuccessStatusCode)
                 {

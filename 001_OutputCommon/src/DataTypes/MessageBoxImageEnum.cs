@@ -1,0 +1,11 @@
+namespace OutputCommon.DataTypes
+{
+	internal enum MessageBoxImageEnum
+	{
+		None,
+		Error,
+		Warning,
+		Question,
+		Information
+	}
+}

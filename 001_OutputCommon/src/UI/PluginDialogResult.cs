@@ -1,0 +1,10 @@
+namespace OutputCommon.UI
+{
+	internal enum PluginDialogResult
+	{
+		None,
+		FirstButtonPressed,
+		SecondButtonPressed,
+		ThirdButtonPressed
+	}
+}

@@ -1,0 +1,14 @@
+namespace ObsaDex.CloudServices.Api.Apis.WebAssembly
+{
+	public class ProjectResponse
+	{
+	}
+
+	public class ProjectCreationParameters
+	{
+	}
+
+	public class ProjectUpdateRequest
+	{
+	}
+}

@@ -1,0 +1,14 @@
+namespace ObsaDex.CloudServices.Api.Models
+{
+	public class ShareResponse
+	{
+	}
+
+	public class CreateShareRequest
+	{
+	}
+
+	public class UpdateShareRequest
+	{
+	}
+}

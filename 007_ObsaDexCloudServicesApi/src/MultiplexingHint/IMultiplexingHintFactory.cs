@@ -1,0 +1,7 @@
+namespace ObsaDex.CloudServices.Api.MultiplexingHint
+{
+	public interface IMultiplexingHintFactory
+	{
+		IMultiplexingHint CreateFromHeaderValue(string headerValue);
+	}
+}

@@ -1,0 +1,9 @@
+using System;
+
+namespace WPFCommonControls
+{
+    [AttributeUsage(AttributeTargets.All, Inherited = false)]
+    public sealed class PublicAPIAttribute : Attribute
+    {
+    }
+}

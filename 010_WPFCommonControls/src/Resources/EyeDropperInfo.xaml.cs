@@ -1,0 +1,12 @@
+using System.Windows.Controls;
+
+namespace WPFCommonControls.Resources
+{
+    public partial class EyeDropperInfo : UserControl
+    {
+        public EyeDropperInfo()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,8 @@
+using WPFCommonViewModel.ViewModel;
+
+namespace RecorderUI
+{
+	public class RecordingDialogViewModel : ViewModelBase
+	{
+	}
+}

@@ -1,0 +1,25 @@
+using System.Collections.Generic;
+using System.Drawing;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace RecorderUI.Utilities
+{
+    public class ScreenRectanglesRetriever : IScreenRectanglesRetriever
+    {
+        public Rectangle GetPrimaryScreenRectangle()
+        {
+            return Screen.PrimaryScreen.Bounds;
+        }
+
+        public IEnumerable<Rectangle> GetScreensBounds()
+        {
+            return Screen.AllScreens.Select(s => s.Bounds).ToList();
+        }
+
+        public IEnumerable<Rectangle> GetScreensWorkingAreas()
+        {
+            return Screen.AllScreens.Select(s => s.WorkingArea).ToList();
+        }
+    }
+}

@@ -1,0 +1,15 @@
+using System;
+
+namespace ObsaDex.DependencyInjection.Attributes
+{
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = true)]
+    public sealed class DependencyAttribute : Attribute
+    {
+        public DependencyAttribute(Type type)
+        {
+            Type = type;
+        }
+
+        public Type Type { get; }
+    }
+}

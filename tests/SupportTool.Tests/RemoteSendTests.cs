@@ -1,0 +1,33 @@
+using System.IO;
+using System.Linq;
+using SupportTool.Main;
+using Xunit;
+
+namespace SupportTool.Tests
+{
+    public class RemoteSendTests
+    {
+        [Fact]
+        public async System.Threading.Tasks.Task SendsTheZipThroughTheFileSendingApiAndNotifiesTheAgent()
+        {
+            Env.Reset();
+            var server = Env.Server;
+            Env.Set("AzureFuncUri", server.BaseUrl);
+            Env.Set("SendApiHost", "127.0.0.1:" + server.Port);
+            Env.Set("SendApiScheme", "http");
+            Env.Set("FeaturePath", Env.WriteFile(Path.Combine(Env.Root, "features.json"), "{}"));
+            var before = Directory.Exists(server.SupportUploadFolder) ? Directory.GetDirectories(server.SupportUploadFolder) : new string[0];
+
+            var vm = new UploadViewModel(new Manager("adam@example.com", "7001"), true);
+            await Env.Until(() => !vm.ProcessRunning);
+
+            Assert.Equal(Resources.SentHeader, vm.ProgressHeaderText);
+            Assert.Equal(Resources.SentMessage, vm.ProgressMessageText);
+            var set = Assert.Single(Directory.GetDirectories(server.SupportUploadFolder).Except(before));
+            Assert.Contains("features.json", Env.Entries(Path.Combine(set, "7001-ObsaDexSupport.zip")));
+            Assert.Equal("To: adam@example.com\nSubject: SendThisFile upload ready for ticket #7001\n", File.ReadAllText(Path.Combine(set, "notification.txt")));
+            Assert.Empty(Directory.GetFiles(Env.Desktop));
+            Assert.False(File.Exists(Path.Combine(Path.GetTempPath(), "7001-ObsaDexSupport.zip")));
+        }
+    }
+}
