@@ -55,6 +55,7 @@ public class ColorPicker : Control, INotifyPropertyChanged
     private static PickerMode? _defaultMode = null;
 
     protected bool _shouldUpdateColor = true;
+    protected bool ShouldUpdateColor { get => _shouldUpdateColor; set => _shouldUpdateColor = value; }
 
 
     public ColorPicker()

@@ -12,6 +12,7 @@ using System.Collections.ObjectModel;
 using System.Windows;
 using System.Windows.Media;
 using Microsoft.Win32;
+using WPFCommonControls.ExtensionMethods;
 
 namespace WPFCommonControls
 {

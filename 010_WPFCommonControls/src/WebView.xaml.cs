@@ -133,6 +133,22 @@ namespace WPFCommonControls
             NavigationStarting?.Invoke(sender, e);
         }
 
+        private void WebView_NavigationCompleted(object sender, CoreWebView2NavigationCompletedEventArgs e)
+        {
+            if (e.IsSuccess)
+            {
+                LoadingView.Visibility = Visibility.Collapsed;
+                _webView2Control.Visibility = Visibility.Visible;
+                if (FocusOnLoaded)
+                    _webView2Control.Focus();
+            }
+            else
+            {
+                ShowNoConnectionView();
+            }
+            NavigationCompleted?.Invoke(sender, e);
+        }
+
         public event EventHandler<CoreWebView2NewWindowRequestedEventArgs> NewWindowRequested;
 
         private void CoreWebView2_NewWindowRequested(object sender, CoreWebView2NewWindowRequestedEventArgs e)
@@ -173,11 +189,7 @@ namespace WPFCommonControls
                 WebviewContainer.Children.Add(_webView2Control);
                 _webView2Control.CoreWebView2InitializationCompleted += WebView_CoreWebView2InitializationCompleted;
                 _webView2Control.NavigationStarting += WebView_NavigationStarting;
-                if (FocusOnLoaded)
-                {
-                    // only needed to give focus to the control after load
-                    _webView2Control.NavigationCompleted += WebView_NavigationCompleted;
-                }
+                _webView2Control.NavigationCompleted += WebView_NavigationCompleted;
             }
 
             try
@@ -364,6 +376,7 @@ namespace WPFCommonControls
 
                 _webView2Control.CoreWebView2InitializationCompleted -= WebView_CoreWebView2InitializationCompleted;
                 _webView2Control.NavigationStarting -= WebView_NavigationStarting;
+                _webView2Control.NavigationCompleted -= WebView_NavigationCompleted;
                 WebviewContainer.Children.Remove(_webView2Control);
                 _webView2Control?.Dispose();
                 _webView2Control = null;

@@ -74,7 +74,16 @@ namespace CloudServer
 
         void Handle(HttpListenerContext context)
         {
-            var ctx = new Ctx(this, context.Request);
+            Ctx ctx;
+            try
+            {
+                ctx = new Ctx(this, context.Request);
+            }
+            catch (Exception)
+            {
+                context.Response.Abort();
+                return;
+            }
             try
             {
                 Dispatch(ctx);

@@ -59,6 +59,19 @@ namespace ObsaDex.CloudServices.Api.Tests
             Assert.Null(headers.OnBehalfOfObsaDexId);
         }
 
+        [Fact]
+        public async Task ClientCredentialsActOnBehalfOfUserThroughTheHeader()
+        {
+            var provider = new ClientCredentialAccessTokenProvider(
+                new OAuthClientConfig(Cloud.ClientId, Cloud.Secret, new Uri(_cloud.Url + "/oauth/token")), _cloud.Http, _cloud.Bob.ObsaDexId);
+
+            var headers = await provider.GetAuthorizationHeadersAsync();
+            var profile = await new Apis.Profile.ProfileApi(provider, _cloud.Url, _cloud.Http).GetProfileAsync("me", "default");
+
+            Assert.Equal(_cloud.Bob.ObsaDexId, headers.OnBehalfOfObsaDexId);
+            Assert.Equal(_cloud.Bob.ObsaDexId, profile.ObsaDexId);
+        }
+
         [Theory]
         [InlineData(false, null)]
         [InlineData(true, "the-verifier-0123456789")]

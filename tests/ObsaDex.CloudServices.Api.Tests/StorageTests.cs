@@ -101,6 +101,7 @@ namespace ObsaDex.CloudServices.Api.Tests
             await api.SetAsync(file.FileId, new[] { new MetadataEntry { Name = "title", Value = "Clip" } });
             var one = await api.GetAsync(file.FileId);
             var batch = await api.GetAsync(new[] { file.FileId, "no-such-file" });
+            await api.UpdateFromXmpAsync(file.FileId, file.FileId);
 
             Assert.Equal("Clip", one.Metadata.Single(m => m.Name == "title").Value);
             Assert.True(one.IsReady);

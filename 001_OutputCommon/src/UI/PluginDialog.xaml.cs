@@ -7,6 +7,15 @@ namespace OutputCommon.UI
 	{
 		public PluginDialogResult Result { get; private set; }
 
+		public PluginDialog(PluginDialogContent content)
+		{
+			InitializeComponent();
+			ViewModel = content.ViewModel;
+			CommonPluginDialogContent.Content = content;
+			ViewModel.RequestClose += OnPluginDialogClosed;
+			ViewModel.RequestForeground += () => Activate();
+		}
+
 		public PluginDialogViewModel ViewModel
 		{
 			get => DataContext as PluginDialogViewModel;

@@ -25,9 +25,9 @@ namespace WPFCommonControls.Utilities
 			// OR adds WS_EX_TOOLWINDOW and AND with its complement removes only that bit;
 			// repeating either call leaves the style unchanged.
 			if (isToolWindow)
-				exStyle |= (int)ExtendedWindowStyles.WS_EX_TOOLWINDOW;
+				exStyle |= (int)WindowStylesEx.WS_EX_TOOLWINDOW;
 			else
-				exStyle &= ~(int)ExtendedWindowStyles.WS_EX_TOOLWINDOW;
+				exStyle &= ~(int)WindowStylesEx.WS_EX_TOOLWINDOW;
 			User32.SetWindowLong(handle, WindowLongIndex.GWL_EXSTYLE, exStyle);
 		}
 
@@ -42,9 +42,9 @@ namespace WPFCommonControls.Utilities
 			var prevExStyle = User32.GetWindowLong(handle, WindowLongIndex.GWL_EXSTYLE);
 			var exStyle = User32.GetWindowLong(handle, WindowLongIndex.GWL_EXSTYLE);
 			if (isTransparent)
-				exStyle |= (int)ExtendedWindowStyles.WS_EX_TRANSPARENT;
+				exStyle |= (int)WindowStylesEx.WS_EX_TRANSPARENT;
 			else
-				exStyle &= ~(int)ExtendedWindowStyles.WS_EX_TRANSPARENT;
+				exStyle &= ~(int)WindowStylesEx.WS_EX_TRANSPARENT;
 			User32.SetWindowLong(handle, WindowLongIndex.GWL_EXSTYLE, exStyle);
 		}
 

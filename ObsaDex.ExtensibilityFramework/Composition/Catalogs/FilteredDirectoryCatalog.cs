@@ -21,7 +21,22 @@ namespace ObsaDex.ExtensibilityFramework.Composition.Catalogs
             var files = Directory.Exists(directory) ? Directory.GetFiles(directory, "*.dll") : new string[0];
             foreach (var file in filter.FilterFiles(files).Where(File.Exists))
             {
-                _catalog.Catalogs.Add(new AssemblyCatalog(file));
+                _catalog.Catalogs.Add(LoadableParts(file));
+            }
+        }
+
+        // A plug-in whose UI types can't load here (no WPF on Mono) still offers its exported types that can.
+        private static ComposablePartCatalog LoadableParts(string file)
+        {
+            var assembly = System.Reflection.Assembly.LoadFrom(file);
+            try
+            {
+                assembly.GetTypes();
+                return new AssemblyCatalog(assembly);
+            }
+            catch (System.Reflection.ReflectionTypeLoadException e)
+            {
+                return new TypeCatalog(e.Types.Where(x => x != null && x.IsDefined(typeof(System.ComponentModel.Composition.ExportAttribute), false)));
             }
         }
 

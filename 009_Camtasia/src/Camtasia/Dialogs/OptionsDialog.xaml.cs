@@ -14,5 +14,10 @@ namespace Camtasia.Dialogs
         {
             InitializeComponent();
         }
+
+        private void OnOkClicked(object sender, RoutedEventArgs e)
+        {
+            DialogResult = true;
+        }
     }
 }

@@ -1,0 +1,7 @@
+namespace WPFCommonControls.AttachedBehaviors
+{
+    internal enum eWindowsMessages
+    {
+        GETMINMAXINFO = 0x0024
+    }
+}

@@ -1,0 +1,74 @@
+using System;
+
+namespace WPFCommonControls
+{
+    /// <summary>A colour as hue (degrees, 0-360), saturation and brightness (both 0-255).</summary>
+    public class HSBColor
+    {
+        public HSBColor(float h, float s, float b)
+        {
+            H = h;
+            S = s;
+            B = b;
+        }
+
+        public float H { get; }
+
+        public float S { get; }
+
+        public float B { get; }
+
+        public System.Drawing.Color Color
+        {
+            get
+            {
+                double v = B / 255.0;
+                double s = S / 255.0;
+                if (s <= 0)
+                    return System.Drawing.Color.FromArgb(255, ToByte(v), ToByte(v), ToByte(v));
+
+                double h = (H % 360 + 360) % 360 / 60.0;
+                int sector = (int)Math.Floor(h);
+                double f = h - sector;
+                double p = v * (1 - s);
+                double q = v * (1 - s * f);
+                double t = v * (1 - s * (1 - f));
+                switch (sector)
+                {
+                    case 0: return FromRgb(v, t, p);
+                    case 1: return FromRgb(q, v, p);
+                    case 2: return FromRgb(p, v, t);
+                    case 3: return FromRgb(p, q, v);
+                    case 4: return FromRgb(t, p, v);
+                    default: return FromRgb(v, p, q);
+                }
+            }
+        }
+
+        public static HSBColor FromColor(System.Windows.Media.Color color)
+        {
+            int max = Math.Max(color.R, Math.Max(color.G, color.B));
+            int min = Math.Min(color.R, Math.Min(color.G, color.B));
+            float delta = max - min;
+            float hue = 0;
+            if (delta > 0)
+            {
+                if (max == color.R)
+                    hue = 60 * ((color.G - color.B) / delta);
+                else if (max == color.G)
+                    hue = 60 * ((color.B - color.R) / delta + 2);
+                else
+                    hue = 60 * ((color.R - color.G) / delta + 4);
+                if (hue < 0)
+                    hue += 360;
+            }
+            float saturation = max == 0 ? 0 : delta * 255 / max;
+            return new HSBColor(hue, saturation, max);
+        }
+
+        private static System.Drawing.Color FromRgb(double r, double g, double b) =>
+            System.Drawing.Color.FromArgb(255, ToByte(r), ToByte(g), ToByte(b));
+
+        private static int ToByte(double value) => (int)Math.Round(Math.Max(0, Math.Min(1, value)) * 255);
+    }
+}

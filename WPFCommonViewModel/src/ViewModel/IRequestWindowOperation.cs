@@ -1,0 +1,6 @@
+namespace WPFCommonViewModel.ViewModel
+{
+    public interface IRequestWindowOperation
+    {
+    }
+}
