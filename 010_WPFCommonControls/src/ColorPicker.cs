@@ -858,7 +858,7 @@ public class ColorPicker : Control, INotifyPropertyChanged
     }
 
     public static readonly DependencyProperty AddMyColorProperty =
-        DependencyProperty.Register(nameof(AddMyColorButton), typeof(ObservableCollection<Color>), typeof(ColorPicker),
+        DependencyProperty.Register(nameof(AddMyColorButton), typeof(ObservableCollection<Button>), typeof(ColorPicker),
             new PropertyMetadata(/*default value*/ null));
 
     public ControlTemplate ToggleButtonTemplate

@@ -60,9 +60,8 @@ namespace WPFCommonControls
         }
 
         /// <summary>
-        /// Opening each subkey in the chain throws if that subkey is missing, so the whole key path
-        /// must already exist under the current user. A value of any kind other than string counts
-        /// as not stored.
+        /// Each missing subkey in the chain is created under the current user. A value of any kind
+        /// other than string counts as not stored.
         /// </summary>
         private FrameworkElement LookupDesignVariationInRegistry()
         {
@@ -142,8 +141,8 @@ namespace WPFCommonControls
         private static RegistryKey GetRegistryKey(string keyName, bool writable = false)
         { return GetRegistryKey(Registry.CurrentUser, keyName, writable); }
         /// <summary>
-        /// Every failure in the chain, whether a null parent, an empty name or a missing subkey,
-        /// throws a plain Exception whose message names the key.
+        /// A missing subkey is created. A null parent or an empty name throws a plain Exception
+        /// whose message names the key.
         /// </summary>
         private static RegistryKey GetRegistryKey(RegistryKey parentKey, string keyName, bool writable = false)
         {
@@ -151,7 +150,7 @@ namespace WPFCommonControls
             { throw new Exception("DesignVariationTester: Parent key not set."); }
             if (String.IsNullOrEmpty(keyName))
             { throw new Exception("DesignVariationTester: " + keyName + " not set."); }
-            return parentKey.OpenSubKey(keyName, writable) ?? throw new Exception("DesignVariationTester: " + keyName + " registry key missing.");
+            return parentKey.CreateSubKey(keyName, writable) ?? throw new Exception("DesignVariationTester: " + keyName + " registry key missing.");
         }
 
         public string ProductName { get; set; }

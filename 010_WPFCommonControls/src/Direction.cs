@@ -11,6 +11,10 @@ namespace WPFCommonControls
         BottomLeft,
         Bottom,
         BottomRight,
-        Indeterminate
+        Indeterminate,
+        NorthWest = TopLeft,
+        MiddleLeft = Left,
+        MiddleRight = Right,
+        SouthEast = BottomRight
     }
 }

@@ -81,7 +81,7 @@ public abstract class TwoDimensionalRangeBase : Control
             typeof(RoutedPropertyChangedEventHandler<double>),
             typeof(TwoDimensionalRangeBase));
 
-    public event RoutedEventHandler XValueChanged
+    public event RoutedPropertyChangedEventHandler<double> XValueChanged
     {
         add => AddHandler(XValueChangedEvent, value);
         remove => RemoveHandler(XValueChangedEvent, value);
@@ -184,7 +184,7 @@ public abstract class TwoDimensionalRangeBase : Control
             typeof(RoutedPropertyChangedEventHandler<double>),
             typeof(TwoDimensionalRangeBase));
 
-    public event RoutedEventHandler YValueChanged
+    public event RoutedPropertyChangedEventHandler<double> YValueChanged
     {
         add => AddHandler(YValueChangedEvent, value);
         remove => RemoveHandler(YValueChangedEvent, value);

@@ -14,7 +14,6 @@ namespace CloudServer
 {
     public sealed class Ctx
     {
-        public CloudServer Server { get; }
         public string Method { get; }
         public string Path { get; }
         public NameValueCollection Query { get; }
@@ -34,7 +33,6 @@ namespace CloudServer
 
         public Ctx(CloudServer server, HttpListenerRequest request)
         {
-            Server = server;
             Method = request.HttpMethod;
             Path = request.Url.AbsolutePath;
             Query = request.QueryString;

@@ -25,6 +25,7 @@ namespace CloudServer
             Assets.Register,
             IdentityProduct.Register,
             Support.Register,
+            Outputs.Register,
         };
 
         readonly HttpListener _listener = new HttpListener();

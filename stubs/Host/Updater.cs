@@ -1,3 +1,4 @@
+// Stand-in for the product's use of the updater (016/017): updatecheck and updateinstall commands.
 using System;
 using System.Collections.Generic;
 using System.Threading;

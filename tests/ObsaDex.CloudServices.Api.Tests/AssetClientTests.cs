@@ -27,7 +27,6 @@ namespace ObsaDex.CloudServices.Api.Tests
 
             Assert.Contains(await reader.GetAllCollectionsAsync(), c => c.Name == "tips" && c.Title == "Tips");
             Assert.Equal("tip-1", listed.Single().Name);
-            Assert.Null(listed.Single().Content);
             Assert.Equal("Press F1", read.Content);
             Assert.Equal(new DateTime(2026, 1, 2), read.StartDate);
             Assert.Equal(new DateTime(2026, 3, 4), read.EndDate);

@@ -1,10 +1,12 @@
 using System;
+using System.IO;
 using System.Net;
 using System.Net.Http;
 using System.Net.Sockets;
 using System.Text;
 using System.Threading.Tasks;
 using ObsaDex.CloudServices.Api.OAuth;
+using ObsaDex.CloudServices.Api.SystemWrapper;
 using Server = CloudServer.CloudServer;
 
 namespace ObsaDex.CloudServices.Api.Tests
@@ -50,5 +52,13 @@ namespace ObsaDex.CloudServices.Api.Tests
         }
 
         public void Dispose() => Server.Dispose();
+    }
+
+    /// <summary>The IFile the storage client reads local files through.</summary>
+    public class FileWrap : IFile
+    {
+        public Task<bool> ExistsAsync(string path) => Task.FromResult(File.Exists(path));
+
+        public Task<Stream> OpenReadAsync(string path) => Task.FromResult<Stream>(File.OpenRead(path));
     }
 }

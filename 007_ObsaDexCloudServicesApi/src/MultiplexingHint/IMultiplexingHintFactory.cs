@@ -2,6 +2,5 @@ namespace ObsaDex.CloudServices.Api.MultiplexingHint
 {
 	public interface IMultiplexingHintFactory
 	{
-		IMultiplexingHint CreateFromHeaderValue(string headerValue);
 	}
 }

@@ -14,11 +14,6 @@ namespace ObsaDex.CloudServices.Api.OAuth
 
     public interface ISignInTokenApi
     {
-        Task<ObsaDexSignInToken> GetSignInTokenAsync();
-
-        Task<ObsaDexSignInToken> GetDomainRestrictedSigninTokenAsync();
-
-        Task<ObsaDexSignInToken> GetDomainRestrictedSigninTokenAsync(string sessionAuthorizationRestriction);
     }
 
     public enum AccessTokenError

@@ -12,7 +12,7 @@ public abstract class BaseValidationRuleTextBoxBehavior : Behavior<TextBox>
 	public static readonly DependencyProperty ForceValidateOnTextChangedProperty = DependencyProperty.Register(
 		nameof(ForceValidateOnTextChanged),
 		typeof(bool),
-		typeof(MinMaxNumberValidationRuleTextBoxBehavior),
+		typeof(BaseValidationRuleTextBoxBehavior),
 		new PropertyMetadata(true)
 	);
 

@@ -75,10 +75,10 @@ public class WindowResizer : Behavior<Thumb>
         }
 
         // Convert Point to pixel values for MoveWindow
-        top = ScaleUI.ConvertPointToPixelX(top);
+        top = ScaleUI.ConvertPointToPixelY(top);
         left = ScaleUI.ConvertPointToPixelX(left);
         width = ScaleUI.ConvertPointToPixelX(width);
-        height = ScaleUI.ConvertPointToPixelX(height);
+        height = ScaleUI.ConvertPointToPixelY(height);
         window.MoveWindow(left, top, width, height);
     }
 

@@ -440,10 +440,13 @@ namespace SnagitCommonDotNet.Outputs
         {
             List<ObsaDexOutput> outputs = args.Modules.OfType<ObsaDexOutput>().ToList();
 
-            UtilityMethods.CallOnUIThread(() =>
+            if (outputs.Count > 0)
             {
-                new OutputInstalledDialog(outputs.First(), false).ShowDialog(_parentWindowWrapper.Handle);
-            }, true);
+                UtilityMethods.CallOnUIThread(() =>
+                {
+                    new OutputInstalledDialog(outputs.First(), false).ShowDialog(_parentWindowWrapper.Handle);
+                }, true);
+            }
 
             _featureProvider.ModulesAdded -= OnModulesAdded;
         }

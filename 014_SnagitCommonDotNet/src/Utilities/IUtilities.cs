@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Windows.Media;
+using SnagitCommonDotNet.Controls;
 
 namespace SnagitCommonDotNet.Utilities
 {
@@ -54,9 +55,9 @@ namespace SnagitCommonDotNet.Utilities
 
     public interface IFontUtils
     {
-        ObservableCollection<FontFamily> RecentFontFamilies { get; }
+        ObservableMruList<string> RecentFontFamilies { get; }
 
-        IEnumerable<FontFamily> AvailableFontFamilies { get; }
+        ObservableCollection<string> AvailableFontFamilies { get; }
 
         FontFamily CreateFontFamily(string familyName);
 

@@ -9,8 +9,6 @@ namespace ObsaDex.CloudServices.Api.Apis.Presentation
     {
         IUserApi CreateUserApi(IOauth2AccessTokenProvider accessTokenProvider);
         IMediaApi CreateMediaApi(IOauth2AccessTokenProvider accessTokenProvider);
-        IInstanceInformationApi CreateInstanceInformationApi();
-        IGroupApi CreateGroupApi(IOauth2AccessTokenProvider accessTokenProvider);
         IFolderApi CreateFolderApi(IOauth2AccessTokenProvider accessTokenProvider);
     }
 

@@ -1,4 +1,3 @@
-using System.Collections.Generic;
 using System.Threading.Tasks;
 
 namespace ObsaDex.CloudServices.Api.Apis.Profile {
@@ -8,14 +7,6 @@ namespace ObsaDex.CloudServices.Api.Apis.Profile {
 	}
 
 	public interface IProfileApi {
-		Task CreateProfileAsync(UserProfile userProfile);
 		Task<UserProfile> GetProfileAsync(string obsaDexId, string profileName);
-		Task<UserProfile> GetProfileByEmailAsync(string emailAddress, string profileName);
-		Task<Dictionary<string, UserProfile>> GetProfilesAsync(string obsaDexId, IEnumerable<string> profileNames = null, IEnumerable<string> keys = null);
-		Task<Dictionary<string, List<UserProfile>>> GetProfilesByObsaDexIdForMultipleUsersAsync(IEnumerable<string> obsaDexIds, IEnumerable<string> profileNames = null, IEnumerable<string> keys = null);
-		Task<Dictionary<string, List<UserProfile>>> GetProfilesByEmailAddressForMultipleUsersAsync(IEnumerable<string> emailAddresses, IEnumerable<string> profileNames = null, IEnumerable<string> keys = null);
-		Task UpsertProfileAsync(UserProfile userProfile);
-		Task<bool> DeleteProfileAsync(UserProfile userProfile);
-		Task<bool> DeleteProfileAsync(string obsaDexId, string profileName);
 	}
 }

@@ -23,26 +23,14 @@ namespace ObsaDex.CloudServices.Api.Apis.Upload
 
 	public interface IFileMetadataApi
 	{
-		Task<MetadataResponse> GetAsync(string id);
-		Task<List<MetadataResponse>> GetAsync(IEnumerable<string> ids);
-		Task SetAsync(string id, MetadataEntry metadata);
-		Task SetAsync(string id, IEnumerable<MetadataEntry> metadata);
-		Task UpdateFromXmpAsync(string id, string xmpId);
 	}
 
 	public interface IThumbnailApi
 	{
-		Task<IThumbnail> CreateThumbnailAsync(string fileId, ThumbnailRequestInfo thumbnailRequestInfo);
-		Task<IEnumerable<IThumbnail>> CreateThumbnailsAsync(string fileId, IEnumerable<ThumbnailRequestInfo> thumbnailRequests);
-		Task<IEnumerable<IThumbnail>> CreateThumbnailsAsync(ThumbnailRequest thumbnailRequest);
-		Task<IThumbnail> GetThumbnailAsync(string fileId, string folder, string fileName);
 	}
 
 	public interface IThumbnail
 	{
-		string FileId { get; }
-		string FileName { get; }
-		string Folder { get; }
 		string Url { get; }
 		Task<bool> IsReadyAsync(HttpClient httpClient);
 	}

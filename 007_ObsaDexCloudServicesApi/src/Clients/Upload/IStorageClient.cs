@@ -12,7 +12,6 @@ namespace ObsaDex.CloudServices.Api.Clients.Upload {
 
 	public interface IStorageClientFactory {
 		IStorageClient Create(IOauth2AccessTokenProvider accessTokenProvider, StorageClientConfig storageClientConfig);
-		IStorageClient Create(IOauth2AccessTokenProvider accessTokenProvider);
 	}
 
 	public interface IChunkBatch {
