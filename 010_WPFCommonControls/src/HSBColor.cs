@@ -45,20 +45,22 @@ namespace WPFCommonControls
             }
         }
 
-        public static HSBColor FromColor(System.Windows.Media.Color color)
+        public static HSBColor FromColor(System.Windows.Media.Color color) => FromRgb(color.R, color.G, color.B);
+
+        internal static HSBColor FromRgb(int r, int g, int b)
         {
-            int max = Math.Max(color.R, Math.Max(color.G, color.B));
-            int min = Math.Min(color.R, Math.Min(color.G, color.B));
+            int max = Math.Max(r, Math.Max(g, b));
+            int min = Math.Min(r, Math.Min(g, b));
             float delta = max - min;
             float hue = 0;
             if (delta > 0)
             {
-                if (max == color.R)
-                    hue = 60 * ((color.G - color.B) / delta);
-                else if (max == color.G)
-                    hue = 60 * ((color.B - color.R) / delta + 2);
+                if (max == r)
+                    hue = 60 * ((g - b) / delta);
+                else if (max == g)
+                    hue = 60 * ((b - r) / delta + 2);
                 else
-                    hue = 60 * ((color.R - color.G) / delta + 4);
+                    hue = 60 * ((r - g) / delta + 4);
                 if (hue < 0)
                     hue += 360;
             }

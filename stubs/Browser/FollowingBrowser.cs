@@ -16,8 +16,6 @@ namespace StandInBrowser
 
         public string Password { get; set; }
 
-        public Task LastPage { get; private set; } = Task.FromResult(0);
-
         public void OpenNewWindow(Uri requestUrl)
         {
             var page = requestUrl;
@@ -27,7 +25,7 @@ namespace StandInBrowser
             }
 
             Console.WriteLine("browser: " + requestUrl.AbsoluteUri);
-            LastPage = Task.Run(async () =>
+            Task.Run(async () =>
             {
                 using (var response = await Client.GetAsync(page).ConfigureAwait(false))
                 {

@@ -24,7 +24,7 @@ namespace CloudServer
                 ctx.Reply(204);
             });
             s.Route("GET", "/api/v1/keys/{obsaDexId}", ctx => ctx.Reply(404, new { message = "No product key is registered to this account." }));
-            foreach (var page in new[] { "/signin-complete", "/signout", "/signout-complete" })
+            foreach (var page in new[] { "/signin-complete", "/signout" })
                 s.Route("GET", page, ctx => ctx.Reply(200, "<html><body>You can close this window now.</body></html>", "text/html"), anonymous: true);
         }
     }

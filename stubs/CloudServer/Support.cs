@@ -22,7 +22,7 @@ namespace CloudServer
         public class FileSet
         {
             public string Id, ApiKey, AuthToken, EmailTo, Subject;
-            public bool Ended, Notified;
+            public bool Ended;
         }
 
         public static void Register(CloudServer s)
@@ -119,7 +119,6 @@ namespace CloudServer
                             Fail(ctx, 403, "Not allowed");
                             return;
                         }
-                        set.Notified = true;
                         File.WriteAllText(Path.Combine(Directory.CreateDirectory(Path.Combine(s.SupportUploadFolder, set.Id)).FullName, "notification.txt"), $"To: {set.EmailTo}\nSubject: {set.Subject}\n");
                         Ok(ctx);
                         return;

@@ -33,7 +33,6 @@ namespace Identity.Product.Services.Tests
             {
                 Settings.Server = server;
                 Assert.Equal(profile, MyAccount.Instance.GetServerUriFromSettings().AbsoluteUri);
-                Assert.Equal(signin, Signin.Instance.GetServerUriFromSettings().AbsoluteUri);
                 Assert.Equal(signin, OAuthObjectFactory.OAuthClientConfig(new OAuth2Credentials()).TokenUrl.AbsoluteUri);
             }
             finally

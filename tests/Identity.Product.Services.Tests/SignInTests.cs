@@ -115,7 +115,7 @@ namespace Identity.Product.Services.Tests
                 (await client.SendAsync(patch)).EnsureSuccessStatusCode();
             }
 
-            var user = await controller.RefreshUserAsync();
+            var user = await Server().GetUserAsync(controller.Profile);
 
             Assert.Equal("Pat Renamed", user.DisplayName);
             Assert.Equal("http://127.0.0.1:9/pat.png", user.ProfilePictureUrl);

@@ -19,7 +19,7 @@ namespace ObsaDex.MobileConnect.Tests
     {
         private const string AppId = "test-app";
         private readonly HttpConnectServer _server = new HttpConnectServer(AppId, "My PC", 1024) { ListenAddress = IPAddress.Loopback };
-        private readonly HttpClient _client = new HttpClient();
+        private readonly HttpClient _client = new HttpClient { Timeout = TimeSpan.FromSeconds(20) };
         private readonly string _uploadDir = Path.Combine(Path.GetTempPath(), "mc-" + Guid.NewGuid().ToString("N"));
         private readonly int _port;
 
@@ -64,6 +64,7 @@ namespace ObsaDex.MobileConnect.Tests
         private HttpResponseMessage Upload(string rawFileName, byte[] data)
         {
             var content = new ByteArrayContent(data);
+            content.Headers.ContentType = new System.Net.Http.Headers.MediaTypeHeaderValue("application/octet-stream");
             content.Headers.TryAddWithoutValidation("Content-Disposition", "attachment; filename=" + rawFileName);
             return Send(HttpMethod.Post, "v1/files", content);
         }

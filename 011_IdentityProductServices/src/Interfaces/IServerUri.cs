@@ -4,8 +4,6 @@ namespace Identity.Product.Services.Interfaces
 {
     public interface IServerUri
     {
-        Uri GetUri(ServerEnum server);
-
         Uri GetServerUriFromSettings();
     }
 }

@@ -5,12 +5,10 @@ namespace Identity.Product.UI.ViewModel
 {
     public sealed class ProductViewModel : ViewModelBase
     {
-        private readonly IProductAction _callback;
         private string _productName;
 
         public ProductViewModel(IProductAction callback)
         {
-            _callback = callback;
         }
 
         public string ProductName

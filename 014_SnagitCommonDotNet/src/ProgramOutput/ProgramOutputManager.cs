@@ -151,7 +151,7 @@ namespace SnagitCommonDotNet.ProgramOutput
             {
                 ProgramOutputs = _serializer.MigrateAndDeserialize(ProgramFileName) is {} programs 
                     ? new ObservableCollection<ProgramOutputSettings>(programs) 
-                    : new ObservableCollection<ProgramOutputSettings>();
+                    : ProgramOutputs ?? new ObservableCollection<ProgramOutputSettings>();
             }, TimeSpan.FromSeconds(5));
         }
 

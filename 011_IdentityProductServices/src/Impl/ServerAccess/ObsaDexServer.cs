@@ -195,7 +195,7 @@ namespace Identity.Product.Services.Impl.ServerAccess
 		}
 
 		[SuppressMessage("Microsoft.Design", "CA1031:DoNotCatchGeneralExceptionTypes", Justification = "Returning default")]
-		private static JwtAccessToken Convert(ObsaDexAccessToken token)
+		internal static JwtAccessToken Convert(ObsaDexAccessToken token)
 		{
 			if (token == null)
 			{

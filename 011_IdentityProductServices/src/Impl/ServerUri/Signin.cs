@@ -16,7 +16,7 @@ namespace Identity.Product.Services.Impl.ServerUri
             get { return _instance ?? (_instance = new Signin()); }
         }
 
-        public Uri GetUri(ServerEnum server)
+        private Uri GetUri(ServerEnum server)
         {
             return new Uri(_serverMapping[server]);
         }

@@ -11,6 +11,8 @@ namespace SnagitCommonDotNet.Survey.Model
         /// </summary>
         Undefined = 0,
 
+        NotAnswered = Undefined,
+
         /// <summary>
         /// Answer was saved locally, but failed to push to analytics
         /// </summary>

@@ -3,7 +3,7 @@ using System.Windows;
 using System.Windows.Input;
 using WPFCommonControls.AttachedBehaviors;
 using WPFCommonFiles.CustomControls;
-using WPFCommonFiles.DataTypes;
+using WPFCommonControls.MessageDialog;
 using WPFCommonFiles.ViewModel;
 
 namespace WPFCommonFiles.Dialogs

@@ -1,7 +1,7 @@
 using System.Windows;
 using System.Windows.Input;
 using System.Windows.Shell;
-using WPFCommonFiles.DataTypes;
+using WPFCommonControls.MessageDialog;
 using WPFCommonViewModel.Command;
 using WPFCommonViewModel.ViewModel;
 

@@ -1,0 +1,10 @@
+namespace SnagitCommonDotNet.ShareHistory
+{
+    public partial class ShareHistoryWindow
+    {
+        public ShareHistoryWindow()
+        {
+            InitializeComponent();
+        }
+    }
+}

@@ -1,0 +1,14 @@
+namespace SnagitCommonDotNet.Trackerbird
+{
+    public enum TrackerGroup
+    {
+        Outputs,
+        Survey
+    }
+
+    public enum TrackerEvent
+    {
+        OutputUsed,
+        SurveyAnswered
+    }
+}
