@@ -52,6 +52,7 @@ namespace ObsaDex.MobileConnect.Tests
         private HttpResponseMessage Send(HttpMethod method, string path, HttpContent content = null, string key = AppId, int skewSeconds = 0)
         {
             var request = new HttpRequestMessage(method, Url(path)) { Content = content };
+            request.Headers.ConnectionClose = true;
             if (key != null)
             {
                 var ts = (DateTimeOffset.UtcNow.ToUnixTimeSeconds() + skewSeconds).ToString();
@@ -173,7 +174,7 @@ namespace ObsaDex.MobileConnect.Tests
         {
             TransferFaultedEventArgs faulted = null;
             FileCanceledEventArgs canceled = null;
-            _server.TransferStarted += (s, e) => e.FileName = "bad\0name";
+            _server.TransferStarted += (s, e) => e.FileDirectoryPath = string.Empty;
             _server.TransferFaulted += (s, e) => faulted = e;
             _server.FileCanceled += (s, e) => canceled = e;
 

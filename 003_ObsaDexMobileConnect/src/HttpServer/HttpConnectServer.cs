@@ -81,6 +81,8 @@ namespace ObsaDex.MobileConnect.HttpServer
             _port = port;
             string address = string.Format("http://{0}:{1}/solvofen", ListenAddress, _port);
             _selfHostConfiguration = new HttpSelfHostConfiguration(address);
+            if (!IPAddress.Any.Equals(ListenAddress))
+                _selfHostConfiguration.HostNameComparisonMode = HostNameComparisonMode.Exact;
 
             RegisterRouteForController<FileTransferController>("File Transfer API", "v1/files");
             RegisterRouteForController<InfoController>("Information API", "v1/info");

@@ -20,20 +20,20 @@ namespace SnagitCommonDotNet.Outputs.Dialogs
             InitializeComponent();
             if (promptForRestart)
             {
-                WindowTitle.Text = Resources.OutputUpdateWindowTitle;
-                WindowDescription.Text = Resources.OutputUpdateWindowDescription;
+                WindowTitle.Text = SnagitCommonDotNetRes.Resources.OutputUpdateWindowTitle;
+                WindowDescription.Text = SnagitCommonDotNetRes.Resources.OutputUpdateWindowDescription;
                 RestartNowButton.Visibility = Visibility.Visible;
 
-                RestartLaterOkButton.Content = Resources.OutputUpdateRestartLater;
+                RestartLaterOkButton.Content = SnagitCommonDotNetRes.Resources.OutputUpdateRestartLater;
                 RestartNowButton.IsDefault = true;
                 RestartLaterOkButton.IsCancel = true;
             }
             else
             {
-                WindowTitle.Text = Resources.OutputInstalledWindowTitle;
+                WindowTitle.Text = SnagitCommonDotNetRes.Resources.OutputInstalledWindowTitle;
                 RestartNowButton.Visibility = Visibility.Collapsed;
 
-                RestartLaterOkButton.Content = Resources.Ok;
+                RestartLaterOkButton.Content = SnagitCommonDotNetRes.Resources.Ok;
                 RestartLaterOkButton.IsDefault = true;
                 RestartLaterOkButton.IsCancel = true;
             }

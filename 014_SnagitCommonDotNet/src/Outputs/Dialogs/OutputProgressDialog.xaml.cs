@@ -20,8 +20,8 @@ namespace SnagitCommonDotNet.Outputs.Dialogs
             InitializeComponent();
 
             _canCancel = canCancel;
-            WindowTitle.Text = string.Format(Resources.OutputProgressBarTitle, outputName);
-            ProgressBarBody.Text = string.Format(Resources.OutputProgressBarBody, outputName);
+            WindowTitle.Text = string.Format(SnagitCommonDotNetRes.Resources.OutputProgressBarTitle, outputName);
+            ProgressBarBody.Text = string.Format(SnagitCommonDotNetRes.Resources.OutputProgressBarBody, outputName);
             _cancelAction = cancelAction;
             CancelButton.Visibility = canCancel ? Visibility.Visible : Visibility.Collapsed;
             ProgressBarControl.IsIndeterminate = !isDeterminate;

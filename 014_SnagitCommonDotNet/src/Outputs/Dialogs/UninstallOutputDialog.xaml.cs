@@ -18,7 +18,7 @@ namespace SnagitCommonDotNet.Outputs.Dialogs
         public UninstallOutputDialog(string outputName)
         {
             InitializeComponent();
-            AreYouSureTextBlock.Text = string.Format(Resources.OptionsOutputsUninstallPrompt, outputName);
+            AreYouSureTextBlock.Text = string.Format(SnagitCommonDotNetRes.Resources.OptionsOutputsUninstallPrompt, outputName);
         }
         #endregion Public Constructors
 
