@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.Resources;
 
 namespace CommonManagedRes
@@ -7,14 +6,12 @@ namespace CommonManagedRes
     {
         private static ResourceManager _resourceManager;
 
-        public static ResourceManager ResourceManager =>
+        private static ResourceManager ResourceManager =>
             _resourceManager ?? (_resourceManager = new ResourceManager("CommonManagedRes.RecorderUI", typeof(RecorderUI).Assembly));
 
-        public static CultureInfo Culture { get; set; }
-
-        public static string MicrophoneOff => ResourceManager.GetString("MicrophoneOff", Culture);
-        public static string MicrophoneOn => ResourceManager.GetString("MicrophoneOn", Culture);
-        public static string WebcamOff => ResourceManager.GetString("WebcamOff", Culture);
-        public static string WebcamOn => ResourceManager.GetString("WebcamOn", Culture);
+        public static string MicrophoneOff => ResourceManager.GetString("MicrophoneOff");
+        public static string MicrophoneOn => ResourceManager.GetString("MicrophoneOn");
+        public static string WebcamOff => ResourceManager.GetString("WebcamOff");
+        public static string WebcamOn => ResourceManager.GetString("WebcamOn");
     }
 }

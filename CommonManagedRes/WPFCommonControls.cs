@@ -1,4 +1,3 @@
-using System.Globalization;
 using System.Resources;
 
 namespace CommonManagedRes
@@ -7,17 +6,15 @@ namespace CommonManagedRes
     {
         private static ResourceManager _resourceManager;
 
-        public static ResourceManager ResourceManager =>
+        private static ResourceManager ResourceManager =>
             _resourceManager ?? (_resourceManager = new ResourceManager("CommonManagedRes.WPFCommonControls", typeof(WPFCommonControls).Assembly));
 
-        public static CultureInfo Culture { get; set; }
-
-        public static string CrossPlatformFileSafeValidationRuleWarning => ResourceManager.GetString("CrossPlatformFileSafeValidationRuleWarning", Culture);
-        public static string HexColorAlphaValidationRuleText => ResourceManager.GetString("HexColorAlphaValidationRuleText", Culture);
-        public static string HexColorValidationRuleText => ResourceManager.GetString("HexColorValidationRuleText", Culture);
-        public static string KeyValidationRuleText => ResourceManager.GetString("KeyValidationRuleText", Culture);
-        public static string MinMaxValidationRuleText => ResourceManager.GetString("MinMaxValidationRuleText", Culture);
-        public static string MinValidationRuleText => ResourceManager.GetString("MinValidationRuleText", Culture);
-        public static string MaxValidationRuleText => ResourceManager.GetString("MaxValidationRuleText", Culture);
+        public static string CrossPlatformFileSafeValidationRuleWarning => ResourceManager.GetString("CrossPlatformFileSafeValidationRuleWarning");
+        public static string HexColorAlphaValidationRuleText => ResourceManager.GetString("HexColorAlphaValidationRuleText");
+        public static string HexColorValidationRuleText => ResourceManager.GetString("HexColorValidationRuleText");
+        public static string KeyValidationRuleText => ResourceManager.GetString("KeyValidationRuleText");
+        public static string MinMaxValidationRuleText => ResourceManager.GetString("MinMaxValidationRuleText");
+        public static string MinValidationRuleText => ResourceManager.GetString("MinValidationRuleText");
+        public static string MaxValidationRuleText => ResourceManager.GetString("MaxValidationRuleText");
     }
 }

@@ -17,9 +17,6 @@ namespace Microsoft.Xaml.Behaviors
     {
         public TypeConstraintAttribute(Type constraint)
         {
-            Constraint = constraint;
         }
-
-        public Type Constraint { get; }
     }
 }

@@ -42,13 +42,14 @@ namespace RecorderUI.Behaviors
         {
             try
             {
-                var evenText = EvenNumberText.MakeEven(AssociatedObject.Text);
-                if (evenText == null)
+                var intValue = (int)Convert.ToDouble(AssociatedObject.Text);
+                var evenValue = intValue + intValue % 2;
+                if (evenValue == intValue)
                 {
                     return;
                 }
 
-                AssociatedObject.Text = evenText;
+                AssociatedObject.Text = evenValue.ToString();
                 AssociatedObject.GetBindingExpression(TextBox.TextProperty)?.UpdateSource();
                 AssociatedObject.SelectAll();
             }

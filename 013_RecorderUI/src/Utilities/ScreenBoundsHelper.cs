@@ -14,7 +14,7 @@ namespace RecorderUI.Utilities
         /// <summary>
         /// The smallest side, in native resolution pixels, that capture devices scaling the video accept.
         /// </summary>
-        public const double MinimumScaledDimension = 128;
+        private const double MinimumScaledDimension = 128;
 
         private readonly IScreenRectanglesRetriever _screens;
 

@@ -148,7 +148,7 @@ namespace SnagitCommonDotNet.About
             if (licenseType == LicenseType.LicenseAcademic)
             {
                 OrganizationDisplay = _controller.GetOrganizationString();
-                uri = new Uri("pack://application:,,,/SnagitCommonDotNetRes;component/Images/SnagItAboutLogo_academic.png");
+                uri = new Uri("pack://application:,,,/SnagitCommonDotNet;component/Images/SnagItAboutLogo_academic.png");
             }
             else
             {
@@ -175,14 +175,14 @@ namespace SnagitCommonDotNet.About
                     LicenseInfo += " (SOA)";
                 }
 
-                uri = new Uri("pack://application:,,,/SnagitCommonDotNetRes;component/Images/SnagItAboutLogo.png");
+                uri = new Uri("pack://application:,,,/SnagitCommonDotNet;component/Images/SnagItAboutLogo.png");
             }
 
             // Checked after both licence branches, so this logo overrides both the academic and
             // the standard one.
             if (_controller.IsDranetroMode())
             {
-                uri = new Uri("pack://application:,,,/SnagitCommonDotNetRes;component/Images/SnagItAboutLogo_Dranetro.png");
+                uri = new Uri("pack://application:,,,/SnagitCommonDotNet;component/Images/SnagItAboutLogo_Dranetro.png");
             }
 
             // The image's source must be set between BeginInit and EndInit. The pack URI points
@@ -199,7 +199,7 @@ namespace SnagitCommonDotNet.About
             var largeIconBitmapImage = new BitmapImage();
             largeIconBitmapImage.BeginInit();
             largeIconBitmapImage.UriSource =
-                new Uri("pack://application:,,,/SnagitCommonDotNetRes;component/Images/Snagit_About.png");
+                new Uri("pack://application:,,,/SnagitCommonDotNet;component/Images/Snagit_About.png");
             largeIconBitmapImage.EndInit();
 
             LargeIconSource = largeIconBitmapImage;
@@ -207,7 +207,7 @@ namespace SnagitCommonDotNet.About
             var abbyyCreditBitmapImage = new BitmapImage();
             abbyyCreditBitmapImage.BeginInit();
             abbyyCreditBitmapImage.UriSource =
-                new Uri("pack://application:,,,/SnagitCommonDotNetRes;component/Images/AbbyyCreditImage.png");
+                new Uri("pack://application:,,,/SnagitCommonDotNet;component/Images/AbbyyCreditImage.png");
             abbyyCreditBitmapImage.EndInit();
 
             AbbyyCreditSource = abbyyCreditBitmapImage;

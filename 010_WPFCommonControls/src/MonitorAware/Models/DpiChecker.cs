@@ -67,7 +67,7 @@ namespace MonitorAware.Models
             return new ScaleTransform(scale.X, scale.Y);
         }
 
-        private static Dpi? GetDpiFromScreenPoint(Point pointInPixels)
+        public static Dpi? GetDpiFromScreenPoint(Point pointInPixels)
         {
             var monitor = User32.MonitorFromPoint(new POINT((int)pointInPixels.X, (int)pointInPixels.Y), MonitorOptions.MONITOR_DEFAULTTOPRIMARY);
             uint dpiX = 0, dpiY = 0;
@@ -76,7 +76,7 @@ namespace MonitorAware.Models
             return null;
         }
 
-        private static Dpi GetSystemDpi()
+        public static Dpi GetSystemDpi()
         {
             var hWnd = User32.GetDesktopWindow();
             var hDC = User32.GetDC(hWnd);

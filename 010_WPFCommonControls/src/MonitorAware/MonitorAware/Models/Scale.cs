@@ -19,10 +19,6 @@ namespace MonitorAware.MonitorAware.Models
 
         public double Y { get; }
 
-        public static Scale GetScale(DependencyObject element) => (Scale)element.GetValue(ScaleProperty);
-
-        public static void SetScale(DependencyObject element, Scale value) => element.SetValue(ScaleProperty, value);
-
         public bool Equals(Scale other) => !(other is null) && X.Equals(other.X) && Y.Equals(other.Y);
 
         public override bool Equals(object obj) => Equals(obj as Scale);
