@@ -107,5 +107,11 @@ namespace ObsaDex.Win32
 
 		[DllImport("user32.dll")]
 		public static extern bool SetWindowPos(IntPtr hWnd, IntPtr hWndInsertAfter, int x, int y, int cx, int cy, SetWindowPosFlags uFlags);
+
+		[DllImport("user32.dll", CharSet = CharSet.Unicode)]
+		public static extern int GetKeyNameTextW(uint lParam, StringBuilder lpString, int cchSize);
+
+		[DllImport("user32.dll")]
+		public static extern uint MapVirtualKeyW(uint uCode, uint uMapType);
 	}
 }

@@ -12,17 +12,9 @@ namespace WPFCommonControls
         Bottom,
         BottomRight,
         Indeterminate,
-        None,
-        Any,
         NorthWest = TopLeft,
-        North = Top,
-        NorthEast = TopRight,
-        West = Left,
         MiddleLeft = Left,
         MiddleRight = Right,
-        East = Right,
-        SouthWest = BottomLeft,
-        South = Bottom,
         SouthEast = BottomRight
     }
 }

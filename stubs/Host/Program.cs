@@ -15,6 +15,22 @@ namespace Host
             { "identity-signout", IdentitySignOut },
             { "updatecheck", UpdateCheck },
             { "updateinstall", UpdateInstall },
+            { "registry", RegistryCommand },
+            { "output-install", OutputInstallerCommand },
+            { "output-load", OutputInstallerCommand },
+            { "output-pending", OutputInstallerCommand },
+            { "output-defaults", OutputInstallerCommand },
+            { "output-uninstall", OutputInstallerCommand },
+            { "output-uninstall-all", OutputInstallerCommand },
+            { "output-permissions-error", OutputInstallerCommand },
+            { "outputs", OutputsCommand },
+            { "sharing-state", SharingStateCommand },
+            { "signin-context", SignInContextCommand },
+            { "dynres-download", DynamicResourcesCommand },
+            { "sharehistory-refresh", ShareHistoryCommand },
+            { "featureswitch", FeatureSwitchCommand },
+            { "windowutil", WindowUtilCommand },
+            { "ui", UiCommand },
         };
 
         private static int Main(string[] args)

@@ -30,20 +30,23 @@ namespace Host.Tests
         }
 
         [Fact]
-        public void Registry_ValuesSetByTheHostAreReadBackAndTheKeyThenExists()
+        public void Registry_ValuesSetByTheHostAreReadBackOnceTheInstallerMadeTheKey()
         {
             Registry.CurrentUser.DeleteSubKeyTree(@"Software\ObsaDex\SnagIt\21", false);
             var registry = CommonHost.Start().Get<IRegistryConfig>();
             Assert.False(registry.KeyExists(RegistryKeyPath.SnagitVersion, RegistryKeyRoot.HKCU));
             Assert.Equal(253, registry.GetValue(IntItem.QuickStylesHeight));
+            Registry.CurrentUser.CreateSubKey(@"Software\ObsaDex\SnagIt\21").Dispose();
 
             registry.SetValue(IntItem.QuickStylesHeight, 300);
             registry.SetValue(BoolItem.DefaultOutputsInstalled, true);
+            registry.SetValue(StringItem.RevulyticsURL, "http://127.0.0.1/");
             registry.SetValue(IntItem.CaptureCount, 5);
 
             Assert.True(registry.KeyExists(RegistryKeyPath.SnagitVersion, RegistryKeyRoot.HKCU));
             Assert.Equal(300, registry.GetValue(IntItem.QuickStylesHeight));
             Assert.True(registry.GetValue(BoolItem.DefaultOutputsInstalled));
+            Assert.Equal("http://127.0.0.1/", registry.GetValue(StringItem.RevulyticsURL));
             Assert.Equal(0, registry.GetValue(IntItem.CaptureCount));
         }
 

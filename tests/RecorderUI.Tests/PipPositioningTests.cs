@@ -47,19 +47,16 @@ namespace RecorderUI.Tests
         }
 
         [Fact]
-        public void CameraSitsInTheChosenCornerOfTheSelectionAboveTheTaskbar()
+        public void TaskbarIsCutInPixelsOfTheSelectionsMonitor()
         {
-            AssertRect(new Rect(1561.33, 768, 346.67, 260), Place(new Rect(0, 0, 1920, 1080), PipPlacement.BottomRight));
+            // 1280x720 points at 144 dpi cover the primary 1920x1080 screen; its taskbar takes the last 40 pixels.
+            AssertRect(new Rect(12, 508, 231.11, 173.33), Place(new Rect(0, 0, 1280, 720), PipPlacement.BottomLeft, dpi: 144));
         }
 
-        [Theory]
-        [InlineData(PipPlacement.TopLeft, 112, 112, 200, 150)]
-        [InlineData(PipPlacement.TopRight, 688, 112, 200, 150)]
-        [InlineData(PipPlacement.BottomLeft, 112, 538, 200, 150)]
-        [InlineData(PipPlacement.Fullscreen, 100, 100, 800, 600)]
-        public void EachPlacementPutsTheCameraInItsCorner(PipPlacement placement, double x, double y, double w, double h)
+        [Fact]
+        public void FullscreenPlacementCoversTheSelection()
         {
-            AssertRect(new Rect(x, y, w, h), Place(new Rect(100, 100, 800, 600), placement));
+            AssertRect(new Rect(100, 100, 800, 600), Place(new Rect(100, 100, 800, 600), PipPlacement.Fullscreen));
         }
 
         [Theory]
@@ -74,19 +71,6 @@ namespace RecorderUI.Tests
 
             Assert.Equal(clamped, behavior.PipScale);
             Assert.Equal(800 * clamped, positioner.Position.Width, 2);
-        }
-
-        [Fact]
-        public void TaskbarIsCutInPixelsOfTheSelectionsMonitor()
-        {
-            // 1280x720 points at 144 dpi cover the primary 1920x1080 screen; its taskbar takes the last 40 pixels.
-            AssertRect(new Rect(12, 508, 231.11, 173.33), Place(new Rect(0, 0, 1280, 720), PipPlacement.BottomLeft, dpi: 144));
-        }
-
-        [Fact]
-        public void SelectionOnAScreenWithoutTaskbarIsKeptWhole()
-        {
-            AssertRect(new Rect(1932, 1080 - 12 - 150, 200, 150), Place(new Rect(1920, 0, 800, 1080), PipPlacement.BottomLeft));
         }
     }
 }

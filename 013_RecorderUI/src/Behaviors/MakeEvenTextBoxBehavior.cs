@@ -42,14 +42,13 @@ namespace RecorderUI.Behaviors
         {
             try
             {
-                var intValue = (int)Convert.ToDouble(AssociatedObject.Text);
-                var evenValue = intValue + intValue % 2;
-                if (evenValue == intValue)
+                var evenText = EvenNumberText.MakeEven(AssociatedObject.Text);
+                if (evenText == null)
                 {
                     return;
                 }
 
-                AssociatedObject.Text = evenValue.ToString();
+                AssociatedObject.Text = evenText;
                 AssociatedObject.GetBindingExpression(TextBox.TextProperty)?.UpdateSource();
                 AssociatedObject.SelectAll();
             }

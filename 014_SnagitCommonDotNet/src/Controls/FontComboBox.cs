@@ -84,7 +84,7 @@ namespace SnagitCommonDotNet.Controls
             {
                 Source = _fontUtils?.RecentFontFamilies
             };
-            recent.SetBinding(CollectionContainer.CollectionProperty, recentBinding);
+            BindingOperations.SetBinding(recent, CollectionContainer.CollectionProperty, recentBinding);
 
             ComboBoxItem allFontsHeader = new ComboBoxItem
             {
@@ -96,7 +96,7 @@ namespace SnagitCommonDotNet.Controls
             {
                 Source = _fontUtils?.AvailableFontFamilies
             };
-            fonts.SetBinding(CollectionContainer.CollectionProperty, fontsBinding);
+            BindingOperations.SetBinding(fonts, CollectionContainer.CollectionProperty, fontsBinding);
 
             ItemsSource = new CompositeCollection
             {

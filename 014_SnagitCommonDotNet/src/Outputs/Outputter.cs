@@ -19,7 +19,7 @@ using ObsaDex.Win32;
 
 namespace SnagitCommonDotNet.Outputs
 {
-    public class Outputter : IOutputter, IOutputListener, IDisposable
+    public class Outputter : IOutputter, IOutputterInterop, IOutputListener, IDisposable
     {
         private readonly IOutputController _controller;
         private readonly SharingStateViewModel _sharingState;
@@ -196,6 +196,12 @@ namespace SnagitCommonDotNet.Outputs
                     _messageBoxFactory.ShowContextualMessageBox(ContextualMessageBoxType.PluginOutputError, result.Message);
                 }
             }
+        }
+
+        public void OutputAsync(string id, DocumentInfo docInfo)
+        {
+            var output = ObsaDex.DependencyInjection.Dependency.DependencyContainer.Resolve<Resolver.IThreadSafeFeatureProvider>().GetModules<ObsaDexOutput>().FirstOrDefault(x => x.Id == id);
+            _ = OutputAsync(output, docInfo);
         }
 
         public void ForceCleanupAfterOutput()

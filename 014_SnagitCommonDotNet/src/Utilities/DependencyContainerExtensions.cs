@@ -20,7 +20,7 @@ namespace SnagitCommonDotNet.Utilities
         {
             var adapter = container as SnagitDependencyContainerAdapter;
             return container is SnagitDependencyContainerAdapter 
-                ? adapter.UnityContainer.RegisterType<TFrom, TTo>(lifetimeManager, injectionMembers)
+                ? adapter.UnityContainer.RegisterType<TFrom, TTo>((ITypeLifetimeManager)lifetimeManager, injectionMembers)
                 : null;
         }
 
@@ -31,7 +31,7 @@ namespace SnagitCommonDotNet.Utilities
 
             var adapter = container as SnagitDependencyContainerAdapter;
             return container is SnagitDependencyContainerAdapter 
-                ? adapter.UnityContainer.RegisterType<T>(lifetimeManager, injectionMembers)
+                ? adapter.UnityContainer.RegisterType<T>((ITypeLifetimeManager)lifetimeManager, injectionMembers)
                 : null;
         }
 
@@ -39,7 +39,7 @@ namespace SnagitCommonDotNet.Utilities
         {
             var adapter = container as SnagitDependencyContainerAdapter;
             return container is SnagitDependencyContainerAdapter 
-                ? adapter.UnityContainer.RegisterType(from, to, lifetimeManager, injectionMembers)
+                ? adapter.UnityContainer.RegisterType(from, to, (ITypeLifetimeManager)lifetimeManager, injectionMembers)
                 : null;
         }
     }

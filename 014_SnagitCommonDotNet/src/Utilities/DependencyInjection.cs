@@ -51,7 +51,9 @@ namespace SnagitCommonDotNet.Utilities
             container.RegisterType<IFeatureResolver, FeatureResolver>(new ContainerControlledLifetimeManager());
             container.RegisterType<IOutputUpdater, OutputUpdater>();
             container.RegisterType<IOutputDownloader, OutputDownloader>();
-            container.RegisterType<IOutputter, Outputter>(new ContainerControlledLifetimeManager());
+            container.RegisterType<Outputter>(new ContainerControlledLifetimeManager());
+            container.RegisterType<IOutputter, Outputter>();
+            container.RegisterType<IOutputterInterop, Outputter>();
             container.RegisterType<ParentWindowWrapper>(new ContainerControlledLifetimeManager());
             container.RegisterType<IParentWindowWrapper, ParentWindowWrapper>();
             container.RegisterType<IParentWindowWrapperInterop, ParentWindowWrapper>();
@@ -68,6 +70,7 @@ namespace SnagitCommonDotNet.Utilities
             container.RegisterType<SharingStateViewModel>(new ContainerControlledLifetimeManager());
             container.RegisterType<ISharingStateInterop, SharingStateViewModel>();
             container.RegisterInstance<Registry.IRegistryConfig>(new Registry.RegistryConfigImpl());
+            container.RegisterType<CyroTro.IServerEnvironmentManager, CyroTro.ServerEnvironmentManager>();
             container.RegisterType<FeatureSwitch.IFeatureSwitch, FeatureSwitch.FeatureSwitchManager>();
             container.RegisterType<DotNetToaster>(new ContainerControlledLifetimeManager());
             container.RegisterType<IToaster, DotNetToaster>();

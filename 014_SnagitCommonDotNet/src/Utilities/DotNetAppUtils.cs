@@ -70,7 +70,7 @@ namespace SnagitCommonDotNet.Utilities
         // UI Thread calls to get My Colors from DeserializeFromFile() and serialize my colors to file when modified in this process.
         public void InitializeColorPicker(ColorPickerMode defaultMode)
         {
-            WPFCommonControls.ColorPicker.SetDefaultMode(defaultMode);
+            WPFCommonControls.ColorPicker.SetDefaultMode((WPFCommonControls.ColorPicker.PickerMode)defaultMode);
             WPFCommonControls.ColorPicker.MyColorsSwatchesChanged += SerializeColorPickerMyColorsAndNotify;
             ReloadColorPickerMyColors();
         }

@@ -83,7 +83,7 @@ namespace SnagitCommonDotNet.Utilities
 
         public object Resolve(Type t, string name)
         {
-            return UnityContainer.Resolve(t, name);
+            return ((IUnityContainer)UnityContainer).Resolve(t, name);
         }
 
         public IEnumerable<object> ResolveAll(Type t)
