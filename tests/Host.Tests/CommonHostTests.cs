@@ -30,13 +30,12 @@ namespace Host.Tests
         }
 
         [Fact]
-        public void Registry_ValuesSetByTheHostAreReadBackOnceTheInstallerMadeTheKey()
+        public void Registry_ValuesSetByTheHostCreateTheKeyAndAreReadBack()
         {
             Registry.CurrentUser.DeleteSubKeyTree(@"Software\ObsaDex\SnagIt\21", false);
             var registry = CommonHost.Start().Get<IRegistryConfig>();
             Assert.False(registry.KeyExists(RegistryKeyPath.SnagitVersion, RegistryKeyRoot.HKCU));
             Assert.Equal(253, registry.GetValue(IntItem.QuickStylesHeight));
-            Registry.CurrentUser.CreateSubKey(@"Software\ObsaDex\SnagIt\21").Dispose();
 
             registry.SetValue(IntItem.QuickStylesHeight, 300);
             registry.SetValue(BoolItem.DefaultOutputsInstalled, true);

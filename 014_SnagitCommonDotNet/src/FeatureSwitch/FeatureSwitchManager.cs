@@ -14,7 +14,7 @@ namespace SnagitCommonDotNet.FeatureSwitch
         /// <returns>The instance.</returns>
         public static FeatureSwitchManager Instance()
         {
-            return _instance;
+            return _instance ?? ObsaDex.DependencyInjection.Dependency.DependencyContainer?.Resolve<IFeatureSwitch>() as FeatureSwitchManager;
         }
 
         /// <summary>

@@ -102,7 +102,7 @@ namespace SnagitCommonDotNet.IdentityIntegration
 				surveys = GetSurveyLoader().LoadSurveys(SurveysJsonFile, isTrialMode);
 
 			var surveyPersistence = GetSurveyPersistence();
-			return surveys == null || surveys.All(x => !surveyPersistence.IsQuestionAnswered(x.Id) && !surveyPersistence.IsQuestionSkipped(x.Id));
+			return surveys != null && surveys.All(x => !surveyPersistence.IsQuestionAnswered(x.Id) && !surveyPersistence.IsQuestionSkipped(x.Id));
 		}
 
 		private void OnParentWindowBeforeClosing()

@@ -14,10 +14,8 @@ namespace SnagitCommonDotNet.Registry
         public void SetValue(RegistryHive hive, RegistryView view, string path, string name, object value,
             RegistryValueKind kind)
         {
-            // wrtiable set using third, optional argument of OpenSubKey
-            // more info: http://msdn.microsoft.com/en-us/library/31syfc99(v=vs.110).aspx
             var baseKey = RegistryKey.OpenBaseKey(hive, view);
-            RegistryKey subKey = baseKey.OpenSubKey(path, true);
+            RegistryKey subKey = baseKey.CreateSubKey(path);
             subKey?.SetValue(name, value, kind);
         }
 

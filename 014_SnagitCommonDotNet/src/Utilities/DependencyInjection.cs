@@ -57,6 +57,7 @@ namespace SnagitCommonDotNet.Utilities
             container.RegisterType<ParentWindowWrapper>(new ContainerControlledLifetimeManager());
             container.RegisterType<IParentWindowWrapper, ParentWindowWrapper>();
             container.RegisterType<IParentWindowWrapperInterop, ParentWindowWrapper>();
+            container.RegisterType<CyroTro.IServerEnvironmentManager, CyroTro.ServerEnvironmentManager>();
             container.RegisterType<PluginContext>(new ContainerControlledLifetimeManager());
             container.RegisterType<IPluginContext, PluginContext>();
             container.RegisterType<SignInContext>(new ContainerControlledLifetimeManager());
