@@ -1,14 +1,12 @@
 namespace SnagitCommonDotNet.Trackerbird
 {
+    /// <summary>Event groups the host's usage tracker knows; the values come from the host.</summary>
     public enum TrackerGroup
     {
-        Outputs,
-        Survey
     }
 
+    /// <summary>Events the host's usage tracker knows; the values come from the host.</summary>
     public enum TrackerEvent
     {
-        OutputUsed,
-        SurveyAnswered
     }
 }
