@@ -8,9 +8,6 @@ namespace ObsaDex.ExtensibilityFramework
     {
         public FeatureMetadataAttribute(string architectureVersion)
         {
-            ArchitectureVersion = architectureVersion;
         }
-
-        public string ArchitectureVersion { get; }
     }
 }

@@ -7,9 +7,6 @@ namespace ObsaDex.DependencyInjection.Attributes
     {
         public DependencyAttribute(Type type)
         {
-            Type = type;
         }
-
-        public Type Type { get; }
     }
 }

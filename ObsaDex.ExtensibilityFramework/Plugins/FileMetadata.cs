@@ -8,7 +8,6 @@ namespace ObsaDex.ExtensibilityFramework.Plugins
     public enum FileFormatType
     {
         Image,
-        AnimatedImage,
         Video
     }
 
@@ -57,8 +56,6 @@ namespace ObsaDex.ExtensibilityFramework.Plugins
             {
                 case FileFormat.Mp4:
                     return type == FileFormatType.Video;
-                case FileFormat.Gif:
-                    return type == FileFormatType.Image || type == FileFormatType.AnimatedImage;
                 default:
                     return type == FileFormatType.Image;
             }
@@ -70,13 +67,10 @@ namespace ObsaDex.ExtensibilityFramework.Plugins
         public FileMetadata(string filePath, double fileSize, FileFormat format)
         {
             FilePath = filePath;
-            FileSize = fileSize;
             Format = format;
         }
 
         public string FilePath { get; }
-
-        public double FileSize { get; }
 
         public FileFormat Format { get; }
     }
@@ -86,10 +80,7 @@ namespace ObsaDex.ExtensibilityFramework.Plugins
         public ImageMetadata(string filePath, double fileSize, Size dimensions, FileFormat format)
             : base(filePath, fileSize, format)
         {
-            Dimensions = dimensions;
         }
-
-        public Size Dimensions { get; }
     }
 
     public class AnimatedGifMetadata : ImageMetadata
@@ -105,12 +96,6 @@ namespace ObsaDex.ExtensibilityFramework.Plugins
         public VideoMetadata(string filePath, TimeSpan duration, double fileSize, Size dimensions, FileFormat format)
             : base(filePath, fileSize, format)
         {
-            Duration = duration;
-            Dimensions = dimensions;
         }
-
-        public TimeSpan Duration { get; }
-
-        public Size Dimensions { get; }
     }
 }

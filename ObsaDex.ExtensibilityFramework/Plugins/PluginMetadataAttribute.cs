@@ -12,11 +12,8 @@ namespace ObsaDex.ExtensibilityFramework.Plugins
             : base(typeof(IFeature))
         {
             Id = id;
-            this.CompatibleProductVersion = CompatibleProductVersion;
         }
 
         public string Id { get; }
-
-        public string CompatibleProductVersion { get; }
     }
 }

@@ -1,12 +1,14 @@
 // Stand-in for the native host's side of the common library (014): it starts 014 as the host does
 // (DependencyInjection.Initialize, then its own controllers), and each command makes the calls the
-// host's interop layer makes on 014's I*Interop objects. Cloud base URL: OBSADEX_CLOUD_URL; output
-// manifest URL: OBSADEX_OUTPUT_MANIFEST_URL (default <cloud>/outputs/manifest.xml).
+// host's interop layer makes on 014's I*Interop objects. Cloud base URL (redirects, asset service for the
+// dynamic resources): OBSADEX_CLOUD_URL; output manifest URL: OBSADEX_OUTPUT_MANIFEST_URL (default <cloud>/outputs/manifest.xml).
 using System;
 using System.Globalization;
+using System.Net.Http;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using SnagitCommonDotNet;
+using ObsaDex.CloudServices.Api.Clients.AssetService;
 using ObsaDex.DependencyInjection;
 using SnagitCommonDotNet.DynamicResources;
 using SnagitCommonDotNet.FeatureSwitch;
@@ -62,6 +64,7 @@ namespace Host
             c.RegisterInstance<ICrashInNativeController>(new HostCrashControllers());
             c.RegisterInstance<ICrashInInteropController>(new HostCrashControllers());
             c.RegisterType<IDotNetAppUtils, HostDotNetAppUtils>();
+            c.RegisterInstance<IAssetClient>(new AssetClient(new AssetConfig(cloud.ToString()), new HttpClient(), false));
             return host;
         }
 
@@ -179,13 +182,27 @@ namespace Host
             return 0;
         }
 
-        // dynres-download [resourceId]: downloads the resources, then looks one up.
-        private static int DynamicResourcesCommand(string[] args)
+        // dynres-download: downloads the strings as the host does at start and waits (up to 30 s) for the local copy;
+        // dynres-get <resourceId>: looks one up in the local copy, as the next start does.
+        internal static int DynamicResourcesCommand(string[] args)
         {
-            var resources = CommonHost.Start().Get<IDynamicResourcesWrapper>();
+            var host = CommonHost.Start();
+            var resources = host.Get<IDynamicResourcesWrapper>();
+            if (args[0] == "dynres-get")
+            {
+                Console.WriteLine(resources.GetResource(Arg(args, 1), "(none)"));
+                return 0;
+            }
+            var repository = host.Get<global::DynamicResources.IResourceRepository>();
+            var before = repository.ReadResources()?.Timestamp;
             resources.DownloadResources();
-            if (args.Length > 1) Console.WriteLine(resources.GetResource(args[1], "(none)"));
-            return 0;
+            for (var i = 0; i < 300 && repository.ReadResources()?.Timestamp == before; i++)
+            {
+                Thread.Sleep(100);
+            }
+            var after = repository.ReadResources()?.Timestamp;
+            Console.WriteLine(after == before ? "no new resources" : "resources of " + after);
+            return after == before ? 1 : 0;
         }
 
         private static int ShareHistoryCommand(string[] args)

@@ -1,3 +1,4 @@
+// Stand-in for the host program's use of the mobile-connect server (003): the mobileconnect command.
 using System;
 using System.Globalization;
 using System.Net;

@@ -27,6 +27,7 @@ namespace Host
             { "sharing-state", SharingStateCommand },
             { "signin-context", SignInContextCommand },
             { "dynres-download", DynamicResourcesCommand },
+            { "dynres-get", DynamicResourcesCommand },
             { "sharehistory-refresh", ShareHistoryCommand },
             { "featureswitch", FeatureSwitchCommand },
             { "windowutil", WindowUtilCommand },

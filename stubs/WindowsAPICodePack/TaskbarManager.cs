@@ -9,9 +9,7 @@ namespace Microsoft.WindowsAPICodePack.Taskbar
     {
         NoProgress = 0,
         Indeterminate = 1,
-        Normal = 2,
-        Error = 4,
-        Paused = 8
+        Normal = 2
     }
 
     public class TaskbarManager

@@ -1,5 +1,13 @@
 using System;
+using System.Collections.Generic;
+using System.Globalization;
 using System.IO;
+using System.Net;
+using System.Net.Http;
+using System.Net.Sockets;
+using DynamicResources;
+using Newtonsoft.Json;
+using ObsaDex.CloudServices.Api.Clients.AssetService;
 using Microsoft.Win32;
 using ObsaDex.ExtensibilityFramework.Plugins;
 using SnagitCommonDotNet.FeatureSwitch;
@@ -98,6 +106,47 @@ namespace Host.Tests
             context.OnTrialWelcomeComplete(true);
 
             Assert.False(context.IsSurveyInProgress());
+        }
+
+        [Fact]
+        public void DynamicResources_DownloadedFromTheCloudAreServedOnTheNextStart()
+        {
+            var probe = new TcpListener(IPAddress.Loopback, 0);
+            probe.Start();
+            var port = ((IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            using (var server = new CloudServer.CloudServer(port))
+            using (var http = new HttpClient())
+            {
+                server.AddClient("publisher", "s3cret");
+                server.Start();
+                var publisher = new AssetClient(new AssetConfig(server.BaseUrl + "/", "publisher", "s3cret", null, server.BaseUrl, "solvofen.asset.modify"), http);
+                publisher.CreateCollectionAsync("resources_snagit_win", "Resources", "Strings").Wait();
+                var strings = new ResourceCollection
+                {
+                    Timestamp = new DateTime(2026, 5, 1),
+                    Resources = new List<Resource> { new Resource { ResourceId = "greeting", DefaultCulture = new CultureInfo("en-US"), Translations = { ["en-US"] = "Hello" } } },
+                };
+                publisher.CreateAssetAsync("resources_snagit_win", "21.0", DateTime.Today, DateTime.Today.AddDays(30), JsonConvert.SerializeObject(strings)).Wait();
+                Environment.SetEnvironmentVariable("OBSADEX_CLOUD_URL", server.BaseUrl + "/");
+                Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ObsaDex", "Snagit", "21"));
+                var console = Console.Out;
+                var output = new StringWriter();
+                Console.SetOut(output);
+                try
+                {
+                    Assert.Equal(0, Program.DynamicResourcesCommand(new[] { "dynres-download" }));
+                    Program.DynamicResourcesCommand(new[] { "dynres-get", "greeting" });
+                    Program.DynamicResourcesCommand(new[] { "dynres-get", "farewell" });
+                }
+                finally
+                {
+                    Console.SetOut(console);
+                    Environment.SetEnvironmentVariable("OBSADEX_CLOUD_URL", null);
+                }
+
+                Assert.EndsWith("Hello" + Environment.NewLine + "(none)" + Environment.NewLine, output.ToString());
+            }
         }
     }
 }

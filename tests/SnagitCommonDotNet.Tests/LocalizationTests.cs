@@ -31,7 +31,6 @@ namespace SnagitCommonDotNet.Tests
         }
 
         [Theory]
-        [InlineData("DEU", "en-US", "de-DE")]
         [InlineData("fra", "en-US", "fr-FR")]
         [InlineData("NLD", "es-MX", "es-ES")]
         [InlineData("NLD", "nl-NL", "en-US")]

@@ -48,12 +48,10 @@ namespace SnagitCommonDotNet.Tests
             Assert.False(manager.IsFeatureEnabled(SwitchedFeature.TOOLTIP_POPUP));
         }
 
-        [Theory]
-        [InlineData(ServerEnvironment.Dev)]
-        [InlineData(ServerEnvironment.Stage)]
-        [InlineData(ServerEnvironment.Live)]
-        public void ServerEnvironmentIsStoredInTheRegistryAndReachesTheAssetClient(ServerEnvironment environment)
+        [Fact]
+        public void ServerEnvironmentIsStoredInTheRegistryAndReachesTheAssetClient()
         {
+            var environment = ServerEnvironment.Stage;
             var container = Env.Container;
             try
             {

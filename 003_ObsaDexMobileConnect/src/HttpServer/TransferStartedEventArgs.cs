@@ -14,7 +14,7 @@ namespace ObsaDex.MobileConnect.HttpServer
 
         public string TransferId { get; }
         public string FileDirectoryPath { get; set; }
-        public string FileName { get; set; }
-        public string FileExtension { get; set; }
+        public string FileName { get; }
+        public string FileExtension { get; }
     }
 }

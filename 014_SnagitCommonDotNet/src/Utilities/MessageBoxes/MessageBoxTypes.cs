@@ -2,11 +2,7 @@ namespace SnagitCommonDotNet.Utilities.MessageBoxes
 {
     public enum MessageBoxCategory
     {
-        Uncategorized,
-        About,
-        Outputs,
-        Licensing,
-        Survey
+        Uncategorized
     }
 
     public enum CustomMessageBoxIconType
@@ -40,30 +36,19 @@ namespace SnagitCommonDotNet.Utilities.MessageBoxes
         PluginOutputError
     }
 
-    /// <summary>Each message's category and resource keys (Msg{name}Title, Msg{name}).</summary>
+    /// <summary>Each message's texts are the resources Msg{name}Title and Msg{name}.</summary>
     public enum MessageBoxType
     {
-        [MessageBoxDescription(MessageBoxCategory.About, "MsgAboutDialogCreditsTitle", "MsgAboutDialogCredits")]
         AboutDialogCredits,
-        [MessageBoxDescription(MessageBoxCategory.Outputs, "MsgOldPluginTitle", "MsgOldPlugin")]
         OldPlugin,
-        [MessageBoxDescription(MessageBoxCategory.Outputs, "MsgInvalidPluginTitle", "MsgInvalidPlugin")]
         InvalidPlugin,
-        [MessageBoxDescription(MessageBoxCategory.Outputs, "MsgTooNewPluginTitle", "MsgTooNewPlugin")]
         TooNewPlugin,
-        [MessageBoxDescription(MessageBoxCategory.Outputs, "MsgTooOldPluginTitle", "MsgTooOldPlugin")]
         TooOldPlugin,
-        [MessageBoxDescription(MessageBoxCategory.Outputs, "MsgNoPermissionToInstallPluginTitle", "MsgNoPermissionToInstallPlugin")]
         NoPermissionToInstallPlugin,
-        [MessageBoxDescription(MessageBoxCategory.Outputs, "MsgPluginUpdateErrorTitle", "MsgPluginUpdateError")]
         PluginUpdateError,
-        [MessageBoxDescription(MessageBoxCategory.Licensing, "MsgLicenseSaveAsErrorTitle", "MsgLicenseSaveAsError")]
         LicenseSaveAsError,
-        [MessageBoxDescription(MessageBoxCategory.Licensing, "MsgLicenseOfflineActivationCancelConfirmationTitle", "MsgLicenseOfflineActivationCancelConfirmation")]
         LicenseOfflineActivationCancelConfirmation,
-        [MessageBoxDescription(MessageBoxCategory.Licensing, "MsgLicenseDeactivationConfirmationTitle", "MsgLicenseDeactivationConfirmation")]
         LicenseDeactivationConfirmation,
-        [MessageBoxDescription(MessageBoxCategory.Survey, "MsgTrialSetupCancelledTitle", "MsgTrialSetupCancelled")]
         TrialSetupCancelled
     }
 
