@@ -164,7 +164,7 @@ namespace CloudServer
         {
             if (args.Length < 1 || !int.TryParse(args[0], out int port))
             {
-                Console.Error.WriteLine("usage: CloudServer.exe <port> [--user email:password[:display name]]... [--client id:secret]... [--agent name:email]...");
+                Console.Error.WriteLine("usage: CloudServer.exe <port> [--user email:password[:display name]]... [--client id:secret]... [--agent name:email]... [--output id:version:architectureVersion:package file]...");
                 return 2;
             }
             using (var server = new CloudServer(port))
@@ -178,6 +178,11 @@ namespace CloudServer
                         server.AddClient(parts[0], parts[1]);
                     else if (args[i] == "--agent")
                         server.SupportAgents[parts[0]] = parts[1];
+                    else if (args[i] == "--output")
+                    {
+                        parts = args[i + 1].Split(new[] { ':' }, 4);
+                        server.OutputPackages[parts[0]] = new OutputPackage { Version = new Version(parts[1]), ArchitectureVersion = new Version(parts[2]), Data = System.IO.File.ReadAllBytes(parts[3]) };
+                    }
                 }
                 server.Start();
                 Console.WriteLine("listening on " + server.BaseUrl);

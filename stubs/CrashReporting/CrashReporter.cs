@@ -1,4 +1,4 @@
-// Stand-in for the crash-report service library (not served): keeps its settings and feedback locally, sends nothing.
+// Stand-in for the crash-report service library (not served): keeps the settings it is given and sends nothing.
 using System;
 using System.Windows.Media.Imaging;
 

@@ -9,8 +9,6 @@ namespace Outputs.Tests
     /// <summary>The native host's side of the outputs, as the tests play it: a plain controller that records what 014 tells it.</summary>
     internal sealed class HostOutputController : IOutputController, IRedirect, ISignInContextController, IAppUtilsController, IFeatureSwitchController
     {
-        public string ManifestUrl { get; set; }
-
         public List<string> Installed { get; } = new List<string>();
 
         public bool PrepareScreencast() => true;
@@ -21,7 +19,7 @@ namespace Outputs.Tests
         {
         }
 
-        public string GetOutputManifestUrl() => ManifestUrl;
+        public string GetOutputManifestUrl() => null;
 
         public void TrackOutput(string outputId)
         {

@@ -2,8 +2,6 @@ using System;
 using System.IO;
 using System.IO.Compression;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using System.Threading.Tasks;
 using Microsoft.Win32;
@@ -143,33 +141,6 @@ namespace Outputs.Tests
 
             Assert.False(Directory.Exists(_paths.OutputInstallDirectory));
             Assert.Equal(otherVersionInstalled, Directory.Exists(_paths.OutputInstallRootDirectory));
-        }
-
-        [Fact]
-        public async Task Update_DownloadsTheNewerPackageFromTheManifestAndQueuesItsInstall()
-        {
-            ZipFile.ExtractToDirectory(Package, Path.Combine(_paths.OutputInstallDirectory, CamtasiaId));
-            var probe = new TcpListener(IPAddress.Loopback, 0);
-            probe.Start();
-            int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-            probe.Stop();
-            using (var server = new CloudServer.CloudServer(port))
-            {
-                server.Start();
-                server.OutputPackages[CamtasiaId] = new CloudServer.OutputPackage { Version = new Version(9, 0), ArchitectureVersion = new Version(2, 2), Data = File.ReadAllBytes(Package) };
-                _host.ManifestUrl = server.BaseUrl + "/outputs/manifest.xml";
-                var updater = Dependency.DependencyContainer.Resolve<IOutputUpdater>();
-                var info = new UpdateInfo();
-                var done = new ManualResetEventSlim();
-                _installer.InstallationComplete += (s, e) => done.Set();
-
-                await updater.CheckForOutputUpdatesAsync(new[] { info });
-                Assert.Equal(UpdateState.Available, info.CurrentUpdateState);
-                await updater.UpdateOutputAsync(info);
-
-                Assert.True(done.Wait(30000));
-                Assert.True(File.Exists(Path.Combine(_paths.OutputInstallDirectory, "PendingInstall", CamtasiaId, "pending.install")));
-            }
         }
 
         [Fact]

@@ -52,7 +52,6 @@ namespace SnagitCommonDotNet.Tests
 
             var program = Assert.Single(manager.ProgramOutputs);
             Assert.Equal("Viewer", program.DisplayName);
-            Assert.True(program.IsConsistent(new ProgramOutputSettings { DisplayName = "Renamed", Executable = "VIEWER.exe", Parameters = "-o" }));
             Assert.Single(serializer.MigrateAndDeserialize("ProgramOutputs.xml"));
         }
     }

@@ -71,7 +71,6 @@ namespace SnagitCommonDotNet.Utilities
             container.RegisterType<SharingStateViewModel>(new ContainerControlledLifetimeManager());
             container.RegisterType<ISharingStateInterop, SharingStateViewModel>();
             container.RegisterInstance<Registry.IRegistryConfig>(new Registry.RegistryConfigImpl());
-            container.RegisterType<CyroTro.IServerEnvironmentManager, CyroTro.ServerEnvironmentManager>();
             container.RegisterType<FeatureSwitch.IFeatureSwitch, FeatureSwitch.FeatureSwitchManager>();
             container.RegisterType<DotNetToaster>(new ContainerControlledLifetimeManager());
             container.RegisterType<IToaster, DotNetToaster>();

@@ -29,7 +29,6 @@ namespace ObsaDex.ExtensibilityFramework.Plugins.Output
 
     public interface IOutputListener
     {
-        void ReportOutputProgress(int progress, int fileIdx);
     }
 
     public interface IOutputMenuItem
