@@ -40,7 +40,7 @@ namespace CloudServer
                 {
                     var p = find(id, name);
                     if (p == null) continue;
-                    foreach (var item in p.Properties().Where(i => keys == null || keys.Contains(i.Name)))
+                    foreach (var item in p.Properties().Where(i => i.Name != "obsaDexId" && (keys == null || keys.Contains(i.Name))))
                     {
                         if (result[item.Name] == null) result[item.Name] = new JArray();
                         ((JArray)result[item.Name]).Add(new JObject { ["profile"] = name, ["value"] = item.Value });

@@ -3,7 +3,9 @@
 // host's interop layer makes on 014's I*Interop objects. Cloud base URL (redirects, asset service for the
 // dynamic resources): OBSADEX_CLOUD_URL; output manifest URL: OBSADEX_OUTPUT_MANIFEST_URL (default <cloud>/outputs/manifest.xml).
 using System;
+using System.Drawing;
 using System.Globalization;
+using System.IO;
 using System.Net.Http;
 using System.Runtime.CompilerServices;
 using System.Threading;
@@ -14,6 +16,7 @@ using SnagitCommonDotNet.DynamicResources;
 using SnagitCommonDotNet.FeatureSwitch;
 using SnagitCommonDotNet.IdentityIntegration;
 using SnagitCommonDotNet.Outputs;
+using SnagitCommonDotNet.Outputs.Resolver;
 using SnagitCommonDotNet.ProgramOutput;
 using SnagitCommonDotNet.Registry;
 using SnagitCommonDotNet.ShareHistory;
@@ -46,6 +49,8 @@ namespace Host
             var manifest = Environment.GetEnvironmentVariable("OBSADEX_OUTPUT_MANIFEST_URL") ?? new Uri(cloud, "outputs/manifest.xml").ToString();
             var host = new CommonHost { Output = new HostOutputController(manifest) };
             var licensing = new HostLicensing();
+            // The host creates its per-user data folder at start (014 keeps DynamicResources.json there).
+            Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ObsaDex", "Snagit", "21"));
 
             DependencyInjection.Initialize();
             var c = Dependency.DependencyContainer;
@@ -69,6 +74,20 @@ namespace Host
         }
 
         public T Get<T>() => Dependency.DependencyContainer.Resolve<T>();
+
+        // 014 resolves plug-ins on a worker thread while the running host stays up: wait (up to 30 s) until it has added them.
+        public void WaitForModules(Action load)
+        {
+            using (var added = new ManualResetEventSlim())
+            {
+                EventHandler<ModulesAddedEventArgs> handler = (s, e) => added.Set();
+                var provider = Get<IThreadSafeFeatureProvider>();
+                provider.ModulesAdded += handler;
+                load();
+                added.Wait(TimeSpan.FromSeconds(30));
+                provider.ModulesAdded -= handler;
+            }
+        }
 
         // The outputs the native host has built in, as it reports them to the output manager.
         public static readonly (string Id, string Title, DocumentShareType Types)[] BuiltInOutputs =
@@ -122,7 +141,7 @@ namespace Host
             switch (args[0].ToLowerInvariant())
             {
                 case "output-install": installer.InstallOutput(Arg(args, 1), showUI); break;
-                case "output-load": installer.LoadInstalledOutput(Arg(args, 1)); break;
+                case "output-load": host.WaitForModules(() => installer.LoadInstalledOutput(Arg(args, 1))); break;
                 case "output-pending": installer.DoPendingOutputOperations(); break;
                 case "output-defaults": installer.InstallDefaultOutputs(); break;
                 case "output-uninstall":
@@ -143,7 +162,8 @@ namespace Host
             {
                 manager.LoadBuiltInOutput(output.Id, output.Title, output.Title, IntPtr.Zero, output.Types);
             }
-            manager.LoadInstalledOutputs();
+            // The host calls LoadInstalledOutputs (async void) and stays up; the stand-in waits for the same load before it asks.
+            ((OutputManager)manager).LoadInstalledOutputsAsync().Wait();
             Console.WriteLine("CanEditOutputs " + manager.CanEditOutputs());
             if (args.Length > 1)
             {
@@ -252,7 +272,7 @@ namespace Host
             host.Get<IParentWindowWrapperInterop>().SetRootHandle(IntPtr.Zero);
             switch (Arg(args, 1))
             {
-                case "toaster": host.Get<IToasterInterop>().ShowToaster("Host", "Output complete", IntPtr.Zero, "http://127.0.0.1/"); break;
+                case "toaster": host.Get<IToasterInterop>().ShowToaster("Host", "Output complete", SystemIcons.Application.Handle, "http://127.0.0.1/"); break;
                 case "about": host.Get<IAboutDialog>().ShowAboutDialog(IntPtr.Zero); break;
                 case "messagebox": host.Get<IMessageBoxFactoryInterop>().ShowOkMessageBox("Message from the host", "Host", CustomMessageBoxIconType.Information); break;
                 case "offline-deactivation": Console.WriteLine(host.Get<IOfflineActivation>().ShowOfflineDeactivationDialog()); break;

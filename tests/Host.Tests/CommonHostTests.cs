@@ -129,7 +129,6 @@ namespace Host.Tests
                 };
                 publisher.CreateAssetAsync("resources_snagit_win", "21.0", DateTime.Today, DateTime.Today.AddDays(30), JsonConvert.SerializeObject(strings)).Wait();
                 Environment.SetEnvironmentVariable("OBSADEX_CLOUD_URL", server.BaseUrl + "/");
-                Directory.CreateDirectory(Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "ObsaDex", "Snagit", "21"));
                 var console = Console.Out;
                 var output = new StringWriter();
                 Console.SetOut(output);

@@ -34,12 +34,12 @@ namespace ObsaDex.CloudServices.Api.Tests
             await Assert.ThrowsAsync<ProfileAlreadyExistsException>(() => api.CreateProfileAsync(profile));
             var read = await api.GetProfileAsync("me", "prefs");
             var all = await api.GetProfilesAsync(id, keys: new[] { "theme", "_email" });
-            profile.Data["theme"] = new ProfileItem("light");
-            await api.UpsertProfileAsync(profile);
+            Assert.Equal("dark", read.Data["theme"].AsType<string>());
+            read.Data["theme"] = new ProfileItem("light");
+            await api.UpsertProfileAsync(read);
             var byEmail = await api.GetProfileByEmailAsync("ann@example.test", "prefs");
 
             Assert.Equal(id, read.ObsaDexId);
-            Assert.Equal("dark", read.Data["theme"].AsType<string>());
             Assert.Equal(new[] { "a", "b" }, read.Data["tags"].AsType<IEnumerable<string>>());
             Assert.Equal("ann@example.test", all["default"].Data["_email"].AsType<string>());
             Assert.Equal("dark", all["prefs"].Data["theme"].AsType<string>());

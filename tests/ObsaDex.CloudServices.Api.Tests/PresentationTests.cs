@@ -32,10 +32,13 @@ namespace ObsaDex.CloudServices.Api.Tests
             try
             {
                 Assert.Equal(_cloud.Ann.ObsaDexId, (await client.ValidateUserAndGetProfileAsync()).ObsaDexId);
-                Assert.NotNull(await client.GetRootFolderAsync());
-                Assert.NotNull(await client.CreateFolderAsync("Talks"));
+                var root = await client.GetRootFolderAsync();
+                var folder = await client.CreateFolderAsync("Talks", root.Hash);
+                Assert.Equal("root", root.Name);
+                Assert.Equal("Talks", folder.Name);
+                Assert.NotNull(folder.Hash);
 
-                var upload = await client.CreatePresentationAsync("Demo", MediaPrivacy.Private, null, TranscriptionOption.None);
+                var upload = await client.CreatePresentationAsync("Demo", MediaPrivacy.Private, folder.Hash, TranscriptionOption.None);
                 upload.Description = "first take";
                 await upload.CompleteAsync(media, new FileWrap());
                 var fetched = await client.GetPresentationAsync(upload.Hash);
@@ -80,11 +83,15 @@ namespace ObsaDex.CloudServices.Api.Tests
             await groups.RemoveMediaFromGroupAsync(media.Hash, "team");
             await Assert.ThrowsAsync<ArgumentException>(() => groups.AddMediaToGroupAsync("no-such-media", "team"));
             await Assert.ThrowsAsync<EntityNotFoundException>(() => groups.GetGroupMembersAsync("no-such-group"));
-            Assert.Single(await groups.GetGroupMembersAsync("team"));
+            var member = Assert.Single(await groups.GetGroupMembersAsync("team"));
+            Assert.Equal("bob@example.test", member.EmailAddress);
+            Assert.Equal("Viewer", member.RoleType);
 
             var users = factory.CreateUserApi(_cloud.As(_cloud.Ann));
             Assert.True(await users.EnsureUserIsProvisionedByObsaDexIdAsync(_cloud.Bob.ObsaDexId));
-            Assert.NotNull(await users.EnsureUserIsProvisionedAsync("carol@example.test", "Carol"));
+            var carol = await users.EnsureUserIsProvisionedAsync("carol@example.test", "Carol");
+            Assert.Equal("carol@example.test", carol.EmailAddress);
+            Assert.Equal(_cloud.Server.FindUserByEmail("carol@example.test").ObsaDexId, carol.ObsaDexId);
             await Assert.ThrowsAsync<EntityNotFoundException>(() => users.EnsureUserIsProvisionedByObsaDexIdAsync("nobody"));
 
             var info = await factory.CreateInstanceInformationApi().GetInstanceInformationAsync();

@@ -18,5 +18,11 @@ namespace SnagitCommonDotNet.ProgramOutput
         }
         #endregion
 
+        // ShowSelectProgramOutputDialog returns the selected program only when the dialog result is true.
+        private void OkButton_Click(object sender, RoutedEventArgs e)
+        {
+            DialogResult = true;
+        }
+
     }
 }

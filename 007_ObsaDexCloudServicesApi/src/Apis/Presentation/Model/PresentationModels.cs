@@ -2,14 +2,20 @@ namespace ObsaDex.CloudServices.Api.Apis.Presentation.Model
 {
     public class FolderDto
     {
+        public string Hash { get; set; }
+        public string Name { get; set; }
     }
 
     public class GroupMember
     {
+        public string EmailAddress { get; set; }
+        public string RoleType { get; set; }
     }
 
     public class ProvisionUserResponse
     {
+        public string ObsaDexId { get; set; }
+        public string EmailAddress { get; set; }
     }
 
     public class RegistrationToken
