@@ -74,7 +74,7 @@ namespace OutputCommon.UI
 					fileName = fileName.Remove(fileName.IndexOfAny(_viewModel.InvalidCharacters), 1);
 				}
 
-				var caretIndex = PromptedFileNameTextBox.CaretIndex;
+				var caretIndex = PromptedFileNameTextBox.CaretIndex - PromptedFileNameTextBox.Text.Take(PromptedFileNameTextBox.CaretIndex).Count(c => _viewModel.InvalidCharacters.Contains(c));
 
 				_ignoreNextChange = true;
 
