@@ -84,7 +84,7 @@ namespace ExtraSteps
                 //Only attempt install if an UninstallString is found for the given productCode.
                 if (CheckForUninstallString(productCode))
                 {
-                    Process p = new Process()
+                    using (Process p = new Process()
                     {
                         StartInfo =
                         {
@@ -94,14 +94,16 @@ namespace ExtraSteps
                             UseShellExecute = false,
                             Verb = "runas" // "Run As Administrator" - Prompts for elevation
                         }
-                    };
-                    p.Start();
-                    p.WaitForExit();
-
-                    //MSI error code 0 is success; 
-                    if (p.ExitCode != 0)
+                    })
                     {
-                        return false;
+                        p.Start();
+                        p.WaitForExit();
+
+                        //MSI error code 0 is success; 3010 and 1641 are success with a reboot required/initiated
+                        if (p.ExitCode != 0 && p.ExitCode != 3010 && p.ExitCode != 1641)
+                        {
+                            return false;
+                        }
                     }
                 }
             }
