@@ -19,6 +19,10 @@ namespace ObsaDex.MobileConnect.HttpServer.Controllers
         public async Task<HttpResponseMessage> Post()
         {
             var contentDisposition = Request.Content.Headers.ContentDisposition;
+            if (!Request.Content.Headers.ContentLength.HasValue)
+            {
+                return Request.CreateResponse(HttpStatusCode.LengthRequired);
+            }
             long contentLength = (long)Request.Content.Headers.ContentLength;
 
             if (!IsValidDisposition(contentDisposition))
@@ -72,8 +76,9 @@ namespace ObsaDex.MobileConnect.HttpServer.Controllers
 
                         if (copyTask.IsFaulted)
                         {
+                            fileTransferListener.TransferWasFaulted(new TransferFaultedEventArgs(copyTask.Exception, transferId, fullFilePath));
                             Cancel(fullFilePath, transferId);
-                            return new HttpResponseMessage(HttpStatusCode.OK);
+                            return new HttpResponseMessage(HttpStatusCode.InternalServerError);
                         }
                         if (copyTask.IsCompleted)
                         {
