@@ -18,6 +18,7 @@ namespace ObsaDex.MobileConnect.HttpServer
         private readonly ILoggingAgent _requestLoggingAgent;
         private int _port;
         private readonly IServerInfoProvider _provider;
+        private EventHandler<UnobservedTaskExceptionEventArgs> _unobservedTaskExceptionHandler;
 
         public event EventHandler<FileCompleteEventArgs> FileComplete;
         public event EventHandler<TransferProgressEventArgs> Progress;
@@ -102,7 +103,8 @@ namespace ObsaDex.MobileConnect.HttpServer
             // This happens due to the stream wanting to write to a client that has disconnected, so the Http stream gets interrupted.
             // To handle it - we are making sure the unobserved exception doesn't cause the debugger to stop here, which, in a release build, causes crashes.   
             //https://blogs.msdn.microsoft.com/pfxteam/2011/09/28/task-exception-handling-in-net-4-5/
-            TaskScheduler.UnobservedTaskException += (sender, args) =>
+            TaskScheduler.UnobservedTaskException -= _unobservedTaskExceptionHandler;
+            _unobservedTaskExceptionHandler = (sender, args) =>
             {
                 args.SetObserved();
                 // Annoying - all the exception throwing - it seems that the Unobserved exception always has an InnerException with at least 
@@ -112,6 +114,7 @@ namespace ObsaDex.MobileConnect.HttpServer
                     LogException(args.Exception);
                 }
             };
+            TaskScheduler.UnobservedTaskException += _unobservedTaskExceptionHandler;
             try
             {
                 // This thing needs to not throw an exception when the server stops (even when it does - an unobserved task
@@ -204,6 +207,8 @@ namespace ObsaDex.MobileConnect.HttpServer
             {
                 if (disposing)
                 {
+                    TaskScheduler.UnobservedTaskException -= _unobservedTaskExceptionHandler;
+                    _unobservedTaskExceptionHandler = null;
                     if (_selfHostServer != null)
                     {
                         Close();
