@@ -132,9 +132,9 @@ namespace SupportTool.Internet
             // The interpolation holes hold literals, so the body reads
             // type=0&authToken=...&emailTo=...&subject=...&encrypted=6&uploadNotification=0&daysUntilExpiration=7.
             var postData = $"type={0}" +
-                $"&authToken={_authToken}" +
-                $"&emailTo={_agentEmail}" +
-                $"&subject={subject}" +
+                $"&authToken={Uri.EscapeDataString(_authToken ?? string.Empty)}" +
+                $"&emailTo={Uri.EscapeDataString(_agentEmail ?? string.Empty)}" +
+                $"&subject={Uri.EscapeDataString(subject)}" +
                 $"&encrypted={6}" +
                 $"&uploadNotification={0}" +
                 $"&daysUntilExpiration={7}";
@@ -157,9 +157,13 @@ namespace SupportTool.Internet
 
             // Each value is found by exact, case-sensitive parameter name. These three values feed
             // every later step.
-            _fileSetId = @params.FirstOrDefault(r => r.Name.Equals("fileSetId")).Value;
-            _uploadServer = @params.FirstOrDefault(r => r.Name.Equals("server")).Value;
-            _apiKey = @params.FirstOrDefault(r => r.Name.Equals("apiKey")).Value;
+            _fileSetId = @params.FirstOrDefault(r => r.Name == "fileSetId")?.Value;
+            _uploadServer = @params.FirstOrDefault(r => r.Name == "server")?.Value;
+            _apiKey = @params.FirstOrDefault(r => r.Name == "apiKey")?.Value;
+            if (_fileSetId == null || _uploadServer == null || _apiKey == null)
+            {
+                return SendResult.Fail;
+            }
             return SendResult.Success;
         }
 
@@ -181,7 +185,7 @@ namespace SupportTool.Internet
         private SendResult Upload(params string[] files)
         {
             // Starting as Fail means a null array, an empty array, or a list where no file exists
-            // all yield Fail. Otherwise the result is that of the last file actually uploaded, so
+            // all yield Fail. Otherwise any failed upload gives Fail at once, and
             // a good upload followed by a missing path still gives Success.
             SendResult result = SendResult.Fail;
             if (files == null)
@@ -217,6 +221,10 @@ namespace SupportTool.Internet
                 request.AddParameter("partitionIndex", 0);
                 request.AddFile("file1", fileInfo.FullName);
                 result = InterpretRestResponse(client.Execute(request));
+                if (result == SendResult.Fail)
+                {
+                    return result;
+                }
             }
             return result;
         }
