@@ -61,10 +61,10 @@ namespace SupportTool.Main
         /// <returns>The string {application}.{config file extension} from the settings</returns>
         private string GetConfigFileNameForApp(string application)
         {
-            // Path.ChangeExtension replaces whatever follows the last dot. Snagit 2019 becomes
+            // The configured extension is appended after a trailing dot. Snagit 2019 becomes
             // Snagit 2019 plus the configured extension, and * becomes the search pattern used by
-            // GetPathsWithConfigFiles. A name that itself holds a dot loses the part after it.
-            return Path.ChangeExtension(application, Properties.Product.Default.ConfigFileExtension);
+            // GetPathsWithConfigFiles. A name that itself holds a dot is kept whole.
+            return Path.ChangeExtension(application + ".", Properties.Product.Default.ConfigFileExtension);
         }
 
         /// <summary>
@@ -75,10 +75,10 @@ namespace SupportTool.Main
         /// <returns> Path to found config file or null if none are found </returns>
         private string GetConfigFilePathForApp(string application)
         {
-            // Matches by substring of the full path, and the first match wins. Because the program
+            // Matches by the file name, and the first match wins. Because the program
             // data folder is listed first, its file takes priority over a local copy. Returns null
             // when nothing matches.
-            return GetPathsWithConfigFiles().Where(cf => cf.Contains(GetConfigFileNameForApp(application))).FirstOrDefault();
+            return GetPathsWithConfigFiles().Where(cf => string.Equals(Path.GetFileName(cf), GetConfigFileNameForApp(application), StringComparison.OrdinalIgnoreCase)).FirstOrDefault();
         }
 
         /// <summary>
@@ -120,9 +120,9 @@ namespace SupportTool.Main
             Dictionary<string, string> configProperties = ReadConfigFile(configFilePath);
 
             // The Version key must be present and parse, and it passes if it is not newer than
-            // 1.0.0. So 0.9 and 1.0.0 pass, 1.0.1 and 2.0 fail, and a value the Version
-            // constructor cannot parse throws instead of returning false.
-            return configProperties.ContainsKey(_versionKey) && new Version(configProperties[_versionKey]) <= _supportedVersion;
+            // 1.0.0. So 0.9 and 1.0.0 pass, 1.0.1 and 2.0 fail, and a value that Version
+            // cannot parse returns false.
+            return configProperties.ContainsKey(_versionKey) && Version.TryParse(configProperties[_versionKey], out Version version) && version <= _supportedVersion;
         }
 
         /// <summary>
