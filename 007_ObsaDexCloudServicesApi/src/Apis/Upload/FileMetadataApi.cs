@@ -74,7 +74,9 @@ namespace ObsaDex.CloudServices.Api.Apis.Upload
 		{
 			var requestUri = new Uri(_baseUri, id + "/xmp");
 			var body = new { xmpId = xmpId };
-			await HttpClient.ExecuteRequestAsync<List<MultipleMetadataResponse>>(requestUri, HttpMethod.Put, body, _oauth2AccessTokenProvider, null, null, TranslateException).ConfigureAwait(false);
+			using (await HttpClient.ExecuteRequestAsync<List<MultipleMetadataResponse>>(requestUri, HttpMethod.Put, body, _oauth2AccessTokenProvider, null, null, TranslateException).ConfigureAwait(false))
+			{
+			}
 		}
 
 		private static Exception TranslateException(Microsoft.Rest.HttpOperationException ex)
