@@ -130,7 +130,16 @@ namespace ObsaDex.CloudServices.Api.Apis.Upload
 
 			//Read sizeInBytes from stream into a byte array to avoid locking the stream until the POST operation is complete
 			var chunkData = new byte[sizeInBytes];
-			stream.Read(chunkData, 0, sizeInBytes);
+			var totalRead = 0;
+			while (totalRead < sizeInBytes)
+			{
+				var bytesRead = stream.Read(chunkData, totalRead, sizeInBytes - totalRead);
+				if (bytesRead <= 0)
+				{
+					break;
+				}
+				totalRead += bytesRead;
+			}
 			var content = new List<(string, string, object)> { ($"chunkData.{chunkIndex}", "chunkData", chunkData) };
 
 			await HttpClient.ExecuteFileUploadRequestAsync(uploadEndpoint, HttpMethod.Put, content, _accessTokenProvider, exceptionTranslator: TranslateException).ConfigureAwait(false);
@@ -155,7 +164,16 @@ namespace ObsaDex.CloudServices.Api.Apis.Upload
 						var chunkSize = chunk.Key.SizeInBytes;
 						//Read sizeInBytes from stream into a byte array to avoid locking the stream until the POST operation is complete
 						var chunkData = new byte[chunkSize];
-						chunk.Value.Read(chunkData, 0, chunkSize);
+						var totalRead = 0;
+						while (totalRead < chunkSize)
+						{
+							var bytesRead = chunk.Value.Read(chunkData, totalRead, chunkSize - totalRead);
+							if (bytesRead <= 0)
+							{
+								break;
+							}
+							totalRead += bytesRead;
+						}
 						multipartContent.Add(new ByteArrayContent(chunkData), partName, "chunkData");
 					}
 					using (var request = new HttpRequestMessage(HttpMethod.Put, uploadEndpoint))
@@ -209,7 +227,8 @@ namespace ObsaDex.CloudServices.Api.Apis.Upload
 
 			if (expiryTime.HasValue)
 			{
-				url = url.AddQueryString("expiryTime", expiryTime.Value.ToString(@"yyyy'-'MM'-'dd'T'HH':'mm':'ss'Z'"));
+				var expiry = expiryTime.Value.Kind == DateTimeKind.Local ? expiryTime.Value.ToUniversalTime() : expiryTime.Value;
+				url = url.AddQueryString("expiryTime", expiry.ToString(@"yyyy'-'MM'-'dd'T'HH':'mm':'ss'Z'"));
 			}
 
 			using (var response = await HttpClient.ExecuteRequestAsync<FileMetadata>(url, HttpMethod.Get, null, _accessTokenProvider, exceptionTranslator: TranslateException).ConfigureAwait(false))
