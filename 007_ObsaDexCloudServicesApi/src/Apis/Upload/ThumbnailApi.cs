@@ -16,19 +16,25 @@ namespace ObsaDex.CloudServices.Api.Apis.Upload
 	{
 		private readonly Uri _thumbnailApiUrl;
 		private readonly IOauth2AccessTokenProvider _oauth2AccessTokenProvider;
-		private readonly FileMetadataApi _fileMetadataApi;
+		private readonly Uri _metadataApiBaseUrl;
+		private FileMetadataApi _fileMetadataApi;
 		private HttpClient _httpClient;
 
 		public HttpClient HttpClient
 		{
 			get => _httpClient;
-			set => _httpClient = value ?? throw new ArgumentNullException(nameof(value));
+			set
+			{
+				_httpClient = value ?? throw new ArgumentNullException(nameof(value));
+				_fileMetadataApi = new FileMetadataApi(_oauth2AccessTokenProvider, _metadataApiBaseUrl, _httpClient, null);
+			}
 		}
 
 		public ThumbnailApi(Uri thumbnailApiBaseUrl, Uri metadataApiBaseUrl, IOauth2AccessTokenProvider oauth2AccessTokenProvider,
 			HttpClient httpClient)
 		{
 			_thumbnailApiUrl = new Uri(thumbnailApiBaseUrl, "api/v2/");
+			_metadataApiBaseUrl = metadataApiBaseUrl;
 			_oauth2AccessTokenProvider = oauth2AccessTokenProvider;
 			_httpClient = httpClient;
 			_fileMetadataApi = new FileMetadataApi(_oauth2AccessTokenProvider, metadataApiBaseUrl, _httpClient, null);
