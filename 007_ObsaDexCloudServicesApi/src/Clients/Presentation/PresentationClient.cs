@@ -109,7 +109,7 @@ namespace ObsaDex.CloudServices.Api.Clients.Presentation
         {
             VerifySignedIn();
             if(string.IsNullOrWhiteSpace(hash))
-                throw new ArgumentException("The hash cannot be empty", hash);
+                throw new ArgumentException("The hash cannot be empty", nameof(hash));
 
             var mediaApi = ApiFactory.CreateMediaApi(_accessTokenProvider);
             try
