@@ -54,7 +54,7 @@ namespace ObsaDex.CloudServices.Api.Clients.Presentation
         public async Task CompleteWithExistingFileIdsAsync(string mediaFileId, string posterFileId = null, string spriteFileId = null, string xmpFileId = null)
         {
             if (string.IsNullOrWhiteSpace(mediaFileId))
-                throw new ArgumentException("mediaFileId is required", mediaFileId);
+                throw new ArgumentException("mediaFileId is required", nameof(mediaFileId));
 
             await CompleteMediaAsync(mediaFileId, posterFileId, spriteFileId, xmpFileId).ConfigureAwait(false);
         }
@@ -90,7 +90,7 @@ namespace ObsaDex.CloudServices.Api.Clients.Presentation
         private async Task<string> ValidateAndUploadRequiredFileAsync(string filePath, IFile file)
         {
             if (string.IsNullOrWhiteSpace(filePath))
-                throw new ArgumentException("File is required", filePath);
+                throw new ArgumentException("File is required", nameof(filePath));
 
             var storedFile = await _storageClient.UploadAndCompleteAsync(filePath, file).ConfigureAwait(false);
             return storedFile.FileId;
