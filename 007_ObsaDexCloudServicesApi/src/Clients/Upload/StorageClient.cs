@@ -324,22 +324,30 @@ namespace ObsaDex.CloudServices.Api.Clients.Upload {
 			using (var throttlingSemaphore = new SemaphoreSlim(MaxConcurrentRequestsPerUpload)) {
 				List<Task> tasks = new List<Task>();
 				long bytesSent = 0L; // No concurrency, no volatile needed
-				foreach (IChunkBatch batch in batches) {
-					token.ThrowIfCancellationRequested();
-					await throttlingSemaphore.WaitAsync(token).ConfigureAwait(false);
+				try {
+					foreach (IChunkBatch batch in batches) {
+						token.ThrowIfCancellationRequested();
+						await throttlingSemaphore.WaitAsync(token).ConfigureAwait(false);
 
-					var localBatch = batch;
-					var semaphore = throttlingSemaphore;
-					tasks.Add(Task.Run(async () => {
-						try {
-							await localBatch.UploadToAsync(StorageApi).ConfigureAwait(false);
-						} finally {
-							semaphore.Release();
-						}
-					}, token));
-					bytesSent += batch.Size;
+						var localBatch = batch;
+						var semaphore = throttlingSemaphore;
+						tasks.Add(Task.Run(async () => {
+							try {
+								await localBatch.UploadToAsync(StorageApi).ConfigureAwait(false);
+							} finally {
+								semaphore.Release();
+							}
+						}, token));
+						bytesSent += batch.Size;
 
-					OnUploadProgressChanged(new UploadProgressEventArgs(filename, totalBytes, bytesSent));
+						OnUploadProgressChanged(new UploadProgressEventArgs(filename, totalBytes, bytesSent));
+					}
+				} catch {
+					try {
+						await Task.WhenAll(tasks.ToArray()).ConfigureAwait(false);
+					} catch {
+					}
+					throw;
 				}
 				await Task.WhenAll(tasks.ToArray()).ConfigureAwait(false);
 			}
