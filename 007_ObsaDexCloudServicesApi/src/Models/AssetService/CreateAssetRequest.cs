@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using Newtonsoft.Json;
 
 namespace ObsaDex.CloudServices.Api.Models.AssetService
@@ -25,8 +26,8 @@ namespace ObsaDex.CloudServices.Api.Models.AssetService
 		/// </summary>
 		public string Start
 		{
-			get { return string.Format("{0:MM/dd/yyyy}", StartDate); }
-			set { StartDate = DateTime.Parse(value); }
+			get { return string.Format(CultureInfo.InvariantCulture, "{0:MM/dd/yyyy}", StartDate); }
+			set { StartDate = DateTime.Parse(value, CultureInfo.InvariantCulture); }
 		}
 
 		/// <summary>
@@ -34,8 +35,8 @@ namespace ObsaDex.CloudServices.Api.Models.AssetService
 		/// </summary>
 		public string End
 		{
-			get { return string.Format("{0:MM/dd/yyyy}", EndDate); }
-			set { EndDate = DateTime.Parse(value); }
+			get { return string.Format(CultureInfo.InvariantCulture, "{0:MM/dd/yyyy}", EndDate); }
+			set { EndDate = DateTime.Parse(value, CultureInfo.InvariantCulture); }
 		}
 
 		/// <summary>
