@@ -116,7 +116,8 @@ namespace ObsaDex.CloudServices.Api.OAuth
 
             if (_obsaDexAccessToken.WillBeExpiredIn(TimeSpan.FromSeconds(30)))
             {
-                var refreshedAccessToken = await RefreshAccessTokenAsync().ConfigureAwait(false);
+                var refreshedAccessToken = await RefreshAccessTokenAsync().ConfigureAwait(false)
+                    ?? await GetObsaDexAccessTokenAsync().ConfigureAwait(false);
                 _obsaDexAccessToken = refreshedAccessToken;
                 return refreshedAccessToken;
             }
