@@ -94,16 +94,17 @@ namespace ObsaDex.CloudServices.Api.SystemExtensions
                     .ConfigureAwait(false);
                 var requestContent = AddRequestBody(serializableBody, request);
 
-                var cts = new CancellationTokenSource();
-
-                if (timeout.HasValue)
+                using (var cts = new CancellationTokenSource())
                 {
-                    cts.CancelAfter(timeout.Value);
-                }
+                    if (timeout.HasValue)
+                    {
+                        cts.CancelAfter(timeout.Value);
+                    }
 
-                response = await client
-                    .SendAsync(request, cts.Token)
-                    .ConfigureAwait(false);
+                    response = await client
+                        .SendAsync(request, cts.Token)
+                        .ConfigureAwait(false);
+                }
 
                 var result = new HttpOperationResponse<T>
                 {
@@ -323,15 +324,17 @@ namespace ObsaDex.CloudServices.Api.SystemExtensions
                 request.Content = formBody;
                 var requestContent = await formBody.ReadAsStringAsync().ConfigureAwait(false);
 
-                var cts = new CancellationTokenSource();
-                if (timeout.HasValue)
+                using (var cts = new CancellationTokenSource())
                 {
-                    cts.CancelAfter(timeout.Value);
-                }
+                    if (timeout.HasValue)
+                    {
+                        cts.CancelAfter(timeout.Value);
+                    }
 
-                response = await client
-                    .SendAsync(request, cts.Token)
-                    .ConfigureAwait(false);
+                    response = await client
+                        .SendAsync(request, cts.Token)
+                        .ConfigureAwait(false);
+                }
 
                 var result = new HttpOperationResponse<T>
                 {
