@@ -66,10 +66,11 @@ namespace Camtasia
                             {
                                 _highestCamtasiaVersion = installedVersion;
                                 ExeLocation = (string)version.GetValue("InstallExe");
+                                _installed = !string.IsNullOrEmpty(ExeLocation);
                             }
 
-                            // Once any entry that was newest when read supplies an exe path, this
-                            // flag turns true and is never reset.
+                            // This flag is true only while the newest entry read so far supplies
+                            // an exe path.
                             if (!string.IsNullOrEmpty(ExeLocation))
                             {
                                 _installed = true;
