@@ -179,7 +179,7 @@ namespace Camtasia
                 // Somehow the directory wasn't available, so just fail
                 if (string.IsNullOrEmpty(savePath))
                 {
-                    return FailedResult(Resources.ErrorFailedToSave);
+                    return FailedResult(string.Format(Resources.ErrorFailedToSave, _prefManager.Preferences.DefaultAutosaveLocation));
                 }
             }
 
