@@ -25,7 +25,7 @@ namespace OutputUtils
             // memory holds the value 3, and the 4 below is that int's byte size.
             IntPtr pSuppress = Marshal.AllocCoTaskMem(Marshal.SizeOf(typeof(int)));
             Marshal.StructureToPtr(3, pSuppress, true);
-            NativeMethods.InternetSetOption(new WindowInteropHelper(window).Handle, 81, pSuppress, 4);
+            NativeMethods.InternetSetOption(IntPtr.Zero, 81, pSuppress, 4);
             Marshal.FreeCoTaskMem(pSuppress);
         }
 
