@@ -97,7 +97,7 @@ namespace OutputUtils
                     if (_shouldRetry)
                     {
                         // Keep trying forever
-                        i = 0;
+                        i = -1;
                         continue;
                     }
                     else
