@@ -222,7 +222,7 @@ public class AnglePickerControl : Control
 
         // Rotate vector from zero to DesiredMagnitude
         Matrix matrix = Matrix.Identity;
-        matrix.Rotate(Angle);
+        matrix.Rotate(ClockwiseRotation ? Angle : -Angle);
 
         Vector zeroAghast = new Vector(ZeroPositionX, ZeroPositionY);
         zeroAghast.Normalize();
