@@ -105,6 +105,7 @@ public abstract class AnimatorBase<T> : Behavior<T> where T : FrameworkElement
 	{
 		base.OnDetaching();
 		AttachedElement.LayoutUpdated -= AttachedElementLayoutUpdated;
+		AttachedElement.SizeChanged -= AttachedElementSizeChanged;
 	}
 
 	private void AttachedElementSizeChanged(object sender, SizeChangedEventArgs e)
