@@ -61,6 +61,8 @@ public class CommitOnEnterOrLostFocusBehavior : Behavior<TextBox>
 
 	protected string LastUsedText { get; set; }
 
+	private bool _keyboardFocusLossCommitted;
+
 	protected override void OnAttached()
 	{
 		AssociatedObject.GotFocus += OnAttachedTextBoxGotFocus;
@@ -85,10 +87,12 @@ public class CommitOnEnterOrLostFocusBehavior : Behavior<TextBox>
 
 	protected virtual void OnAttachedTextBoxGotKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
 	{
+		_keyboardFocusLossCommitted = false;
 		LastUsedText = AssociatedObject.Text;
 	}
 	protected virtual void OnAttachedTextBoxGotFocus(object sender, RoutedEventArgs e)
 	{
+		_keyboardFocusLossCommitted = false;
 		LastUsedText = AssociatedObject.Text;
 	}
 
@@ -109,12 +113,19 @@ public class CommitOnEnterOrLostFocusBehavior : Behavior<TextBox>
 
 	protected virtual void OnAttachedTextBoxLostFocus(object sender, RoutedEventArgs routedEventArgs)
 	{
+		if (_keyboardFocusLossCommitted)
+		{
+			_keyboardFocusLossCommitted = false;
+			return;
+		}
+
 		CommitTextBoxText();
 	}
 
 	protected virtual void OnAttachedTextBoxLostKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
 	{
 		CommitTextBoxText();
+		_keyboardFocusLossCommitted = true;
 	}
 
 	protected virtual void CommitTextBoxText(bool forceCommit = false)
