@@ -26,6 +26,8 @@ public class EnableAcceptsReturnWithShiftBehavior : Behavior<TextBox>
 	{
 		this.AssociatedObject.PreviewKeyDown -= this.AssociatedObject_PreviewKeyDown;
 		this.AssociatedObject.LostKeyboardFocus -= this.AssociatedObject_LostKeyboardFocus;
+		this.AssociatedObject.Loaded -= this.AssociatedObject_Loaded;
+		this.AssociatedObject.Loaded += this.AssociatedObject_Loaded;
 	}
 
 	private void AssociatedObject_PreviewKeyDown(object sender, KeyEventArgs e)
