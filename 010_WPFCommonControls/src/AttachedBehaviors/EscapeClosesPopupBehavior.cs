@@ -42,6 +42,7 @@ namespace WPFCommonControls.AttachedBehaviors
             AssociatedObject.Opened -= AttachedPopupOnOpened;
             AssociatedObject.Closed -= AttachedPopupOnClosed;
             AssociatedObject.Unloaded -= AttachedPopupOnClosed;
+            ListeningBehaviors.Remove(this);
             base.OnDetaching();
         }
 
