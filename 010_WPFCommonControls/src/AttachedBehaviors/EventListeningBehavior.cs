@@ -74,6 +74,19 @@ public abstract class EventListeningBehavior : Behavior<FrameworkElement>
 		}
 	}
 
+	protected override void OnAttached()
+	{
+		base.OnAttached();
+		this.UpdateEventListener();
+	}
+
+	protected override void OnDetaching()
+	{
+		this._currentEvent?.RemoveEventHandler(this._currentTarget, this._currentDelegate);
+		this._currentEvent = null;
+		base.OnDetaching();
+	}
+
 	protected abstract void OnEvent(object sender, EventArgs args);
 
 	private EventInfo _currentEvent;
