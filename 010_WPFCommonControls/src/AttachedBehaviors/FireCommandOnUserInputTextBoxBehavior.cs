@@ -45,6 +45,7 @@ public class FireCommandOnUserInputTextBoxBehavior : Behavior<TextBox>
 	protected override void OnDetaching()
 	{
 		this._attachedTextBox.GotFocus -= OnAttachedTextBoxGotFocus;
+		this._attachedTextBox.LostFocus -= OnAttachedTextBoxLostFocus;
 		this._attachedTextBox.TextChanged -= OnAttachedTextBoxTextChanged;
 		
 		base.OnDetaching();
