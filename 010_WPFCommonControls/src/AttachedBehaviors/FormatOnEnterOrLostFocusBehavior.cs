@@ -57,6 +57,7 @@ namespace WPFCommonControls.AttachedBehaviors
 
         private TextBox _AttachedTextBox;
         private string _LastUsedText;
+        private bool _FormattedOnLostKeyboardFocus;
         protected override void OnAttached()
         {
             _AttachedTextBox = AssociatedObject;
@@ -93,6 +94,7 @@ namespace WPFCommonControls.AttachedBehaviors
 
         private void OnAttachedTextBoxGotKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
         {
+            _FormattedOnLostKeyboardFocus = false;
             _LastUsedText = _AttachedTextBox.Text;
         }
 
@@ -111,12 +113,15 @@ namespace WPFCommonControls.AttachedBehaviors
 
         private void OnAttachedTextBoxLostFocus(object sender, RoutedEventArgs routedEventArgs)
         {
+            if (_FormattedOnLostKeyboardFocus)
+                return;
             FormatTextBoxText();
         }
 
         private void OnAttachedTextBoxLostKeyboardFocus(object sender, KeyboardFocusChangedEventArgs e)
         {
             FormatTextBoxText();
+            _FormattedOnLostKeyboardFocus = true;
         }
 
         private void FormatTextBoxText()
