@@ -91,6 +91,9 @@ namespace WPFCommonControls.AttachedBehaviors
                 d = Math.Min(Math.Max(d, ValueMin), ValueMax);
                 s = d.ToString();
                 _attachedTextBox.Text = s;
+                var sourceBinding = _attachedTextBox.GetBindingExpression(TextBox.TextProperty);
+                if (sourceBinding != null)
+                    sourceBinding.UpdateSource();
                 if (PostFormatCommand != null && PostFormatCommand.CanExecute(PostFormatCommandParameter))
                     PostFormatCommand.Execute(PostFormatCommandParameter);
             }
