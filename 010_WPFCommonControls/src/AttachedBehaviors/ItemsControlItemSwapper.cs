@@ -229,7 +229,10 @@ namespace WPFCommonControls.AttachedBehaviors
       private void CleanUpReorderInitiation()
       {
          _clickedContainer = null;
-         _itemsPanel.PreviewMouseMove -= OnItemsPanelMouseMove;
+         if (_itemsPanel != null)
+         {
+            _itemsPanel.PreviewMouseMove -= OnItemsPanelMouseMove;
+         }
       }
 
       private void OnAttachedElementPreviewMouseLeftButtonUp(object sender, MouseButtonEventArgs e)
