@@ -57,6 +57,9 @@ namespace WPFCommonControls.AttachedBehaviors
         /// </summary>
         private void TimerTick(object sender, EventArgs e)
         {
+            if (TargetMediaElement == null)
+                return;
+
             ChangeSliderValue(TargetMediaElement.Position.TotalMilliseconds, false);
         }
 
