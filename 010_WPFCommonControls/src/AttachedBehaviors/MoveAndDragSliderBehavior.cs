@@ -61,10 +61,10 @@ namespace WPFCommonControls.AttachedBehaviors
         /// </summary>
         private static void AttachedElementThumb_MouseEnter(object sender, MouseEventArgs e)
         {
-            // Requires the left button to be held and some element to hold mouse capture, meaning
-            // a press is still in progress. The raised event carries the original device and
+            // Requires the left button to be held and no element to hold mouse capture, meaning
+            // no drag has started yet. The raised event carries the original device and
             // timestamp, so the thumb treats it as a press at this moment.
-            if (e.LeftButton != MouseButtonState.Pressed || e.MouseDevice.Captured == null) return;
+            if (e.LeftButton != MouseButtonState.Pressed || e.MouseDevice.Captured != null) return;
             var mouseButtonEventArgs = new MouseButtonEventArgs(e.MouseDevice, e.Timestamp, MouseButton.Left) {RoutedEvent = UIElement.MouseLeftButtonDownEvent};
             (sender as Thumb)?.RaiseEvent(mouseButtonEventArgs);
         }
