@@ -34,6 +34,11 @@ namespace WPFCommonControls.AttachedBehaviors
         {
             // With no Popup ancestor the behavior stays inert, and OnDetaching has nothing extra
             // to remove.
+            if (_parentPopup != null)
+            {
+                _parentPopup.Opened -= OnParentPopupOpened;
+                _parentPopup.LayoutUpdated -= OnParentPopupOpened;
+            }
             _parentPopup = DependencyObjectExtensionMethods.FindLogicalAncestor<Popup>(AssociatedObject);
             if (_parentPopup == null) return;
             _parentPopup.Opened += OnParentPopupOpened;
