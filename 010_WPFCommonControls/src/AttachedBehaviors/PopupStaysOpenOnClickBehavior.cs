@@ -84,7 +84,7 @@ namespace WPFCommonControls.AttachedBehaviors
         {
             // forceClose is passed unchanged to each tracked behavior; with true, every tracked
             // popup closes whatever its flag or the mouse position.
-            ListeningBehaviors.ForEach(delegate(PopupStaysOpenOnClickBehavior behavior) { behavior.ClosePopupIfNecessary(forceClose); });
+            new List<PopupStaysOpenOnClickBehavior>(ListeningBehaviors).ForEach(delegate(PopupStaysOpenOnClickBehavior behavior) { behavior.ClosePopupIfNecessary(forceClose); });
         }
 
         /// <summary>
