@@ -38,6 +38,13 @@ public class RoutedEventExecuteCommandBehavior : Behavior<UIElement>
         AddHandlerForRoutedEvent();
     }
 
+    protected override void OnDetaching()
+    {
+        RemoveHandlerForRoutedEvent( RoutedEvent );
+        _attachedElement = null;
+        base.OnDetaching();
+    }
+
     public RoutedEvent RoutedEvent
     {
         get => (RoutedEvent)GetValue( RoutedEventProperty );
