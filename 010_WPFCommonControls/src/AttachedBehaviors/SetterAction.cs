@@ -58,7 +58,9 @@ public class SetterAction : TargetedTriggerAction<FrameworkElement>
         }
         else
         {
-            Target.SetValue( Property, Convert.ChangeType( Value, Property.PropertyType ) );
+            Target.SetValue( Property, Property.PropertyType.IsInstanceOfType( Value ) ? Value
+                : Property.PropertyType.IsEnum && Value is string text ? Enum.Parse( Property.PropertyType, text, true )
+                : Convert.ChangeType( Value, Property.PropertyType ) );
         }
     }
 }
