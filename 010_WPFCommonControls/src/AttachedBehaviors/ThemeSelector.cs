@@ -58,6 +58,7 @@ namespace WPFCommonControls.AttachedBehaviors
 
         private void SetupThemeSelectorHost()
         {
+            RemoveThemeSelectorHost();
             _themeSelectorHost = _attachedElement.DataContext as IThemeSelectorHost;
 
             if (_themeSelectorHost != null)
