@@ -40,6 +40,11 @@ public class ToggleComboBoxDropDownOnExtraKeysBehavior : Behavior<ComboBox>
         AssociatedObject.KeyDown += OnKeyDown;
     }
 
+    protected override void OnDetaching()
+    {
+        AssociatedObject.KeyDown -= OnKeyDown;
+    }
+
     private void OnKeyDown( object sender, KeyEventArgs e )
     {
         // Auto-repeated key-downs from a held key are ignored, so holding Enter flips the
