@@ -20,6 +20,7 @@ public class TrackThumbAnimator : AnimatorBase<Track>
         var thumb = AttachedElement.Thumb;
         if( thumb == null )
         {
+            base.AttachedElementLayoutUpdated( sender, e );
             return;
         }
 
