@@ -43,5 +43,7 @@ public class UncheckableRadioButtonBehavior : Behavior<RadioButton>
         {
             AssociatedObject.IsChecked = false;
         }
+
+        _previousValue = null;
     }
 }
