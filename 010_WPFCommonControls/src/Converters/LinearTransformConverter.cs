@@ -44,7 +44,7 @@ public class LinearTransformConverter : DependencyObject, IValueConverter
     public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)
     {
         var d = (double)value;
-        var intercept = (double)parameter;
-        return d - intercept;
+        var intercept = double.IsNaN(Intercept) ? (double)parameter : Intercept;
+        return (d - intercept) / Slope;
     }
 }
