@@ -48,6 +48,11 @@ public class MathMultiConverter : IMultiValueConverter
 
     protected bool IsValidValue(object value)
     {
+        if (value == null)
+        {
+            return false;
+        }
+
         if (double.TryParse(value.ToString(), out var doubleValue))
         {
             if (double.IsNaN(doubleValue) || double.IsInfinity(doubleValue))
