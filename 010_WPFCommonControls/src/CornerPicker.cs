@@ -215,10 +215,10 @@ namespace WPFCommonControls
         /// </summary>
         private void UpdatePropertiesToMatchToggles()
         {
-            TopLeftCorner = _toggleButtonDictionary[Direction.TopLeft].IsChecked.GetValueOrDefault();
-            TopRightCorner = _toggleButtonDictionary[Direction.TopRight].IsChecked.GetValueOrDefault();
-            BottomLeftCorner = _toggleButtonDictionary[Direction.BottomLeft].IsChecked.GetValueOrDefault();
-            BottomRightCorner = _toggleButtonDictionary[Direction.BottomRight].IsChecked.GetValueOrDefault();
+            TopLeftCorner = GetToggleValue(Direction.TopLeft, TopLeftCorner);
+            TopRightCorner = GetToggleValue(Direction.TopRight, TopRightCorner);
+            BottomLeftCorner = GetToggleValue(Direction.BottomLeft, BottomLeftCorner);
+            BottomRightCorner = GetToggleValue(Direction.BottomRight, BottomRightCorner);
         }
 
         /// <summary>
@@ -230,10 +230,23 @@ namespace WPFCommonControls
             if (_toggleButtonDictionary == null)
             { return; }
 
-            _toggleButtonDictionary[Direction.TopLeft].IsChecked = TopLeftCorner;
-            _toggleButtonDictionary[Direction.TopRight].IsChecked = TopRightCorner;
-            _toggleButtonDictionary[Direction.BottomLeft].IsChecked = BottomLeftCorner;
-            _toggleButtonDictionary[Direction.BottomRight].IsChecked = BottomRightCorner;
+            SetToggleValue(Direction.TopLeft, TopLeftCorner);
+            SetToggleValue(Direction.TopRight, TopRightCorner);
+            SetToggleValue(Direction.BottomLeft, BottomLeftCorner);
+            SetToggleValue(Direction.BottomRight, BottomRightCorner);
+        }
+
+        private bool GetToggleValue(Direction direction, bool current)
+        {
+            ToggleButton toggleButton;
+            return _toggleButtonDictionary.TryGetValue(direction, out toggleButton) ? toggleButton.IsChecked.GetValueOrDefault() : current;
+        }
+
+        private void SetToggleValue(Direction direction, bool value)
+        {
+            ToggleButton toggleButton;
+            if (_toggleButtonDictionary.TryGetValue(direction, out toggleButton))
+            { toggleButton.IsChecked = value; }
         }
         #endregion PrivateMethods
     }
