@@ -38,6 +38,8 @@ namespace WPFCommonControls
         /// </summary>
         void SplitTester_Loaded(object sender, RoutedEventArgs e)
         {
+            if (_designVariationToDisplay != null)
+            { RemoveVisualChild(_designVariationToDisplay); }
             _designVariationToDisplay = GetDesignVariationToDisplay();
             AddVisualChild(_designVariationToDisplay);
             InvalidateMeasure();
@@ -65,27 +67,37 @@ namespace WPFCommonControls
         /// </summary>
         private FrameworkElement LookupDesignVariationInRegistry()
         {
-            RegistryKey productVersionKey = GetRegistryKey(GetRegistryKey(GetRegistryKey(GetRegistryKey("Software"), "ObsaDex"), ProductName), ProductVersion);
-            string experimentKeyName = "DesignVariant" + ExperimentName;
-            object registryDescriptionObject = productVersionKey.GetValue(experimentKeyName);
-            if (registryDescriptionObject == null)
-            { return null; }
+            using (RegistryKey softwareKey = GetRegistryKey("Software"))
+            using (RegistryKey vendorKey = GetRegistryKey(softwareKey, "ObsaDex"))
+            using (RegistryKey productKey = GetRegistryKey(vendorKey, ProductName))
+            using (RegistryKey productVersionKey = GetRegistryKey(productKey, ProductVersion))
+            {
+                string experimentKeyName = "DesignVariant" + ExperimentName;
+                object registryDescriptionObject = productVersionKey.GetValue(experimentKeyName);
+                if (registryDescriptionObject == null)
+                { return null; }
 
-            if(productVersionKey.GetValueKind(experimentKeyName) != RegistryValueKind.String)
-            { return null; }
+                if(productVersionKey.GetValueKind(experimentKeyName) != RegistryValueKind.String)
+                { return null; }
 
-            string registryDescription = (string)registryDescriptionObject;
-            return GetVariantWithName(registryDescription);
+                string registryDescription = (string)registryDescriptionObject;
+                return GetVariantWithName(registryDescription);
+            }
         }
 
         private void StoreDesignVariation(FrameworkElement designVariation)
         {
             // The chain is opened the same way, with only the last key writable, because only that
             // key receives the value.
-            RegistryKey productVersionKey = GetRegistryKey(GetRegistryKey(GetRegistryKey(GetRegistryKey("Software"), "ObsaDex"), ProductName), ProductVersion, true);
-            string experimentKeyName = "DesignVariant" + ExperimentName;
-            productVersionKey.SetValue(experimentKeyName, GetVariationName(designVariation));
-            productVersionKey.Close();
+            using (RegistryKey softwareKey = GetRegistryKey("Software"))
+            using (RegistryKey vendorKey = GetRegistryKey(softwareKey, "ObsaDex"))
+            using (RegistryKey productKey = GetRegistryKey(vendorKey, ProductName))
+            using (RegistryKey productVersionKey = GetRegistryKey(productKey, ProductVersion, true))
+            {
+                string experimentKeyName = "DesignVariant" + ExperimentName;
+                productVersionKey.SetValue(experimentKeyName, GetVariationName(designVariation));
+                productVersionKey.Close();
+            }
         }
 
         /// <summary>
