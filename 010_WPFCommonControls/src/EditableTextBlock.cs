@@ -46,6 +46,8 @@ namespace WPFCommonControls
 		public EditableTextBlock()
 		{
 			MouseDoubleClick += EditableTextBlock_MouseDoubleClick;
+			Loaded += ( s, e ) => { if ( IsEditing ) { CleanupMouseListener(); StartMouseListener(); } };
+			Unloaded += ( s, e ) => CleanupMouseListener();
 		}
 
 		public override void OnApplyTemplate()
