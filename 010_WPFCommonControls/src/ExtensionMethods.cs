@@ -388,7 +388,15 @@ namespace WPFCommonControls.ExtensionMethods
 
         public static System.Windows.Media.ImageSource ConvertToImageSource(this System.Drawing.Bitmap bitmap)
         {
-            return Imaging.CreateBitmapSourceFromHBitmap(bitmap.GetHbitmap(),IntPtr.Zero,Int32Rect.Empty,System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+            IntPtr hBitmap = bitmap.GetHbitmap();
+            try
+            {
+                return Imaging.CreateBitmapSourceFromHBitmap(hBitmap,IntPtr.Zero,Int32Rect.Empty,System.Windows.Media.Imaging.BitmapSizeOptions.FromEmptyOptions());
+            }
+            finally
+            {
+                ObsaDex.Win32.GDI32.DeleteObject(hBitmap);
+            }
         }
         #endregion
 
