@@ -93,6 +93,11 @@ namespace WPFCommonControls
                 new FrameworkPropertyMetadata(typeof(MultiDirectionPicker)));
         }
 
+        public MultiDirectionPicker()
+        {
+            SetCurrentValue(DirectionsProperty, new ObservableCollection<Direction>());
+        }
+
         public override void OnApplyTemplate()
         {
             base.OnApplyTemplate();
