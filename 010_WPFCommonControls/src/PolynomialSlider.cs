@@ -80,6 +80,7 @@ namespace WPFCommonControls
         {
             PolynomialSlider slider = (PolynomialSlider)sender;
             slider.Minimum = slider.FromPolynomialValue((double)e.NewValue);
+            slider.Maximum = slider.FromPolynomialValue(slider.PolynomialMaximum);
             
             //force an update in case the minimum has been modified without modifying the polynomial value
             slider._forceUpdateOfPolynomialValue = true;
