@@ -57,7 +57,10 @@ namespace WPFCommonControls
         {
             InvalidateMeasure();
 
-            UpdateContentVersions();
+            if (_responsiveContent == null || !ReferenceEquals(Content, _responsiveContent))
+            {
+                UpdateContentVersions();
+            }
         }
 
         #endregion Constructor
