@@ -208,6 +208,7 @@ namespace WPFCommonControls
             ClearAllTogglesBut(checkedToggle);
             Direction = _toggleButtonDictionary.FirstOrDefault(pair => Equals(pair.Value, checkedToggle)).Key;
             HasShadow = AnyTogglesChecked();
+            UpdateToggleButtonAutomationNames();
             RaiseEvent(new RoutedEventArgs(DirectionButtonToggledEvent));
         }
 
@@ -219,6 +220,7 @@ namespace WPFCommonControls
                 HasShadow = true;
                 return;
             }
+            UpdateToggleButtonAutomationNames();
             RaiseEvent(new RoutedEventArgs(DirectionButtonToggledEvent));
         }
 
