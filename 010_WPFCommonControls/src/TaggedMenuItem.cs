@@ -25,6 +25,7 @@ namespace WPFCommonControls
 
         public override void OnApplyTemplate()
         {
+            base.OnApplyTemplate();
             _tagContentControl = GetTemplateChild(NeverTranslateClass.NeverTranslate("PART_ContentControl")) as ContentControl;
             if (_tagContentControl != null && TagContentTemplate != null)
             {
