@@ -85,7 +85,11 @@ namespace WPFCommonControls.Themes
 			{
 				// Assigning through the property re-enters this method with the fallback theme, so
 				// the switch and the event run in that nested call and then once more here.
-				CurrentTheme = AvailableThemes.FirstOrDefault();
+				ThemeDictionary fallbackTheme = AvailableThemes.FirstOrDefault();
+				if (fallbackTheme != null)
+				{
+					CurrentTheme = fallbackTheme;
+				}
 			}
 
 			// Add the new theme as the last dictionary in Resources
