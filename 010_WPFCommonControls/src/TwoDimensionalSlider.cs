@@ -141,18 +141,18 @@ public class TwoDimensionalSlider : TwoDimensionalRangeBase
     protected double YDifference => YMaximum - YMinimum;
     protected double XValueFromXOffset(double horizontalOffset)
     {
-        return this.InvertX ? this.XDifference * ((this.ActualWidth - horizontalOffset) / this.ActualWidth) : this.XDifference * (horizontalOffset / this.ActualWidth);
+        return this.XMinimum + (this.InvertX ? this.XDifference * ((this.ActualWidth - horizontalOffset) / this.ActualWidth) : this.XDifference * (horizontalOffset / this.ActualWidth));
     }
     protected double YValueFromYOffset(double verticalOffset)
     {
-        return this.InvertY ? this.YDifference * ((this.ActualHeight - verticalOffset) / this.ActualHeight) : this.YDifference * (verticalOffset / this.ActualHeight);
+        return this.YMinimum + (this.InvertY ? this.YDifference * ((this.ActualHeight - verticalOffset) / this.ActualHeight) : this.YDifference * (verticalOffset / this.ActualHeight));
     }
     protected double XOffsetFromXValue(double xValue)
     {
-        return this.ActualWidth * (xValue / this.XDifference);
+        return this.ActualWidth * ((xValue - this.XMinimum) / this.XDifference);
     }
     protected double YOffsetFromYValue(double yValue)
     {
-        return this.ActualHeight * (yValue / this.YDifference);
+        return this.ActualHeight * ((yValue - this.YMinimum) / this.YDifference);
     }
 }
