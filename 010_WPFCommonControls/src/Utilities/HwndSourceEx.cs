@@ -56,7 +56,7 @@ namespace WPFCommonControls.Utilities
 
 					// turn off hardware acceleration during move/size so dropped intermediate frames do not cause incorrect positioning.
 					CompositionTarget.RenderMode = RenderMode.SoftwareOnly;
-					handled = true;
+					handled = false;
 				}
 			}
 			else if (msg == 0x0047/*WM_WINDOWPOSCHANGED*/)
@@ -65,7 +65,7 @@ namespace WPFCommonControls.Utilities
 				// restarting the timer, so the reset happens three seconds after the drag ends.
 				_timer.Interval = new TimeSpan(0, 0, 3);
 				_timer.Start();
-				handled = true;
+				handled = false;
 			}
 
 			return IntPtr.Zero;
