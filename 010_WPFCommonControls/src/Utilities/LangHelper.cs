@@ -12,6 +12,8 @@ namespace WPFCommonControls.Utilities
 {
 	public static class LangHelper
 	{
+		private static bool bLanguageOverridden;
+
 		public static void SetUiCulture(string strLanguageCode)
 		{
 			switch(strLanguageCode.ToLower())
@@ -47,9 +49,13 @@ namespace WPFCommonControls.Utilities
 			System.Threading.Thread.CurrentThread.CurrentCulture = System.Threading.Thread.CurrentThread.CurrentUICulture;
 
 			// Overriding the Language default makes WPF elements format with this culture;
-			// OverrideMetadata on one type succeeds only once per process, so a second call
-			// throws.
-			FrameworkElement.LanguageProperty.OverrideMetadata(typeof(FrameworkElement), new FrameworkPropertyMetadata(XmlLanguage.GetLanguage(System.Threading.Thread.CurrentThread.CurrentCulture.IetfLanguageTag)));
+			// OverrideMetadata on one type succeeds only once per process, so it is applied
+			// only on the first call.
+			if (!bLanguageOverridden)
+			{
+				FrameworkElement.LanguageProperty.OverrideMetadata(typeof(FrameworkElement), new FrameworkPropertyMetadata(XmlLanguage.GetLanguage(System.Threading.Thread.CurrentThread.CurrentCulture.IetfLanguageTag)));
+				bLanguageOverridden = true;
+			}
 		}
 	}
 }
