@@ -17,6 +17,11 @@ namespace WPFCommonControls.Utilities
 		{
 			System.Windows.Size scaledSize = new System.Windows.Size(0.0, 0.0);
 
+			if (width == 0.0 || height == 0.0)
+			{
+				throw new DivideByZeroException("Neither width nor height parameter can be set to zero");
+			}
+
 			try
 			{
 				// Example: candidate 200x100 with ratio 4:3 gives 100*4/3 = 133.3, not over 200,
