@@ -104,6 +104,19 @@ namespace WPFCommonControls.Utilities
 			if (element != null)
 			{
 				DetachHandlers(element);
+				element.Loaded -= element_Loaded;
+				element.Loaded += element_Loaded;
+			}
+		}
+
+		private static void element_Loaded(Object sender, RoutedEventArgs e)
+		{
+			FrameworkElement element = sender as FrameworkElement;
+			if (element != null)
+			{
+				element.Loaded -= element_Loaded;
+				DetachHandlers(element);
+				AttachHandlers(element);
 			}
 		}
 
