@@ -76,7 +76,9 @@ namespace WPFCommonControls.Utilities
 		/// </summary>
 		public static BitmapSource ConvertHBitmapToBitmapSource ( IntPtr hBitmap )
 		{
-			var hBitmap2 = System.Drawing.Image.FromHbitmap(hBitmap).GetHbitmap();
+			var gdiBitmap = System.Drawing.Image.FromHbitmap(hBitmap);
+			var hBitmap2 = gdiBitmap.GetHbitmap();
+			gdiBitmap.Dispose();
 				BitmapSource outputBitmap = Imaging.CreateBitmapSourceFromHBitmap ( hBitmap2 , IntPtr.Zero , Int32Rect.Empty , BitmapSizeOptions.FromEmptyOptions());
 				GDI32.DeleteObject(hBitmap2);
 
