@@ -50,11 +50,22 @@ namespace WPFCommonControls
 
         private static void WebViewPropertyChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            ((WebView)sender).InitializeWebView();
+            var webView = (WebView)sender;
+            if (webView._webViewInitialized && webView._webView2Control != null)
+            {
+                if (e.Property == SourceProperty && webView.Source != null)
+                {
+                    webView._webView2Control.CoreWebView2?.Navigate(webView.Source.AbsoluteUri);
+                }
+                webView._webView2Control.DefaultBackgroundColor = webView.DefaultBackgroundColor;
+                return;
+            }
+            webView.InitializeWebView();
         }
 
         private Microsoft.Web.WebView2.Wpf.WebView2 _webView2Control;
         private bool _webViewInitialized;
+        private bool _webViewInitializing;
         private string _webView2Cache;
 
         public WebView()
@@ -114,10 +125,7 @@ namespace WPFCommonControls
             string tabIndexStartScript = @"document.querySelector('.button').focus();
          document.dispatchEvent( new KeyboardEvent( 'keydown', { key: 'Tab' } ));
          document.dispatchEvent( new KeyboardEvent( 'keyup', { key: 'Tab' } ));";
-            _webView2Control.GotKeyboardFocus += async (_, __) =>
-            {
-                _ = await _webView2Control.CoreWebView2.AddScriptToExecuteOnDocumentCreatedAsync(tabIndexStartScript);
-            };
+            _ = _webView2Control?.CoreWebView2?.ExecuteScriptAsync(tabIndexStartScript);
         }
 
         #region CoreWebView2 events forwarding
@@ -178,7 +186,7 @@ namespace WPFCommonControls
         private async void InitializeWebView()
         {
             // If we haven't been given a source to show there is nothing to initialize.
-            if (Source == null || string.IsNullOrEmpty(Source.ToString()) || _webViewInitialized)
+            if (Source == null || string.IsNullOrEmpty(Source.ToString()) || _webViewInitialized || _webViewInitializing)
             {
                 return;
             }
@@ -192,6 +200,7 @@ namespace WPFCommonControls
                 _webView2Control.NavigationCompleted += WebView_NavigationCompleted;
             }
 
+            _webViewInitializing = true;
             try
             {
                 var options = new CoreWebView2EnvironmentOptions("--disable-features=msSmartScreenProtection");
@@ -262,6 +271,10 @@ namespace WPFCommonControls
                     ShowNoConnectionView();
                 });
             }
+            finally
+            {
+                _webViewInitializing = false;
+            }
         }
 
         private void OnContentRendered(object sender, EventArgs e)
@@ -294,7 +307,10 @@ namespace WPFCommonControls
                 return;
             }
 
-            Enum.TryParse(message, out JsMouseEvents value);
+            if (!Enum.TryParse(message, out JsMouseEvents value))
+            {
+                return;
+            }
             switch (value)
             {
                 case JsMouseEvents.MouseEnter:
