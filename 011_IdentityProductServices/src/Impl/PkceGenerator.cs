@@ -13,9 +13,11 @@ namespace Identity.Product.Services.Impl
 
         public string GetCodeVerifier()
         {
-            var rnc = RandomNumberGenerator.Create();
             var tokenData = new byte[32];
-            rnc.GetBytes(tokenData);
+            using (var rnc = RandomNumberGenerator.Create())
+            {
+                rnc.GetBytes(tokenData);
+            }
             CurrentCodeVerifier = Base64UrlEncoder.Encode(tokenData);
             return CurrentCodeVerifier;
         }
