@@ -14,12 +14,21 @@ namespace Identity.Product.UI.Controls
 
             GlobalSignInControl = this;
             Unloaded += SignInControl_Unloaded;
+            Loaded += SignInControl_Loaded;
+        }
+
+        private void SignInControl_Loaded(object sender, RoutedEventArgs e)
+        {
+            GlobalSignInControl = this;
+            Unloaded -= SignInControl_Unloaded;
+            Unloaded += SignInControl_Unloaded;
         }
 
         private void SignInControl_Unloaded(object sender, RoutedEventArgs e)
         {
             Unloaded -= SignInControl_Unloaded;
-            GlobalSignInControl = null;
+            if (GlobalSignInControl == this)
+                GlobalSignInControl = null;
         }
 
         public static SignInControl GlobalSignInControl { get; set; }
