@@ -69,7 +69,7 @@ namespace RecorderUI.Behaviors
 
         private static void CustomPositionChanged(DependencyObject sender, DependencyPropertyChangedEventArgs args)
         {
-            (sender as HudWindowPositioningBehavior)?.UpdatePosition(false);
+            (sender as HudWindowPositioningBehavior)?.UpdatePosition(true);
         }
 
         protected override void OnAttached()
@@ -84,7 +84,7 @@ namespace RecorderUI.Behaviors
             AssociatedObject.LocationChanged += AssociatedObject_LocationChanged;
             AssociatedObject.SizeChanged += OnSizeChanged;
             AssociatedObject.Unloaded += AssociatedObject_Unloaded;
-            SystemEvents.DisplaySettingsChanged += UpdatePositionHandler;
+            SystemEvents.DisplaySettingsChanged += DisplaySettingsChangedHandler;
 
             UpdatePosition(false);
         }
@@ -121,7 +121,12 @@ namespace RecorderUI.Behaviors
         {
             base.OnDetaching();
 
-            SystemEvents.DisplaySettingsChanged -= UpdatePositionHandler;
+            SystemEvents.DisplaySettingsChanged -= DisplaySettingsChangedHandler;
+
+            if (SelectionRect != null)
+            {
+                SelectionRect.PropertyChanged -= UpdatePositionHandler;
+            }
 
             if (AssociatedObject == null)
             {
@@ -140,6 +145,11 @@ namespace RecorderUI.Behaviors
         private void UpdatePositionHandler(object sender, EventArgs e)
         {
             UpdatePosition(false);
+        }
+
+        private void DisplaySettingsChangedHandler(object sender, EventArgs e)
+        {
+            UpdatePosition(true);
         }
 
         private double GetHudDpiScale()
