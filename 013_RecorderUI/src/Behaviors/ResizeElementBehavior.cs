@@ -34,7 +34,7 @@ namespace RecorderUI.Behaviors
                 return;
             }
 
-            SetMouseActivity(true);
+            SetMouseActivity(CanResize);
 
             AssociatedObject.Unloaded += AssociatedObject_Unloaded;
         }
@@ -42,6 +42,13 @@ namespace RecorderUI.Behaviors
         private void AssociatedObject_Unloaded(object sender, RoutedEventArgs e)
         {
             OnDetaching();
+            AssociatedObject.Loaded += AssociatedObject_Loaded;
+        }
+
+        private void AssociatedObject_Loaded(object sender, RoutedEventArgs e)
+        {
+            AssociatedObject.Loaded -= AssociatedObject_Loaded;
+            OnAttached();
         }
 
         protected override void OnDetaching()
@@ -55,6 +62,7 @@ namespace RecorderUI.Behaviors
             SetMouseActivity(false);
 
             AssociatedObject.Unloaded -= AssociatedObject_Unloaded;
+            AssociatedObject.Loaded -= AssociatedObject_Loaded;
         }
 
         private void SetMouseActivity(bool listen)
@@ -67,7 +75,7 @@ namespace RecorderUI.Behaviors
                 AssociatedObject.MouseLeave += AssociatedObject_MouseLeave;
                 _listeningToMouseActivity = true;
             }
-            else if (_listeningToMouseActivity)
+            else if (!listen && _listeningToMouseActivity)
             {
                 AssociatedObject.MouseDown -= AssociatedObject_MouseDown;
                 AssociatedObject.MouseMove -= AssociatedObject_MouseMove;
@@ -250,7 +258,10 @@ namespace RecorderUI.Behaviors
         private static void OnCanResizeChanged(DependencyObject d, DependencyPropertyChangedEventArgs e)
         {
             var behavior = (ResizeElementBehavior)d;
-            behavior?.SetMouseActivity((bool)e.NewValue);
+            if (behavior?.AssociatedObject != null)
+            {
+                behavior.SetMouseActivity((bool)e.NewValue);
+            }
         }
 
         private ResizeCursor _cursorOverride;
