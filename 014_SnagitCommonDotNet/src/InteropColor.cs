@@ -13,7 +13,7 @@ namespace SnagitCommonDotNet
 
         public InteropColor(Color color) : this(color.R, color.G, color.B)
         {
-
+            this.Alpha = color.A;
         }
 
         public int Red
