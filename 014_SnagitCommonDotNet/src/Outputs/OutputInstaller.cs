@@ -85,7 +85,7 @@ namespace SnagitCommonDotNet.Outputs
 
         public void InstallOutput(string packageFilePath, bool showUI)
         {
-            if (Path.GetExtension(packageFilePath) == PackageExtension)
+            if (string.Equals(Path.GetExtension(packageFilePath), PackageExtension, StringComparison.OrdinalIgnoreCase))
             {
                 QueueOutputInstallation(packageFilePath, false, showUI);
             }
@@ -100,12 +100,12 @@ namespace SnagitCommonDotNet.Outputs
             lock (_queueLock)
             {
                 _queuedOutputs.Enqueue(new OutputInstallParameters(packageFilePath, forceInstallOverExisting, showUI));
-            }
 
-            if (_installationThread == null || !_installationThread.IsAlive)
-            {
-                _installationThread = new Thread(InstallQueuedOutputs);
-                _installationThread.Start();
+                if (_installationThread == null || !_installationThread.IsAlive)
+                {
+                    _installationThread = new Thread(InstallQueuedOutputs);
+                    _installationThread.Start();
+                }
             }
         }
 
@@ -118,6 +118,10 @@ namespace SnagitCommonDotNet.Outputs
                 if (_queuedOutputs.Any())
                 {
                     parameters = _queuedOutputs.Dequeue();
+                }
+                else if (_installationThread == Thread.CurrentThread)
+                {
+                    _installationThread = null;
                 }
             }
 
@@ -424,11 +428,10 @@ namespace SnagitCommonDotNet.Outputs
                 FileInfo[] installFiles = outputDi.GetFiles(PendingInstallMarker);
                 if (installFiles.Length > 0) // pending install exists
                 {
-                    installFiles.ForEach(x => x.Delete());
-
                     string actualInstallDir = Path.Combine(_snagitPaths.OutputInstallDirectory, outputDi.Name);
                     _directory.DeleteIfExists(actualInstallDir);
                     outputDi.MoveTo(actualInstallDir);
+                    File.Delete(Path.Combine(actualInstallDir, PendingInstallMarker));
                 }
             }
 
