@@ -160,7 +160,7 @@ namespace SnagitCommonDotNet.ProgramOutput
             RunThroughSaveLoadMutex(()=>{
                 _serializer.Serialize(ProgramFileName, 
                     new List<ProgramOutputSettings>(ProgramOutputs));
-            }, TimeSpan.Zero);
+            }, TimeSpan.FromSeconds(5));
         }
         /// <summary>
         /// Gets the programs which support a given output type.  One program could
