@@ -72,9 +72,11 @@ namespace SnagitCommonDotNet.Utilities.MessageBoxes
 
          if (bannerImage != null)
          {
-            var hBitmap = bannerImage.ToBitmap().GetHbitmap();
+            var bitmap = bannerImage.ToBitmap();
+            var hBitmap = bitmap.GetHbitmap();
             ViewModel.BannerImage = Imaging.CreateBitmapSourceFromHBitmap(hBitmap, IntPtr.Zero, Int32Rect.Empty, BitmapSizeOptions.FromEmptyOptions());
             GDI32.DeleteObject(hBitmap);
+            bitmap.Dispose();
          }
       }
 
