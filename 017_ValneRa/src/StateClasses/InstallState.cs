@@ -152,7 +152,8 @@ namespace ValneRa.StateClasses
             catch (Exception e)
             {
                 // a cancellation by the user is not treated as an error
-                if (!e.Message.Contains("The operation was canceled by the user"))
+                var win32Error = e as System.ComponentModel.Win32Exception;
+                if (!(win32Error != null && win32Error.NativeErrorCode == 1223) && !e.Message.Contains("The operation was canceled by the user"))
                 {
                     result = -1;
                     EventLogHelper.WriteTypeEntry(e, EventLogEntryType.Warning);
