@@ -2,7 +2,8 @@
  * Shows a localized restart prompt and keeps it alive until the user either restarts or picks
  * "never". The constructor fills the labels and the reminder list from resources, adds a tray icon
  * with a restart menu item, and wires the list's change handler. Two flags record the user's final
- * choice, and the FormClosing handler cancels every close until one of them is set. Postponing
+ * choice, and the FormClosing handler cancels every close other than a Windows session end until
+ * one of them is set. Postponing
  * hides the form while a worker thread watches the clock, then shows the form again on the UI
  * thread.
  */
@@ -33,7 +34,7 @@ namespace FenraTix
         private ContextMenu contextMenu;
         /// <summary>
         /// Set by ExecuteRestart and ExecuteNeverRestart; while both are false, Form1_FormClosing
-        /// cancels every close.
+        /// cancels every close except one caused by Windows shutting down or logging off.
         /// </summary>
         private bool restarting;
         private bool neverRestart;
@@ -44,29 +45,29 @@ namespace FenraTix
 
             // Localization
             ResourceManager resMan = new ResourceManager("FenraTix.Languages.Resources", Assembly.GetExecutingAssembly());
-            this.Text = resMan.GetString("WindowTitleText", CultureInfo.CurrentCulture);
+            this.Text = resMan.GetString("WindowTitleText", CultureInfo.CurrentUICulture);
             RestartComputerHeaderLabel.Text = resMan.GetString("RestartComputerHeaderText",
-                CultureInfo.CurrentCulture);
-            RestartExplanationLabel.Text = resMan.GetString("RestartExplanationText", CultureInfo.CurrentCulture);
-            RemindMeInLabel.Text = resMan.GetString("RemindMeInText", CultureInfo.CurrentCulture);
+                CultureInfo.CurrentUICulture);
+            RestartExplanationLabel.Text = resMan.GetString("RestartExplanationText", CultureInfo.CurrentUICulture);
+            RemindMeInLabel.Text = resMan.GetString("RemindMeInText", CultureInfo.CurrentUICulture);
             RemindMeInComboBox.Items.Add(resMan.GetString("Time1HourText",
-                CultureInfo.CurrentCulture));
+                CultureInfo.CurrentUICulture));
             RemindMeInComboBox.Items.Add(resMan.GetString("Time4HoursText",
-                CultureInfo.CurrentCulture));
+                CultureInfo.CurrentUICulture));
             RemindMeInComboBox.Items.Add(resMan.GetString("TimeNeverText",
-                CultureInfo.CurrentCulture));
+                CultureInfo.CurrentUICulture));
             this.RemindMeInComboBox.SelectedValueChanged += new System.EventHandler(this.RemindMeInComboBox_SelectedValueChanged);
             RemindMeInComboBox.SelectedIndex = TimeIndex_1Hour;
-            RemindMeInComboBox.Text = resMan.GetString("Time1HourText", CultureInfo.CurrentCulture);
-            RestartNowButton.Text = resMan.GetString("RestartNowButton", CultureInfo.CurrentCulture);
-            PostponeButton.Text = resMan.GetString("PostponeButton", CultureInfo.CurrentCulture);
+            RemindMeInComboBox.Text = resMan.GetString("Time1HourText", CultureInfo.CurrentUICulture);
+            RestartNowButton.Text = resMan.GetString("RestartNowButton", CultureInfo.CurrentUICulture);
+            PostponeButton.Text = resMan.GetString("PostponeButton", CultureInfo.CurrentUICulture);
 
             // Tray icon
             trayIcon = new NotifyIcon();
             contextMenu = new ContextMenu();
 
-            // Unlike the calls above, this overload takes no culture, so the resource manager uses
-            // the current UI culture.
+            // This overload takes no culture, so the resource manager uses the current UI culture,
+            // as the calls above do.
             trayIcon.Text = resMan.GetString("WindowTitleText");
             string exePath = Assembly.GetExecutingAssembly().Location;
             // The exe's folder; the icon file must be in that folder.
@@ -82,7 +83,7 @@ namespace FenraTix
 
         private void Form1_FormClosing(object sender, FormClosingEventArgs e)
         {
-            if (!restarting && !neverRestart)
+            if (!restarting && !neverRestart && e.CloseReason != CloseReason.WindowsShutDown)
             {
                 e.Cancel = true;
             }
@@ -212,11 +213,11 @@ namespace FenraTix
                 case TimeIndex_1Hour:
                 case TimeIndex_4Hours:
                 default:
-                    PostponeButton.Text = resMan.GetString("PostponeButton", CultureInfo.CurrentCulture);
+                    PostponeButton.Text = resMan.GetString("PostponeButton", CultureInfo.CurrentUICulture);
                     RestartNowButton.Enabled = true;
                     break;
                 case TimeIndex_Never:
-                    PostponeButton.Text = resMan.GetString("CloseButton", CultureInfo.CurrentCulture);
+                    PostponeButton.Text = resMan.GetString("CloseButton", CultureInfo.CurrentUICulture);
                     RestartNowButton.Enabled = false;
                     break;
             }
