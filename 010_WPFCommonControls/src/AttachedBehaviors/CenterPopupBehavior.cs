@@ -35,6 +35,7 @@ namespace WPFCommonControls.AttachedBehaviors
 
         private void OnPopupLoaded(object sender, RoutedEventArgs e)
         {
+            if (_childElement != null) _childElement.LayoutUpdated -= OnChildLayoutUpdated;
             _childElement = AssociatedObject.Child as FrameworkElement;
             if (_childElement == null) return;
             _childElement.LayoutUpdated += OnChildLayoutUpdated;

@@ -13,6 +13,14 @@ public class EnableAcceptsReturnWithShiftBehavior : Behavior<TextBox>
 		this.AssociatedObject.Unloaded += this.AssociatedObject_Unloaded;
 	}
 
+	protected override void OnDetaching()
+	{
+		this.AssociatedObject.Loaded -= this.AssociatedObject_Loaded;
+		this.AssociatedObject.Unloaded -= this.AssociatedObject_Unloaded;
+		this.AssociatedObject.PreviewKeyDown -= this.AssociatedObject_PreviewKeyDown;
+		this.AssociatedObject.LostKeyboardFocus -= this.AssociatedObject_LostKeyboardFocus;
+	}
+
 	private void AssociatedObject_Loaded(object sender, RoutedEventArgs e)
 	{
 		this.AssociatedObject.Loaded -= this.AssociatedObject_Loaded;

@@ -42,6 +42,7 @@ namespace WPFCommonControls.AttachedBehaviors
 
         private void OnPopupLoaded(object sender, RoutedEventArgs routedEventArgs)
         {
+            _popupChild?.LayoutUpdated -= OnPopupChildLayoutUpdated;
             _popupChild = AssociatedObject.Child as FrameworkElement;
             if (_popupChild == null) return;
             _popupChild.LayoutUpdated += OnPopupChildLayoutUpdated;

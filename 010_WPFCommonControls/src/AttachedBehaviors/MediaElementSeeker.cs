@@ -44,6 +44,16 @@ namespace WPFCommonControls.AttachedBehaviors
             _attachedElement.AddHandler(UIElement.MouseUpEvent, new RoutedEventHandler(UserChangedValueEventHandler), true);
         }
 
+        protected override void OnDetaching()
+        {
+            _timer.Stop();
+            _timer.Tick -= TimerTick;
+            _attachedElement.RemoveHandler(Thumb.DragDeltaEvent, new RoutedEventHandler(UserChangedValueEventHandler));
+            _attachedElement.RemoveHandler(UIElement.MouseUpEvent, new RoutedEventHandler(UserChangedValueEventHandler));
+            if (TargetMediaElement != null)
+                TargetMediaElement.MediaOpened -= MediaElementSeekerMediaOpened;
+        }
+
         /// <summary>
         /// Handles change in the Slider value by a user so that the media player will seek
         /// </summary>

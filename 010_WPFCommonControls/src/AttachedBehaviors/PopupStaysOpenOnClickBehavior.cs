@@ -61,6 +61,7 @@ namespace WPFCommonControls.AttachedBehaviors
             _attachedPopup.Opened -= AttachedPopupOnOpened;
             _attachedPopup.Closed -= AttachedPopupOnClosed;
             _attachedPopup.Unloaded -= AttachedPopupOnClosed;
+            ListeningBehaviors.Remove(this);
             base.OnDetaching();
         }
 

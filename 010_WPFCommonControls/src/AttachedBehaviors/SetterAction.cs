@@ -54,7 +54,10 @@ public class SetterAction : TargetedTriggerAction<FrameworkElement>
         // null. For example, the string "3" for a double? property becomes 3.0.
         if( Property!.PropertyType.IsGenericType && Property.PropertyType.GetGenericTypeDefinition() == typeof( Nullable<> ) )
         {
-            Target.SetValue( Property, Value == null ? null : Convert.ChangeType( Value, Property.PropertyType.GetGenericArguments()[0] ) );
+            var underlyingType = Property.PropertyType.GetGenericArguments()[0];
+            Target.SetValue( Property, Value == null || underlyingType.IsInstanceOfType( Value ) ? Value
+                : underlyingType.IsEnum && Value is string text ? Enum.Parse( underlyingType, text, true )
+                : Convert.ChangeType( Value, underlyingType ) );
         }
         else
         {

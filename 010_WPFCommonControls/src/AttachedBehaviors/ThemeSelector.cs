@@ -28,6 +28,7 @@ namespace WPFCommonControls.AttachedBehaviors
 
         protected override void OnDetaching()
         {
+            _attachedElement.Loaded -= _attachedElement_Loaded;
             RemoveThemeSelectorHost();
         }
 

@@ -34,6 +34,14 @@ public class WindowMover : Behavior<FrameworkElement>
         _attachedElement.MouseMove += AttachedElement_MouseMove;
     }
 
+    protected override void OnDetaching()
+    {
+        _attachedElement.Loaded -= AttachedElement_Loaded;
+        _attachedElement.PreviewMouseLeftButtonDown -= AttachedElement_PreviewMouseLeftButtonDown;
+        _attachedElement.PreviewMouseLeftButtonUp -= AttachedElement_PreviewMouseLeftButtonUp;
+        _attachedElement.MouseMove -= AttachedElement_MouseMove;
+    }
+
     private void AttachedElement_Loaded(object sender, RoutedEventArgs e)
     {
         _window = _attachedElement.FindVisualAncestor<Window>();

@@ -24,6 +24,11 @@ public class WindowResizer : Behavior<Thumb>
         _attachedElement.DragDelta += _attachedElement_DragDelta;
     }
 
+    protected override void OnDetaching()
+    {
+        _attachedElement.DragDelta -= _attachedElement_DragDelta;
+    }
+
     /// <summary>
     /// Handle the DragDelta event
     /// </summary>
