@@ -41,11 +41,13 @@ namespace ObsaDex.CloudServices.Api.Apis.Presentation
                 VideoHash  = hash
             };
 
-            await _httpClient.ExecuteRequestAsync(url,
+            using (await _httpClient.ExecuteRequestAsync(url,
                 HttpMethod.Post,
                 content,
                 _accessTokenProvider,
-                exceptionTranslator: TranslateException).ConfigureAwait(false);
+                exceptionTranslator: TranslateException).ConfigureAwait(false))
+            {
+            }
         }
 
         public async Task RemoveMediaFromGroupAsync(string hash, string groupId)
@@ -56,11 +58,13 @@ namespace ObsaDex.CloudServices.Api.Apis.Presentation
                 VideoHash = hash
             };
 
-            await _httpClient.ExecuteRequestAsync(url,
+            using (await _httpClient.ExecuteRequestAsync(url,
                 HttpMethod.Delete,
                 content,
                 _accessTokenProvider,
-                exceptionTranslator: TranslateException).ConfigureAwait(false);
+                exceptionTranslator: TranslateException).ConfigureAwait(false))
+            {
+            }
         }
 
         public async Task AddMemberToGroupAsync(string memberEmail, string role, string groupId)
@@ -72,11 +76,13 @@ namespace ObsaDex.CloudServices.Api.Apis.Presentation
                 RoleType = role
             };
 
-            await _httpClient.ExecuteRequestAsync(url,
+            using (await _httpClient.ExecuteRequestAsync(url,
                 HttpMethod.Post,
                 content,
                 _accessTokenProvider,
-                exceptionTranslator: TranslateException).ConfigureAwait(false);
+                exceptionTranslator: TranslateException).ConfigureAwait(false))
+            {
+            }
         }
 
         private static Exception TranslateException(HttpOperationException ex)

@@ -34,7 +34,9 @@ namespace ObsaDex.CloudServices.Api.Apis.Profile {
 		public async Task CreateProfileAsync(UserProfile userProfile) {
 			var requestUri = new Uri(_profileApiBaseUrl, $"profiles/{userProfile.ObsaDexId}/{userProfile.ProfileName}");
 			var profileData = JsonConvert.DeserializeObject<Dictionary<string, object>>(userProfile.DataAsJson());
-			await HttpClient.ExecuteRequestAsync(requestUri, HttpMethod.Post, profileData, _accessTokenProvider, exceptionTranslator: TranslateException).ConfigureAwait(false);
+			using (await HttpClient.ExecuteRequestAsync(requestUri, HttpMethod.Post, profileData, _accessTokenProvider, exceptionTranslator: TranslateException).ConfigureAwait(false))
+			{
+			}
 		}
 
 		public async Task<UserProfile> GetProfileAsync(string obsaDexId, string profileName) {
@@ -150,7 +152,9 @@ namespace ObsaDex.CloudServices.Api.Apis.Profile {
 			var requestUri = new Uri(_profileApiBaseUrl, $"profiles/{userProfile.ObsaDexId}/{userProfile.ProfileName}");
 			var profileData = JsonConvert.DeserializeObject<Dictionary<string, object>>(userProfile.DataAsJson());
 			var patch = new HttpMethod("PATCH");
-			await HttpClient.ExecuteRequestAsync(requestUri, patch, profileData, _accessTokenProvider, exceptionTranslator: TranslateException).ConfigureAwait(false);
+			using (await HttpClient.ExecuteRequestAsync(requestUri, patch, profileData, _accessTokenProvider, exceptionTranslator: TranslateException).ConfigureAwait(false))
+			{
+			}
 		}
 
 		public async Task<bool> DeleteProfileAsync(UserProfile userProfile) => await DeleteProfileAsync(userProfile.ObsaDexId, userProfile.ProfileName).ConfigureAwait(false);
@@ -158,7 +162,9 @@ namespace ObsaDex.CloudServices.Api.Apis.Profile {
 		public async Task<bool> DeleteProfileAsync(string obsaDexId, string profileName) {   // DELETE /profiles/:userId/:profileName
 			var requestUri = new Uri(_profileApiBaseUrl, $"profiles/{obsaDexId}/{profileName}");
 			try {
-				await HttpClient.ExecuteRequestAsync(requestUri, HttpMethod.Delete, accessTokenProvider: _accessTokenProvider, exceptionTranslator: TranslateException).ConfigureAwait(false);
+				using (await HttpClient.ExecuteRequestAsync(requestUri, HttpMethod.Delete, accessTokenProvider: _accessTokenProvider, exceptionTranslator: TranslateException).ConfigureAwait(false))
+				{
+				}
 				return true;
 			} catch(ProfileNotFoundException) {
 				return false;

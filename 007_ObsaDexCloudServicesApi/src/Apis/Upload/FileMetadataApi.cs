@@ -67,7 +67,9 @@ namespace ObsaDex.CloudServices.Api.Apis.Upload
 			}
 
 			var requestUri = new Uri(_baseUri, id + "/metadata");
-			await HttpClient.ExecuteRequestAsync(requestUri, HttpMethod.Put, metadata, _oauth2AccessTokenProvider, null, null, TranslateException).ConfigureAwait(false);
+			using (await HttpClient.ExecuteRequestAsync(requestUri, HttpMethod.Put, metadata, _oauth2AccessTokenProvider, null, null, TranslateException).ConfigureAwait(false))
+			{
+			}
 		}
 
 		public async Task UpdateFromXmpAsync(string id, string xmpId)

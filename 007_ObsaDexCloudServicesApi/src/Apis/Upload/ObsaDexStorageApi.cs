@@ -116,7 +116,9 @@ namespace ObsaDex.CloudServices.Api.Apis.Upload
 				values
 			};
 
-			await HttpClient.ExecuteRequestAsync(processEndpoint, HttpMethod.Post, body, _accessTokenProvider, exceptionTranslator: TranslateException).ConfigureAwait(false);
+			using (await HttpClient.ExecuteRequestAsync(processEndpoint, HttpMethod.Post, body, _accessTokenProvider, exceptionTranslator: TranslateException).ConfigureAwait(false))
+			{
+			}
 		}
 
 		public async Task UploadFileChunkAsync(string id, long chunkIndex, IReadOnlyStreamWrap stream, int sizeInBytes)
@@ -142,7 +144,9 @@ namespace ObsaDex.CloudServices.Api.Apis.Upload
 			}
 			var content = new List<(string, string, object)> { ($"chunkData.{chunkIndex}", "chunkData", chunkData) };
 
-			await HttpClient.ExecuteFileUploadRequestAsync(uploadEndpoint, HttpMethod.Put, content, _accessTokenProvider, exceptionTranslator: TranslateException).ConfigureAwait(false);
+			using (await HttpClient.ExecuteFileUploadRequestAsync(uploadEndpoint, HttpMethod.Put, content, _accessTokenProvider, exceptionTranslator: TranslateException).ConfigureAwait(false))
+			{
+			}
 		}
 
 		public async Task UploadFileChunkMultipleAsync(string id, IDictionary<ChunkMetadata, IReadOnlyStreamWrap> chunks)
@@ -252,7 +256,9 @@ namespace ObsaDex.CloudServices.Api.Apis.Upload
 				conflictHandlingMode
 			};
 
-			await HttpClient.ExecuteRequestAsync(uploadEndpoint, HttpMethod.Post, body, _accessTokenProvider, exceptionTranslator: TranslateException).ConfigureAwait(false);
+			using (await HttpClient.ExecuteRequestAsync(uploadEndpoint, HttpMethod.Post, body, _accessTokenProvider, exceptionTranslator: TranslateException).ConfigureAwait(false))
+			{
+			}
 		}
 
 		public async Task<NewResult> CopyFileAsync(CopyFileDetails copyFileDetails)
@@ -280,7 +286,9 @@ namespace ObsaDex.CloudServices.Api.Apis.Upload
 			}
 
 			var url = new Uri(_storageApiBaseUrl, fileId);
-			await HttpClient.ExecuteRequestAsync(url, HttpMethod.Delete, null, _accessTokenProvider,  exceptionTranslator: TranslateException).ConfigureAwait(false);
+			using (await HttpClient.ExecuteRequestAsync(url, HttpMethod.Delete, null, _accessTokenProvider,  exceptionTranslator: TranslateException).ConfigureAwait(false))
+			{
+			}
 		}
 
 		/**
