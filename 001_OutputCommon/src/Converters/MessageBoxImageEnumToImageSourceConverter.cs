@@ -27,13 +27,13 @@ namespace OutputCommon.Converters
 				case DataTypes.MessageBoxImageEnum.None:
 					return Binding.DoNothing;
 				case DataTypes.MessageBoxImageEnum.Error:
-					return SystemIcons.Error.ToBitmap().ConvertToImageSource();
+					using (var bitmap = SystemIcons.Error.ToBitmap()) return bitmap.ConvertToImageSource();
 				case DataTypes.MessageBoxImageEnum.Warning:
-					return SystemIcons.Warning.ToBitmap().ConvertToImageSource();
+					using (var bitmap = SystemIcons.Warning.ToBitmap()) return bitmap.ConvertToImageSource();
 				case DataTypes.MessageBoxImageEnum.Question:
-					return SystemIcons.Question.ToBitmap().ConvertToImageSource();
+					using (var bitmap = SystemIcons.Question.ToBitmap()) return bitmap.ConvertToImageSource();
 				case DataTypes.MessageBoxImageEnum.Information:
-					return SystemIcons.Information.ToBitmap().ConvertToImageSource();
+					using (var bitmap = SystemIcons.Information.ToBitmap()) return bitmap.ConvertToImageSource();
 				default:
 					return DependencyProperty.UnsetValue;
 			}
