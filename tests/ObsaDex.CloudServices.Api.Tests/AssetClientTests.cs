@@ -39,6 +39,25 @@ namespace ObsaDex.CloudServices.Api.Tests
         }
 
         [Fact]
+        public async Task AssetDatesAreSentTheSameInAnyCulture()
+        {
+            var client = new AssetClient(new AssetConfig(_cloud.Url + "/", Cloud.ClientId, Cloud.Secret, null, _cloud.LegacySts, ApiScopes.AssetsModify), _cloud.Http);
+            var culture = System.Globalization.CultureInfo.CurrentCulture;
+            await client.CreateCollectionAsync("thai", "Thai", "Buddhist calendar");
+            try
+            {
+                System.Globalization.CultureInfo.CurrentCulture = new System.Globalization.CultureInfo("th-TH");
+                var created = await client.CreateAssetAsync("thai", "tip-1", new DateTime(2026, 1, 2), new DateTime(2026, 3, 4), "Press F1");
+                Assert.Equal(new DateTime(2026, 1, 2), (await client.GetAssetAsync("thai", created.AssetKey)).StartDate);
+            }
+            finally
+            {
+                System.Globalization.CultureInfo.CurrentCulture = culture;
+                await client.DeleteCollectionAsync("thai");
+            }
+        }
+
+        [Fact]
         public async Task WritingWithoutSignInIsRefused()
         {
             var reader = new AssetClient(new AssetConfig(_cloud.Url + "/"), _cloud.Http, needsAuth: false);

@@ -178,6 +178,33 @@ namespace ObsaDex.MobileConnect.Tests
         }
 
         [Fact]
+        public void Upload_CutShortFaultsCancelsAndAnswers500()
+        {
+            TransferFaultedEventArgs faulted = null;
+            FileCanceledEventArgs canceled = null;
+            _server.TransferFaulted += (s, e) => faulted = e;
+            _server.FileCanceled += (s, e) => canceled = e;
+            var ts = DateTimeOffset.UtcNow.ToUnixTimeSeconds().ToString();
+
+            using (var tcp = new TcpClient())
+            {
+                tcp.Connect(IPAddress.Loopback, _port);
+                var stream = tcp.GetStream();
+                var head = $"POST /solvofen/v1/files HTTP/1.1\r\nHost: 127.0.0.1:{_port}\r\nConnection: close\r\n" +
+                           $"{HttpAuthFilterAttribute.TimestampHeader}: {ts}\r\n{HttpAuthFilterAttribute.SignatureHeader}: {Sign(AppId, ts)}\r\n" +
+                           "Content-Type: application/octet-stream\r\nContent-Disposition: attachment; filename=a.png\r\nContent-Length: 100\r\n\r\n0123456789";
+                var bytes = Encoding.ASCII.GetBytes(head);
+                stream.Write(bytes, 0, bytes.Length);
+                tcp.Client.Shutdown(SocketShutdown.Send);
+                stream.ReadTimeout = 20000;
+
+                Assert.StartsWith("HTTP/1.1 500", new StreamReader(stream, Encoding.ASCII).ReadLine());
+            }
+            Assert.Equal(faulted.TransferId, canceled.TransferId);
+            Assert.False(File.Exists(canceled.Path));
+        }
+
+        [Fact]
         public void RequestLog_IsWrittenOnClose()
         {
             var marker = Guid.NewGuid().ToString("N");

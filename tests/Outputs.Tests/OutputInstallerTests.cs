@@ -74,11 +74,12 @@ namespace Outputs.Tests
         }
 
         [Theory]
-        [InlineData(true)]
-        [InlineData(false)]
-        public void BadPackage_IsRefusedAndNothingIsInstalled(bool zipWithoutSdk)
+        [InlineData(true, ".tscplugin")]
+        [InlineData(false, ".tscplugin")]
+        [InlineData(false, ".TSCPLUGIN")] // the extension's case doesn't matter
+        public void BadPackage_IsRefusedAndNothingIsInstalled(bool zipWithoutSdk, string extension)
         {
-            var bad = Path.Combine(Root, Guid.NewGuid().ToString("N") + ".tscplugin");
+            var bad = Path.Combine(Root, Guid.NewGuid().ToString("N") + extension);
             if (zipWithoutSdk)
             {
                 using (var source = ZipFile.OpenRead(Package))

@@ -46,6 +46,18 @@ namespace SupportTool.Tests
             Assert.Equal(launchedFor, vm.SelectedApplication);
         }
 
+        [Fact]
+        public void SelectedAppsOwnConfigFileIsApplied()
+        {
+            SetUp(true, 1);
+            Env.WriteFile(Path.Combine(Env.LocalData, "Camtasia 9.1.tscsupport"), "{\"Version\":\"1.0\",\"CrashDumpPath\":\"dumps 9.1\"}");
+            var helper = new ConfigFileHelper();
+
+            Assert.Contains("Camtasia 9.1", helper.GetAppsWithValidConfigFiles());
+            helper.UpdateConfigProperties("Camtasia 9.1");
+            Assert.Equal("dumps 9.1", SupportTool.Properties.Product.Default.CrashDumpPath);
+        }
+
         [Theory]
         [InlineData(true, 1, "42", true, "Adam Smith", true, true)]
         [InlineData(true, 1, "42", true, null, true, false)]      // sending needs an agent

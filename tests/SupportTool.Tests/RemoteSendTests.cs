@@ -7,8 +7,10 @@ namespace SupportTool.Tests
 {
     public class RemoteSendTests
     {
-        [Fact]
-        public async System.Threading.Tasks.Task SendsTheZipThroughTheFileSendingApiAndNotifiesTheAgent()
+        [Theory]
+        [InlineData("adam@example.com")]
+        [InlineData("adam+support@example.com")] // form-encoded, the plus sign reaches the agent
+        public async System.Threading.Tasks.Task SendsTheZipThroughTheFileSendingApiAndNotifiesTheAgent(string email)
         {
             Env.Reset();
             var server = Env.Server;
@@ -18,14 +20,14 @@ namespace SupportTool.Tests
             Env.Set("FeaturePath", Env.WriteFile(Path.Combine(Env.Root, "features.json"), "{}"));
             var before = Directory.Exists(server.SupportUploadFolder) ? Directory.GetDirectories(server.SupportUploadFolder) : new string[0];
 
-            var vm = new UploadViewModel(new Manager("adam@example.com", "7001"), true);
+            var vm = new UploadViewModel(new Manager(email, "7001"), true);
             await Env.Until(() => !vm.ProcessRunning);
 
             Assert.Equal(Resources.SentHeader, vm.ProgressHeaderText);
             Assert.Equal(Resources.SentMessage, vm.ProgressMessageText);
             var set = Assert.Single(Directory.GetDirectories(server.SupportUploadFolder).Except(before));
             Assert.Contains("features.json", Env.Entries(Path.Combine(set, "7001-ObsaDexSupport.zip")));
-            Assert.Equal("To: adam@example.com\nSubject: SendThisFile upload ready for ticket #7001\n", File.ReadAllText(Path.Combine(set, "notification.txt")));
+            Assert.Equal($"To: {email}\nSubject: SendThisFile upload ready for ticket #7001\n", File.ReadAllText(Path.Combine(set, "notification.txt")));
             Assert.Empty(Directory.GetFiles(Env.Desktop));
             Assert.False(File.Exists(Path.Combine(Path.GetTempPath(), "7001-ObsaDexSupport.zip")));
         }
