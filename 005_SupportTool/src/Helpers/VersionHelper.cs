@@ -6,7 +6,7 @@ namespace SupportTool.Helpers
     public class VersionHelper
     {
         /// <summary>
-        ///  This method gets the first three number version of the executing assembly.  This is the abbreviated version used to help track users.  See Issue #7
+        ///  This method gets the first three number version of the executing assembly.  This is the abbreviated version used to help track users.
         /// </summary>
         /// <returns></returns>
         public static string FirstThreeNumbersOfProgramVersion()
