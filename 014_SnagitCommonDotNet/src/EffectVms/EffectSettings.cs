@@ -28,7 +28,7 @@ namespace SnagitCommonDotNet.EffectVms
         public override EffectSettings Clone()
         {
             var clone = (EffectSettingsBorder)MemberwiseClone();
-            clone.MainColor = new InteropColor(MainColor.Red, MainColor.Green, MainColor.Blue);
+            clone.MainColor = new InteropColor(MainColor.Red, MainColor.Green, MainColor.Blue) { Alpha = MainColor.Alpha };
             return clone;
         }
 

@@ -148,7 +148,7 @@ namespace SnagitCommonDotNet.EffectVms
         public override EffectSettings Clone()
         {
             EffectSettingsShadow clone = (EffectSettingsShadow)MemberwiseClone();
-            clone.Color = new InteropColor(Color.Red, Color.Green, Color.Blue);
+            clone.Color = new InteropColor(Color.Red, Color.Green, Color.Blue) { Alpha = Color.Alpha };
             return clone;
         }
 
@@ -232,7 +232,7 @@ namespace SnagitCommonDotNet.EffectVms
         public override EffectSettings Clone()
         {
             EffectSettingsWatermark clone = (EffectSettingsWatermark)MemberwiseClone();
-            clone.TransparentColor = new InteropColor(TransparentColor.Red, TransparentColor.Green, TransparentColor.Blue);
+            clone.TransparentColor = new InteropColor(TransparentColor.Red, TransparentColor.Green, TransparentColor.Blue) { Alpha = TransparentColor.Alpha };
             return clone;
         }
 

@@ -6,23 +6,30 @@ namespace SnagitCommonDotNet.Registry
     {
         public object GetValue(RegistryHive hive, RegistryView view, string path, string name, object defaultValue)
         {
-            var baseKey = RegistryKey.OpenBaseKey(hive, view);
-            RegistryKey subKey = baseKey.OpenSubKey(path);
-            return subKey?.GetValue(name, defaultValue) ?? defaultValue;
+            using (var baseKey = RegistryKey.OpenBaseKey(hive, view))
+            using (RegistryKey subKey = baseKey.OpenSubKey(path))
+            {
+                return subKey?.GetValue(name, defaultValue) ?? defaultValue;
+            }
         }
 
         public void SetValue(RegistryHive hive, RegistryView view, string path, string name, object value,
             RegistryValueKind kind)
         {
-            var baseKey = RegistryKey.OpenBaseKey(hive, view);
-            RegistryKey subKey = baseKey.CreateSubKey(path);
-            subKey?.SetValue(name, value, kind);
+            using (var baseKey = RegistryKey.OpenBaseKey(hive, view))
+            using (RegistryKey subKey = baseKey.CreateSubKey(path))
+            {
+                subKey?.SetValue(name, value, kind);
+            }
         }
 
         public bool KeyExists(RegistryHive hive, RegistryView view, string path)
         {
-            var baseKey = RegistryKey.OpenBaseKey(hive, view);
-            return baseKey?.OpenSubKey(path) != null;
+            using (var baseKey = RegistryKey.OpenBaseKey(hive, view))
+            using (RegistryKey subKey = baseKey?.OpenSubKey(path))
+            {
+                return subKey != null;
+            }
         }
     }
 }
