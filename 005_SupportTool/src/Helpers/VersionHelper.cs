@@ -12,7 +12,7 @@ namespace SupportTool.Helpers
         public static string FirstThreeNumbersOfProgramVersion()
         {
             var version = Assembly.GetExecutingAssembly().GetName().Version;
-            return string.Format((string.Format("{0}.{1}.{2}", version.Major, version.Minor, version.Build)));
+            return string.Format("{0}.{1}.{2}", version.Major, version.Minor, version.Build);
         }
     }
 }

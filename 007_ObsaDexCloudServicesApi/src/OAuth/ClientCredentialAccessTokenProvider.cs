@@ -34,8 +34,7 @@ namespace ObsaDex.CloudServices.Api.OAuth
         {
             if (_obsaDexAccessToken == null || _obsaDexAccessToken.WillBeExpiredIn(TimeSpan.FromSeconds(30)))
             {
-                var token = await GetObsaDexAccessTokenAsync().ConfigureAwait(false);
-                _obsaDexAccessToken = token;
+                _obsaDexAccessToken = await GetObsaDexAccessTokenAsync().ConfigureAwait(false);
             }
 
             var headers = new AuthorizationHeaders(_obsaDexAccessToken);

@@ -39,8 +39,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Profile {
 
 		public string DataAsJson() {
 			var rawTypeData = Data.ToDictionary(kvp=>kvp.Key, GetValueAsRawType);
-			var json = JsonConvert.SerializeObject(rawTypeData);
-			return json;
+			return JsonConvert.SerializeObject(rawTypeData);
 		}
 
 		private static object GetValueAsRawType(KeyValuePair<string, ProfileItem> kvp) {

@@ -46,8 +46,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Upload
 			var body = new { FileUris = string.Join (",", ids) };
 			using (var getResponse = await HttpClient.ExecuteRequestAsync<List<MultipleMetadataResponse>>(requestUri, HttpMethod.Post, body, _oauth2AccessTokenProvider, null, null, TranslateException).ConfigureAwait(false))
 			{
-				var getList = getResponse.Body;
-				return getList.Where(r => r.StatusCode == BatchItemResultStatusEnum.Ok)
+				return getResponse.Body.Where(r => r.StatusCode == BatchItemResultStatusEnum.Ok)
 					.Select(r => r.Result)
 					.ToList();
 

@@ -262,16 +262,14 @@ namespace ObsaDex.CloudServices.Api.Clients.Upload {
 				throw new ArgumentNullException(nameof(fileId), "FileId cannot be null.");
 			}
 
-			var metadata = await StorageApi.GetFileMetadataAsync(fileId).ConfigureAwait(false);
-			return metadata;
+			return await StorageApi.GetFileMetadataAsync(fileId).ConfigureAwait(false);
 		}
 
 		public async Task<FileMetadata> GetFileMetadataAsync(string fileId, DateTime expiryTime) {
 			if (fileId == null) {
 				throw new ArgumentNullException(nameof(fileId), "FileId cannot be null.");
 			}
-			var metadata = await StorageApi.GetFileMetadataAsync(fileId, expiryTime).ConfigureAwait(false);
-			return metadata;
+			return await StorageApi.GetFileMetadataAsync(fileId, expiryTime).ConfigureAwait(false);
 		}
 
 		public async Task<string> CreateFileFromUrlAsync(string fileUrl) {
@@ -354,7 +352,7 @@ namespace ObsaDex.CloudServices.Api.Clients.Upload {
 		}
 
         private ChunkData ReadChunkFromStream(string fileId, Stream stream, ChunkMetadata chunkMetadata) {
-			stream.Seek((long)chunkMetadata.Index * ChunkSize, SeekOrigin.Begin);
+			stream.Seek(chunkMetadata.Index * ChunkSize, SeekOrigin.Begin);
 			byte[] data = ReadBytes(stream, chunkMetadata.SizeInBytes);
              return new ChunkData(fileId, chunkMetadata.Index, data);            
         }
