@@ -16,16 +16,16 @@ namespace ObsaDex.Win32
 			// primary monitor's scale.
 			var captureRect = GetDesktopRect();
 
-			var size = new Int32Rect(0, 0, captureRect.Width, captureRect.Height);
+			var sourceRect = new Int32Rect(0, 0, captureRect.Width, captureRect.Height);
 
 			IntPtr captureBitmapPtr = CaptureArea(captureRect, includeCursor);
 			// The HBITMAP is deleted only after both conversions, because the source is built from
 			// it.
-			var aa = Imaging.CreateBitmapSourceFromHBitmap(captureBitmapPtr, IntPtr.Zero, size, BitmapSizeOptions.FromEmptyOptions());
+			var capturedSource = Imaging.CreateBitmapSourceFromHBitmap(captureBitmapPtr, IntPtr.Zero, sourceRect, BitmapSizeOptions.FromEmptyOptions());
 
-			var convertedAA = new FormatConvertedBitmap(aa, PixelFormats.Rgb24, null, 1.0);
+			var rgbSource = new FormatConvertedBitmap(capturedSource, PixelFormats.Rgb24, null, 1.0);
 			GDI32.DeleteObject(captureBitmapPtr);
-			return convertedAA;
+			return rgbSource;
 		}
 
 		public System.Drawing.Bitmap GetDesktopBitmap(bool includeCursor = false)

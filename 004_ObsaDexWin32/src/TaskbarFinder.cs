@@ -37,31 +37,31 @@ namespace ObsaDex.Win32
 				ObsaDex.Win32.RECT rect;
 				User32.GetWindowRect(hWnd, out rect);
 				// The screen is chosen by the taskbar's top-left corner, in physical pixels.
-				var forPoint = Screen.FromPoint(new Point(rect.Left, rect.Top));
-				var screenIndex = (int)ScreenHelper.GetScreenIndexFromScreen(forPoint);
+				var taskbarScreen = Screen.FromPoint(new Point(rect.Left, rect.Top));
+				var screenIndex = (int)ScreenHelper.GetScreenIndexFromScreen(taskbarScreen);
 				var windowRect = new Rect(rect.Left, rect.Top, rect.Right - rect.Left, rect.Bottom - rect.Top);
 				TaskbarSide side = TaskbarSide.None; // despite the constructor, C# Rect sucks at intersects and contains
 				// A full-height bar is a vertical taskbar: it is on the left if it covers the
 				// screen's top-left corner, otherwise on the right if it covers the bottom-right
 				// corner.
-				if (Eq(windowRect.Height, forPoint.Bounds.Height))
+				if (Eq(windowRect.Height, taskbarScreen.Bounds.Height))
 				{
-					if (windowRect.Contains(forPoint.Bounds.Left, forPoint.Bounds.Top))
+					if (windowRect.Contains(taskbarScreen.Bounds.Left, taskbarScreen.Bounds.Top))
 					{
 						side = TaskbarSide.Left;
 					}
-					else if (windowRect.Contains(forPoint.Bounds.Right, forPoint.Bounds.Bottom))
+					else if (windowRect.Contains(taskbarScreen.Bounds.Right, taskbarScreen.Bounds.Bottom))
 					{
 						side = TaskbarSide.Right;
 					}
 				}
-				else if (Eq(windowRect.Width, forPoint.Bounds.Width))
+				else if (Eq(windowRect.Width, taskbarScreen.Bounds.Width))
 				{
-					if (windowRect.Contains(forPoint.Bounds.Left, forPoint.Bounds.Top))
+					if (windowRect.Contains(taskbarScreen.Bounds.Left, taskbarScreen.Bounds.Top))
 					{
 						side = TaskbarSide.Top;
 					}
-					else if (windowRect.Contains(forPoint.Bounds.Right, forPoint.Bounds.Bottom))
+					else if (windowRect.Contains(taskbarScreen.Bounds.Right, taskbarScreen.Bounds.Bottom))
 					{
 						side = TaskbarSide.Bottom;
 					}

@@ -8,9 +8,9 @@ namespace OutputCommon.Converters
 	{
 		public object Convert(object value, Type targetType, object parameter, CultureInfo culture)
 		{
-			var textLength = value.ToString();
+			var text = value.ToString();
 
-			return (int)parameter - textLength.Length;
+			return (int)parameter - text.Length;
 		}
 
 		public object ConvertBack(object value, Type targetType, object parameter, CultureInfo culture)

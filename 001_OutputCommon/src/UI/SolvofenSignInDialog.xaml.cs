@@ -13,9 +13,9 @@ namespace OutputCommon.UI
 	{
 		private readonly ISignInContext<OAuthAuthenticationInfo> _signInContext;
 
-		public SolvofenSignInDialog(ISignInContext<OAuthAuthenticationInfo> singInContext, string windowTitle, string headerText, string bodyText, string signInButtonText, string cancelButtonText, Uri logoUri)
+		public SolvofenSignInDialog(ISignInContext<OAuthAuthenticationInfo> signInContext, string windowTitle, string headerText, string bodyText, string signInButtonText, string cancelButtonText, Uri logoUri)
 		{
-			_signInContext = singInContext ?? throw new ArgumentException("signInContext is null");
+			_signInContext = signInContext ?? throw new ArgumentException("signInContext is null");
 			InitializeComponent();
 			TitleTextBlock.Text = windowTitle;
 			HeaderTextBlock.Text = headerText;

@@ -171,15 +171,15 @@ namespace SupportTool.Internet
         {
             // The metadata call names only the file set, and it goes to the upload server from
             // Start rather than to ApiEndpoint.
-            var postDataImages = $"fileSetId={_fileSetId}";
-            var imagesClient = new RestClient(new Uri(ServiceUrl(_uploadServer)));
-            var imagesRequest = new RestRequest("service.jsp", Method.POST);
+            var postData = $"fileSetId={_fileSetId}";
+            var metadataClient = new RestClient(new Uri(ServiceUrl(_uploadServer)));
+            var metadataRequest = new RestRequest("service.jsp", Method.POST);
 
-            imagesRequest.AddQueryParameter("method", "set-files-meta-data");
-            imagesRequest.AddParameter("application/x-www-form-urlencoded", postDataImages,
+            metadataRequest.AddQueryParameter("method", "set-files-meta-data");
+            metadataRequest.AddParameter("application/x-www-form-urlencoded", postData,
                 ParameterType.RequestBody);
 
-            return InterpretRestResponse(imagesClient.Execute(imagesRequest));
+            return InterpretRestResponse(metadataClient.Execute(metadataRequest));
         }
 
         private SendResult Upload(params string[] files)

@@ -133,12 +133,12 @@ namespace SupportTool.Main
         {
 
             string localAppData = GetSolvofenLocalAppDataDirectory();
-            string environmentAppData = GetSolvofenProgramDataDirectory();
+            string programDataDir = GetSolvofenProgramDataDirectory();
 
             // Order matters: program data entries come before local app data entries, and
             // GetConfigFilePathForApp relies on this when both folders hold a file for the same
             // app.
-            string[] solvofenDataDirs = { environmentAppData, localAppData };
+            string[] solvofenDataDirs = { programDataDir, localAppData };
             IEnumerable<string> pathsWithConfigFiles = Enumerable.Empty<string>();
 
             foreach (var dir in solvofenDataDirs)

@@ -14,11 +14,11 @@ namespace ObsaDex.CloudServices.Api.OAuth
         /// <returns>The hashed string</returns>
         public static string HashStringWithSHA512(string str)
         {
-            using (var cryptoToUse = new SHA512Managed())
+            using (var sha512 = new SHA512Managed())
             {
-                var unencryptedBytes = System.Text.Encoding.Unicode.GetBytes(str);
-                var encryptedBytes = cryptoToUse.ComputeHash(unencryptedBytes);
-                return BitConverter.ToString(encryptedBytes);
+                var inputBytes = System.Text.Encoding.Unicode.GetBytes(str);
+                var hashBytes = sha512.ComputeHash(inputBytes);
+                return BitConverter.ToString(hashBytes);
             }
         }
     }

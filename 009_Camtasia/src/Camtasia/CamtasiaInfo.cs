@@ -45,14 +45,14 @@ namespace Camtasia
                     // Only subkeys named with digits and dots are treated as version entries.
                     if (key.All(c => char.IsDigit(c) || c == '.'))
                     {
-                        using (var version = regKey.OpenSubKey(key))
+                        using (var versionKey = regKey.OpenSubKey(key))
                         {
-                            if (version == null)
+                            if (versionKey == null)
                             {
                                 continue;
                             }
 
-                            var versionString = (string)version.GetValue("InstallVer");
+                            var versionString = (string)versionKey.GetValue("InstallVer");
                             // A missing or empty InstallVer leaves 0.0, which never beats the
                             // starting 0.0, so that entry is skipped.
                             Version installedVersion = new Version();
@@ -65,7 +65,7 @@ namespace Camtasia
                             if (_highestCamtasiaVersion < installedVersion)
                             {
                                 _highestCamtasiaVersion = installedVersion;
-                                ExeLocation = (string)version.GetValue("InstallExe");
+                                ExeLocation = (string)versionKey.GetValue("InstallExe");
                                 _installed = !string.IsNullOrEmpty(ExeLocation);
                             }
 

@@ -11,8 +11,8 @@ namespace ObsaDex.MobileConnect.HttpServer.Controllers
     {
         public HttpResponseMessage Post()
         {
-            var fileTransferListener = Dependency.DependencyContainer.Resolve<IServerEventListener>();
-            fileTransferListener.UserScannedCode();
+            var serverEventListener = Dependency.DependencyContainer.Resolve<IServerEventListener>();
+            serverEventListener.UserScannedCode();
 
             return Request.CreateResponse(HttpStatusCode.NoContent);
         }

@@ -50,8 +50,8 @@ namespace ObsaDex.CloudServices.Api.Apis.Profile {
 
 			// profiles/{obsaDexId}/{profile}
 			var requestUri = new Uri(_profileApiBaseUrl, $"profiles/{obsaDexId}/{profileName}");
-			using(var api = await HttpClient.ExecuteRequestAsync(requestUri, HttpMethod.Get, accessTokenProvider: _accessTokenProvider, exceptionTranslator: TranslateException).ConfigureAwait(false)) {
-				var profileContent = JObject.Parse(api.Body);
+			using(var response = await HttpClient.ExecuteRequestAsync(requestUri, HttpMethod.Get, accessTokenProvider: _accessTokenProvider, exceptionTranslator: TranslateException).ConfigureAwait(false)) {
+				var profileContent = JObject.Parse(response.Body);
 				if(obsaDexId.ToLowerInvariant() == "me" && profileContent.TryGetValue("obsaDexId", out var foundId)) {
 					obsaDexId = foundId.ToString();
 				}
@@ -95,8 +95,8 @@ namespace ObsaDex.CloudServices.Api.Apis.Profile {
 				requestUri = requestUri.AddQueryString("keys", string.Join(",", keys));
 			}
 
-			using(var api = await HttpClient.ExecuteRequestAsync(requestUri, HttpMethod.Get, accessTokenProvider: _accessTokenProvider, exceptionTranslator: TranslateException).ConfigureAwait(false)) {
-				var results = ParseProfileQueryResponse(api.Body);
+			using(var response = await HttpClient.ExecuteRequestAsync(requestUri, HttpMethod.Get, accessTokenProvider: _accessTokenProvider, exceptionTranslator: TranslateException).ConfigureAwait(false)) {
+				var results = ParseProfileQueryResponse(response.Body);
 				if(obsaDexId == "me") {
 					// Support query API using 'me' for the user's ObsaDexId
 					obsaDexId = results.Keys.Single();
@@ -122,8 +122,8 @@ namespace ObsaDex.CloudServices.Api.Apis.Profile {
 				requestBody["keys"] = string.Join(",", keys);
 			}
 
-			using(var api = await HttpClient.ExecuteRequestAsync(requestUri, HttpMethod.Post, requestBody, _accessTokenProvider, exceptionTranslator: TranslateException).ConfigureAwait(false)) {
-				return ParseProfileQueryResponse(api.Body);
+			using(var response = await HttpClient.ExecuteRequestAsync(requestUri, HttpMethod.Post, requestBody, _accessTokenProvider, exceptionTranslator: TranslateException).ConfigureAwait(false)) {
+				return ParseProfileQueryResponse(response.Body);
 			}
 		}
 
@@ -143,8 +143,8 @@ namespace ObsaDex.CloudServices.Api.Apis.Profile {
 				requestBody["keys"] = string.Join(",", keys);
 			}
 
-			using(var api = await HttpClient.ExecuteRequestAsync(requestUri, HttpMethod.Post, requestBody, _accessTokenProvider, exceptionTranslator: TranslateException).ConfigureAwait(false)) {
-				return ParseProfileQueryResponse(api.Body);
+			using(var response = await HttpClient.ExecuteRequestAsync(requestUri, HttpMethod.Post, requestBody, _accessTokenProvider, exceptionTranslator: TranslateException).ConfigureAwait(false)) {
+				return ParseProfileQueryResponse(response.Body);
 			}
 		}
 

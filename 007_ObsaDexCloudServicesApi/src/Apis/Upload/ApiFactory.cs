@@ -15,24 +15,24 @@ namespace ObsaDex.CloudServices.Api.Apis.Upload
 			_apiForTesting = api;
 		}
 
-		public static IObsaDexStorageApi GetObsaDexStorageApiWithThreading(IOauth2AccessTokenProvider oAuth2ClientInformation, string baseUrl, HttpClient httpClient)
+		public static IObsaDexStorageApi GetObsaDexStorageApiWithThreading(IOauth2AccessTokenProvider accessTokenProvider, string baseUrl, HttpClient httpClient)
 		{
-			return GetObsaDexStorageApi(oAuth2ClientInformation, baseUrl, httpClient);
+			return GetObsaDexStorageApi(accessTokenProvider, baseUrl, httpClient);
 		}
 
-		public static IObsaDexStorageApi GetObsaDexStorageApiWithoutThreading(IOauth2AccessTokenProvider oAuth2ClientInformation, string baseUrl, HttpClient httpClient)
+		public static IObsaDexStorageApi GetObsaDexStorageApiWithoutThreading(IOauth2AccessTokenProvider accessTokenProvider, string baseUrl, HttpClient httpClient)
 		{
-			return GetObsaDexStorageApi(oAuth2ClientInformation, baseUrl, httpClient);
+			return GetObsaDexStorageApi(accessTokenProvider, baseUrl, httpClient);
 		}
 
-		private static IObsaDexStorageApi GetObsaDexStorageApi(IOauth2AccessTokenProvider oauthClient, string baseUrl, HttpClient httpClient)
+		private static IObsaDexStorageApi GetObsaDexStorageApi(IOauth2AccessTokenProvider accessTokenProvider, string baseUrl, HttpClient httpClient)
 		{
 			if (_apiForTesting != null)
 			{
 				return _apiForTesting;
 			}
 
-			return new ObsaDexStorageApi(oauthClient, baseUrl, httpClient);
+			return new ObsaDexStorageApi(accessTokenProvider, baseUrl, httpClient);
 		}
 	}
 }

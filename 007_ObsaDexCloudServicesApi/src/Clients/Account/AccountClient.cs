@@ -72,8 +72,8 @@ namespace ObsaDex.CloudServices.Api.Clients.Account
 		{
 			try
 			{
-				var isParse = Boolean.TryParse(defaultProfile.Data[UserProfile.DefaultKeys.IsActivated].AsType<string>(), out bool isActivated);
-				if (!isParse)
+				var parsed = Boolean.TryParse(defaultProfile.Data[UserProfile.DefaultKeys.IsActivated].AsType<string>(), out bool isActivated);
+				if (!parsed)
 				{
 					throw new ProfileApiException($"Failed to get IsActivated key from user {obsaDexId}'s profile");
 				}
