@@ -33,27 +33,27 @@ namespace SnagitCommonDotNet.Outputs
 		public OutputsViewModel ViewModel { get; }
 
 		private static readonly List<string> DefaultOutputOrder = new List<string> { 
-			"25235", 
-			"25231", 
-			"25232", 
-			"25233", 
-			"25234", 
-			"25239", 
-			"{0BBFE402-CCA1-4f64-9322-13B66D841049}", 
-			"{25D005BF-FE63-4cce-AA25-CE952B1D9381}", 
-			"{54050FBB-F2AE-404b-8BFD-7EE3EC784A52}", 
-			"{7E230376-4C82-4539-A828-CE1BB88A8F9F}", 
-			"{672CDBDB-0270-4eb9-83EC-216377522D21}", 
-			"{293600C7-E7B6-4f06-9329-D8522A33C7E8}", 
-			"{24995CE4-2A89-4EB3-BD50-E4D0C2872A0E}", 
-			"{2485098E-1ACB-4f7c-9D6D-F207A433AC60}", 
-			"{96A3DC28-0C3E-4CB3-95C7-F751ABC27F5D}", 
-			"{841BFDCA-6A9A-4EBC-BC7E-194AA5DCE428}", 
-			"{94330D48-EB33-49BB-87F1-AD8C0352C010}", 
-			"{F7CA46A9-ACA5-45A6-967E-03FF5A282D01}", 
-			"{808B71EE-F742-4561-9EEA-B75D85DFF706}", 
-			"{7A1E68F2-E5EA-41EC-B6C8-2507449513C4}", 
-			"{BFDBD8EA-0B06-4D4E-8A1B-86E4082D5166}" 
+			OutputIds.FileId, 
+			OutputIds.EmailId, 
+			OutputIds.FtpId, 
+			OutputIds.ProgramId, 
+			OutputIds.ClipboardId, 
+			OutputIds.PrintId, 
+			OutputIds.WordId, 
+			OutputIds.PowerpointId, 
+			OutputIds.ExcelId, 
+			OutputIds.Onenote2013Id, 
+			OutputIds.ScreencastId, 
+			OutputIds.CamtasiaId, 
+			OutputIds.KnowmiaId, 
+			OutputIds.TwitterId, 
+			OutputIds.EvernoteId, 
+			OutputIds.YoutubeId, 
+			OutputIds.GoogleDriveId, 
+			OutputIds.DropboxId, 
+			OutputIds.OneDriveId, 
+			OutputIds.BoxId, 
+			OutputIds.SlackId 
 		};
 
 		public OutputManager(
@@ -112,7 +112,7 @@ namespace SnagitCommonDotNet.Outputs
 			try
 			{
 				var directories = _directory.GetDirectories(_snagitPaths.OutputInstallDirectory)
-					.Where(dir => Path.GetFileName(dir) != "PendingInstall")
+					.Where(dir => Path.GetFileName(dir) != OutputInstaller.PendingInstallDirectoryName)
 					.ToList();
 
 				await _resolver.ResolveFeaturesInDirectoriesAsync(directories);
@@ -176,7 +176,7 @@ namespace SnagitCommonDotNet.Outputs
 
 		private void ShowOutputOptions(ObsaDexOutput output)
 		{
-			if (output.PluginId == "{672CDBDB-0270-4eb9-83EC-216377522D21}" && !_controller.PrepareScreencast())
+			if (output.PluginId == OutputIds.ScreencastId && !_controller.PrepareScreencast())
 			{
 				return;
 			}
@@ -197,14 +197,14 @@ namespace SnagitCommonDotNet.Outputs
 
 		public void RefreshRegistryOutputOptions()
 		{
-			var emailOptions = GetOutputVmById("25231")?.Options as EmailOptionsViewModel;
+			var emailOptions = GetOutputVmById(OutputIds.EmailId)?.Options as EmailOptionsViewModel;
 			if (emailOptions != null)
 			{
 				emailOptions.PasteAsHTML = _registry.GetValue(BoolItem.EmailOutputOptionsUseHtml);
 				emailOptions.EmbedImagesInEmail = _registry.GetValue(BoolItem.EmailOutputOptionEmbedImages);
 			}
 
-			var clipboardOptions = GetOutputVmById("25234")?.Options as ClipboardOptionsViewModel;
+			var clipboardOptions = GetOutputVmById(OutputIds.ClipboardId)?.Options as ClipboardOptionsViewModel;
 			if (clipboardOptions != null)
 			{
 				clipboardOptions.PreventClipboardTransparency = _registry.GetValue(BoolItem.ClipboardOutputOptionPreventTransparency);
@@ -213,14 +213,14 @@ namespace SnagitCommonDotNet.Outputs
 
 		public void CommitRegistryOutputOptions()
 		{
-			var emailOptions = GetOutputVmById("25231")?.Options as EmailOptionsViewModel;
+			var emailOptions = GetOutputVmById(OutputIds.EmailId)?.Options as EmailOptionsViewModel;
 			if (emailOptions != null)
 			{
 				_registry.SetValue(BoolItem.EmailOutputOptionsUseHtml, emailOptions.PasteAsHTML);
 				_registry.SetValue(BoolItem.EmailOutputOptionEmbedImages, emailOptions.EmbedImagesInEmail);
 			}
 
-			var clipboardOptions = GetOutputVmById("25234")?.Options as ClipboardOptionsViewModel;
+			var clipboardOptions = GetOutputVmById(OutputIds.ClipboardId)?.Options as ClipboardOptionsViewModel;
 			if (clipboardOptions != null)
 			{
 				_registry.SetValue(BoolItem.ClipboardOutputOptionPreventTransparency, clipboardOptions.PreventClipboardTransparency);

@@ -89,7 +89,7 @@ namespace SnagitCommonDotNet.Outputs
         private Action<OutputViewModel> GetPreMenuAction()
         {
             var controller = Dependency.DependencyContainer.Resolve<IOutputController>();
-            if (_outputVm.PluginId == "{672CDBDB-0270-4eb9-83EC-216377522D21}")
+            if (_outputVm.PluginId == OutputIds.ScreencastId)
             {
                 return (_) =>
                 {

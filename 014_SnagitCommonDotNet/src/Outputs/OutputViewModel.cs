@@ -43,13 +43,13 @@ namespace SnagitCommonDotNet.Outputs
 
             switch (id)
             {
-                case "25234":
+                case OutputIds.ClipboardId:
                     Options = new ClipboardOptionsViewModel();
                     break;
-                case "25231":
+                case OutputIds.EmailId:
                     Options = new EmailOptionsViewModel();
                     break;
-                case "25233":
+                case OutputIds.ProgramId:
                     Options = new ProgramOutputOptionsViewModel();
                     break;
                 default:

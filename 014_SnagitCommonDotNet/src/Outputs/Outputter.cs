@@ -103,7 +103,7 @@ namespace SnagitCommonDotNet.Outputs
 
             _powerOptions.PreventSleep();
 
-            if ((output.PluginId == "{672CDBDB-0270-4eb9-83EC-216377522D21}" && !_controller.PrepareScreencast()) || docInfo == null)
+            if ((output.PluginId == OutputIds.ScreencastId && !_controller.PrepareScreencast()) || docInfo == null)
             {
                 FinishOutputProgress(docInfo);
                 _powerOptions.AllowSleep();

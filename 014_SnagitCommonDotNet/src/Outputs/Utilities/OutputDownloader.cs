@@ -44,7 +44,7 @@ namespace SnagitCommonDotNet.Outputs.Utilities
 
                     var tempFilePath = System.IO.Path.GetTempFileName();
                     System.IO.File.WriteAllBytes(tempFilePath, outputPackageFileAsByteArray);
-                    var properExtensionFilePath = System.IO.Path.ChangeExtension(tempFilePath, ".tscplugin");
+                    var properExtensionFilePath = System.IO.Path.ChangeExtension(tempFilePath, OutputInstaller.PackageExtension);
                     System.IO.File.Move(tempFilePath, properExtensionFilePath);
                     return properExtensionFilePath;
                 }
