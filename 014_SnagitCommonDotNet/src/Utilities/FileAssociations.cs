@@ -10,7 +10,7 @@ namespace SnagitCommonDotNet.Utilities
             int version = Assembly.GetExecutingAssembly().GetName().Version.Major;
             var appReg = new ApplicationAssociationRegistrationUI();
             IApplicationAssociationRegistrationUI iAppReg = (IApplicationAssociationRegistrationUI)appReg;
-            iAppReg.LaunchAdvancedAssociationUI(string.Format("SnagIt.{0}", version).ToString());
+            iAppReg.LaunchAdvancedAssociationUI(string.Format("SnagIt.{0}", version));
         }
 
     }

@@ -270,7 +270,7 @@ namespace ValneRa.Server
             // want to precreate, but save as possible under consideration
             try
             {
-                var dir = Directory.CreateDirectory(basePath);
+                Directory.CreateDirectory(basePath);
                 return basePath;
             }
             catch (UnauthorizedAccessException)
