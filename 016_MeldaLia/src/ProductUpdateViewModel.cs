@@ -377,16 +377,16 @@ namespace MeldaLia
                     {
                         using (XmlReader readReader = PreventXXEUtils.CreatePreventXXEXmlReaderFromStream(readStream))
                         {
-                            ProductUpdateViewModel cereal = (ProductUpdateViewModel)serializer.Deserialize(readReader);
-                            CurrentStatus = cereal.CurrentStatus;
-                            DownloadUrl = cereal.DownloadUrl;
-                            FileHashCode = cereal.FileHashCode;
-                            InfoUrl = cereal.InfoUrl;
-                            LocalFilePath = cereal.LocalFilePath;
-                            Message = cereal.Message;
-                            NextRun = cereal.NextRun;
-                            NextVersion = cereal.NextVersion;
-                            RetryCount = cereal.RetryCount;
+                            ProductUpdateViewModel stored = (ProductUpdateViewModel)serializer.Deserialize(readReader);
+                            CurrentStatus = stored.CurrentStatus;
+                            DownloadUrl = stored.DownloadUrl;
+                            FileHashCode = stored.FileHashCode;
+                            InfoUrl = stored.InfoUrl;
+                            LocalFilePath = stored.LocalFilePath;
+                            Message = stored.Message;
+                            NextRun = stored.NextRun;
+                            NextVersion = stored.NextVersion;
+                            RetryCount = stored.RetryCount;
                         }
                     }
                 }

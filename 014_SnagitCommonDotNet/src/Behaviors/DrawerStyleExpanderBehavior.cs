@@ -55,7 +55,7 @@ namespace SnagitCommonDotNet.Behaviors
             nameof(IsExpanded),
             typeof(bool),
             typeof(DrawerStyleExpanderBehavior),
-            new PropertyMetadata(false, OnIsTranslatedChanged)
+            new PropertyMetadata(false, OnIsExpandedChanged)
         );
 
         /// <summary>
@@ -109,15 +109,15 @@ namespace SnagitCommonDotNet.Behaviors
         /// </summary>
         /// <param name="sender">The sender.</param>
         /// <param name="e">The <see cref="DependencyPropertyChangedEventArgs"/> instance containing the event data.</param>
-        private static void OnIsTranslatedChanged(object sender, DependencyPropertyChangedEventArgs e)
+        private static void OnIsExpandedChanged(object sender, DependencyPropertyChangedEventArgs e)
         {
-            ((DrawerStyleExpanderBehavior)sender).OnIsTranslatedChanged();
+            ((DrawerStyleExpanderBehavior)sender).OnIsExpandedChanged();
         }
 
         /// <summary>
         /// Called when [is translated changed].
         /// </summary>
-        private void OnIsTranslatedChanged()
+        private void OnIsExpandedChanged()
         {
             // Nothing animates until the element carries a TranslateTransform, which OnSizeChanged
             // installs, so an IsExpanded change before the first size change is ignored.

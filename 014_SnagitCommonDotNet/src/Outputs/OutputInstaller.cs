@@ -305,22 +305,22 @@ namespace SnagitCommonDotNet.Outputs
                 return;
             }
             
-            string[] packageDirs;
+            string[] packageFiles;
 
             try
             {
-                packageDirs = _directory.GetFiles(_snagitPaths.DefaultOutputsDirectory, $"*{PackageExtension}", SearchOption.TopDirectoryOnly);
+                packageFiles = _directory.GetFiles(_snagitPaths.DefaultOutputsDirectory, $"*{PackageExtension}", SearchOption.TopDirectoryOnly);
             }
             catch
             {
-                packageDirs = new string[0];
+                packageFiles = new string[0];
             }
 
-            foreach (string dir in packageDirs)
+            foreach (string packageFile in packageFiles)
             {
                 try
                 {
-                    DoOutputInstallation(dir, true, false);
+                    DoOutputInstallation(packageFile, true, false);
                 }
                 catch
                 {

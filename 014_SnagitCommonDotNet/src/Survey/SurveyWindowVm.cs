@@ -101,12 +101,12 @@ namespace SnagitCommonDotNet.Survey
       public ImageSource WindowAndWidgetPngImageSource=> new BitmapImage(new Uri(BASE_URI + ASSET_PATH + $"/capture-window-and-widget-{ThemeSuffix}.png"));
       public ImageSource WindowAndWidgetGifImageSource=> new BitmapImage(new Uri(BASE_URI + ASSET_PATH + $"/capture-window-and-widget-{ThemeSuffix}.gif"));
       
-      private Model.Survey[] _answers;
+      private Model.Survey[] _surveyQuestions;
 
       public Model.Survey[] SurveyQuestions
       {
-         get => _answers;
-         set { SetProperty(ref _answers, value); }
+         get => _surveyQuestions;
+         set { SetProperty(ref _surveyQuestions, value); }
       }
 
       private bool AllQuestionsAnswered => SurveyQuestions?.All(question => question.Selected != -1) ?? true;

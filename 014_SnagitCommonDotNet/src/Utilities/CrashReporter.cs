@@ -11,7 +11,7 @@ namespace SnagitCommonDotNet.Utilities
 		public static void Initialize(IntPtr BitmapHandle)
 		{
 			var privacyRedirect = DependencyContainer.Resolve<IRedirect>()?.ResolveRedirectToUrl(Redirects.TSPrivacy);
-			var supportRedirectRedirect = DependencyContainer.Resolve<IRedirect>()?.ResolveRedirectToUrl(Redirects.TSSupport);
+			var supportRedirect = DependencyContainer.Resolve<IRedirect>()?.ResolveRedirectToUrl(Redirects.TSSupport);
 			CrashReporterFactory crashReporterFactory = new CrashReporterFactory();
 			string cachedCrashDataPath = $"ObsaDex\\Snagit\\21\\CrashReporting";
 			var crashReporterParameters = new CrashReporterParameters
@@ -22,7 +22,7 @@ namespace SnagitCommonDotNet.Utilities
 				SubmissionToken = "<SUBMISSION_TOKEN>",
 				ProductName = "Snagit",
 				PrivacyPolicyUrl = privacyRedirect,
-				ContactSupportUrl = supportRedirectRedirect
+				ContactSupportUrl = supportRedirect
 			};
 
 			try //to create bitmapSource from HBitmap
