@@ -10,7 +10,7 @@ namespace FenraTix
         {
             Application.EnableVisualStyles();
             Application.SetCompatibleTextRenderingDefault(false);
-            Application.Run(new Form1());
+            Application.Run(new RestartPromptForm());
         }
     }
 }

@@ -14,7 +14,7 @@ namespace FenraTix.Tests
         [Fact]
         public void CloseBeforeAChoice_IsCancelled()
         {
-            using (var form = new Form1())
+            using (var form = new RestartPromptForm())
             {
                 form.Show();
                 form.Close();
@@ -27,7 +27,7 @@ namespace FenraTix.Tests
         [Fact]
         public void Postpone_HidesTheForm()
         {
-            using (var form = new Form1())
+            using (var form = new RestartPromptForm())
             {
                 form.Show();
                 Find<Button>(form, "PostponeButton").PerformClick();
@@ -40,7 +40,7 @@ namespace FenraTix.Tests
         [Fact]
         public void NeverThenClose_EndsThePrompt()
         {
-            var form = new Form1();
+            var form = new RestartPromptForm();
             form.Show();
             var postpone = Find<Button>(form, "PostponeButton");
             Find<ComboBox>(form, "RemindMeInComboBox").SelectedIndex = 2;
@@ -56,7 +56,7 @@ namespace FenraTix.Tests
         [Fact]
         public void LeavingNever_RestoresPostponeAndRestart()
         {
-            using (var form = new Form1())
+            using (var form = new RestartPromptForm())
             {
                 form.Show();
                 var remindMeIn = Find<ComboBox>(form, "RemindMeInComboBox");

@@ -2,7 +2,7 @@ using System.Windows.Forms;
 using System.Resources;
 namespace FenraTix
 {
-    partial class Form1
+    partial class RestartPromptForm
     {
         /// <summary>
         /// Required designer variable.
@@ -30,9 +30,9 @@ namespace FenraTix
         /// </summary>
         private void InitializeComponent()
         {
-            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(Form1));
+            System.ComponentModel.ComponentResourceManager resources = new System.ComponentModel.ComponentResourceManager(typeof(RestartPromptForm));
             this.FullWindowSplitContainer = new System.Windows.Forms.SplitContainer();
-            this.pictureBox1 = new System.Windows.Forms.PictureBox();
+            this.logoPictureBox = new System.Windows.Forms.PictureBox();
             this.RestartComputerHeaderLabel = new System.Windows.Forms.Label();
             this.BottomPortionSplitContainer = new System.Windows.Forms.SplitContainer();
             this.RestartExplanationLabel = new System.Windows.Forms.Label();
@@ -45,7 +45,7 @@ namespace FenraTix
             this.FullWindowSplitContainer.Panel1.SuspendLayout();
             this.FullWindowSplitContainer.Panel2.SuspendLayout();
             this.FullWindowSplitContainer.SuspendLayout();
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).BeginInit();
+            ((System.ComponentModel.ISupportInitialize)(this.logoPictureBox)).BeginInit();
             ((System.ComponentModel.ISupportInitialize)(this.BottomPortionSplitContainer)).BeginInit();
             this.BottomPortionSplitContainer.Panel1.SuspendLayout();
             this.BottomPortionSplitContainer.Panel2.SuspendLayout();
@@ -63,7 +63,7 @@ namespace FenraTix
             // FullWindowSplitContainer.Panel1
             // 
             this.FullWindowSplitContainer.Panel1.BackColor = System.Drawing.Color.FromArgb(21, 101, 112);
-            this.FullWindowSplitContainer.Panel1.Controls.Add(this.pictureBox1);
+            this.FullWindowSplitContainer.Panel1.Controls.Add(this.logoPictureBox);
             this.FullWindowSplitContainer.Panel1.Controls.Add(this.RestartComputerHeaderLabel);
             // 
             // FullWindowSplitContainer.Panel2
@@ -75,15 +75,15 @@ namespace FenraTix
             this.FullWindowSplitContainer.SplitterWidth = 1;
             this.FullWindowSplitContainer.TabIndex = 0;
             // 
-            // pictureBox1
+            // logoPictureBox
             // 
-            this.pictureBox1.Image = FenraTix.Languages.Resources.SOLVOFENIcon;
-            this.pictureBox1.Location = new System.Drawing.Point(12, 10);
-            this.pictureBox1.Name = "pictureBox1";
-            this.pictureBox1.Size = new System.Drawing.Size(32, 32);
-            this.pictureBox1.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
-            this.pictureBox1.TabIndex = 1;
-            this.pictureBox1.TabStop = false;
+            this.logoPictureBox.Image = FenraTix.Languages.Resources.SOLVOFENIcon;
+            this.logoPictureBox.Location = new System.Drawing.Point(12, 10);
+            this.logoPictureBox.Name = "logoPictureBox";
+            this.logoPictureBox.Size = new System.Drawing.Size(32, 32);
+            this.logoPictureBox.SizeMode = System.Windows.Forms.PictureBoxSizeMode.StretchImage;
+            this.logoPictureBox.TabIndex = 1;
+            this.logoPictureBox.TabStop = false;
             // 
             // RestartComputerHeaderLabel
             // 
@@ -168,7 +168,7 @@ namespace FenraTix
             this.RestartNowButton.UseVisualStyleBackColor = true;
             this.RestartNowButton.Click += new System.EventHandler(this.RestartNowButton_Click);
             // 
-            // Form1
+            // RestartPromptForm
             // 
             this.AutoScaleDimensions = new System.Drawing.SizeF(6F, 13F);
             this.AutoScaleMode = System.Windows.Forms.AutoScaleMode.Font;
@@ -177,16 +177,16 @@ namespace FenraTix
             this.Controls.Add(this.FullWindowSplitContainer);
             this.FormBorderStyle = System.Windows.Forms.FormBorderStyle.FixedDialog;
             this.Icon = (System.Drawing.Icon)resources.GetObject("$this.Icon");
-            this.Name = "Form1";
+            this.Name = "RestartPromptForm";
             this.ShowInTaskbar = false;
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
-            this.Text = "Form1";
-            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.Form1_FormClosing);
+            this.Text = "RestartPromptForm";
+            this.FormClosing += new System.Windows.Forms.FormClosingEventHandler(this.RestartPromptForm_FormClosing);
             this.FullWindowSplitContainer.Panel1.ResumeLayout(false);
             this.FullWindowSplitContainer.Panel2.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.FullWindowSplitContainer)).EndInit();
             this.FullWindowSplitContainer.ResumeLayout(false);
-            ((System.ComponentModel.ISupportInitialize)(this.pictureBox1)).EndInit();
+            ((System.ComponentModel.ISupportInitialize)(this.logoPictureBox)).EndInit();
             this.BottomPortionSplitContainer.Panel1.ResumeLayout(false);
             this.BottomPortionSplitContainer.Panel2.ResumeLayout(false);
             ((System.ComponentModel.ISupportInitialize)(this.BottomPortionSplitContainer)).EndInit();
@@ -203,6 +203,6 @@ namespace FenraTix
         private ComboBox RemindMeInComboBox;
         private Button PostponeButton;
         private Button RestartNowButton;
-        private PictureBox pictureBox1;
+        private PictureBox logoPictureBox;
     }
 }

@@ -21,7 +21,7 @@ using System.IO;
 
 namespace FenraTix
 {
-    public partial class Form1 : Form
+    public partial class RestartPromptForm : Form
     {
         /// <summary>
         /// Positions in RemindMeInComboBox, so they must follow the order in which the constructor
@@ -33,13 +33,13 @@ namespace FenraTix
         private NotifyIcon trayIcon;
         private ContextMenu contextMenu;
         /// <summary>
-        /// Set by ExecuteRestart and ExecuteNeverRestart; while both are false, Form1_FormClosing
+        /// Set by ExecuteRestart and ExecuteNeverRestart; while both are false, RestartPromptForm_FormClosing
         /// cancels every close except one caused by Windows shutting down or logging off.
         /// </summary>
         private bool restarting;
         private bool neverRestart;
 
-        public Form1()
+        public RestartPromptForm()
         {
             InitializeComponent();
 
@@ -81,7 +81,7 @@ namespace FenraTix
             trayIcon.ContextMenu = contextMenu;
         }
 
-        private void Form1_FormClosing(object sender, FormClosingEventArgs e)
+        private void RestartPromptForm_FormClosing(object sender, FormClosingEventArgs e)
         {
             if (!restarting && !neverRestart && e.CloseReason != CloseReason.WindowsShutDown)
             {
