@@ -68,14 +68,14 @@ namespace SnagitCommonDotNet.Utilities
 				var registryItem = _registry.GetValue(StringItem.UserSettingsPath);
 				_userSettingsDirectoryMajorSpecific = !string.IsNullOrEmpty(registryItem)
 					? _environment.ExpandEnvironmentVariables(registryItem)
-					: Path.Combine(UserSettingsDirectory, "21");
+					: Path.Combine(UserSettingsDirectory, SnagitVersionConstants.CurrMajor);
 
 				return _userSettingsDirectoryMajorSpecific;
 			}
 		}
 
 		public string AppDataRoamingSnagitDirectory => Path.Combine(AppDataRoamingObsaDexDirectory, "Snagit");
-		public string AppDataRoamingSnagitDirectoryMajorSpecific => Path.Combine(AppDataRoamingObsaDexDirectory, "Snagit 21");
+		public string AppDataRoamingSnagitDirectoryMajorSpecific => Path.Combine(AppDataRoamingObsaDexDirectory, SnagitVersionConstants.ProductNameWithMajorVersion);
 		public string IdentityCacheDirectory => Path.Combine(AppDataRoamingSnagitDirectoryMajorSpecific, "Identity");
 
         public string OutputInstallRootDirectory 
@@ -90,7 +90,7 @@ namespace SnagitCommonDotNet.Utilities
 		{
 			get
 			{
-				var outputsDirectory = Path.Combine(OutputInstallRootDirectory, "21");
+				var outputsDirectory = Path.Combine(OutputInstallRootDirectory, SnagitVersionConstants.CurrMajor);
 
 				var registryInstallPath = _registry.GetValue(StringItem.AccessoryInstallPath);
 
@@ -103,7 +103,7 @@ namespace SnagitCommonDotNet.Utilities
 			}
 		}
 
-		private string SnagitWithVersion => "Snagit 21";
+		private string SnagitWithVersion => SnagitVersionConstants.ProductNameWithMajorVersion;
 
 		public string DefaultOutputsDirectory
 		{
@@ -152,7 +152,7 @@ namespace SnagitCommonDotNet.Utilities
 					var baseSettingsDirectory = UserSettingsDirectory;
 					var directories = new List<string>();
 					
-                    for (var versionCursor = int.Parse("21") - 1; versionCursor >= FirstMajorWithMajorSpecificDirectory; versionCursor--)
+                    for (var versionCursor = int.Parse(SnagitVersionConstants.CurrMajor) - 1; versionCursor >= FirstMajorWithMajorSpecificDirectory; versionCursor--)
 					{
 						var settingsDirectory = Path.Combine(baseSettingsDirectory, versionCursor.ToString());
 						directories.Add(settingsDirectory);
