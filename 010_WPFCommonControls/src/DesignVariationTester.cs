@@ -189,7 +189,7 @@ namespace WPFCommonControls
         /// <summary>
         /// The default chance of 1.0 gives every variant equal weight unless it is set.
         /// </summary>
-        public static readonly DependencyProperty VariationChanceProperty = DependencyProperty.RegisterAttached("VariationChance", typeof(double), typeof(DesignVariationTester), new FrameworkPropertyMetadata((double)1.0));
+        public static readonly DependencyProperty VariationChanceProperty = DependencyProperty.RegisterAttached("VariationChance", typeof(double), typeof(DesignVariationTester), new FrameworkPropertyMetadata(1.0));
         public static double GetVariationChance(DependencyObject d)
         {
             return (double)d.GetValue(VariationChanceProperty);

@@ -96,7 +96,7 @@ namespace WPFCommonControls
         public static readonly DependencyProperty StrokeThicknessProperty =
             DependencyProperty.Register("StrokeThickness", typeof(double), typeof(TextBlockOutliner),
                 new FrameworkPropertyMetadata(
-                    (double)1.0,
+                    1.0,
                     FrameworkPropertyMetadataOptions.AffectsRender)
             );
         public double StrokeThickness

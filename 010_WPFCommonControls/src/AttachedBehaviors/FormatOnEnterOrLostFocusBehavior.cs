@@ -51,7 +51,7 @@ namespace WPFCommonControls.AttachedBehaviors
 
         public object PostFormatCommandParameter
         {
-            get { return (object)GetValue(PostFormatCommandParameterProperty); }
+            get { return GetValue(PostFormatCommandParameterProperty); }
             set { SetValue(PostFormatCommandParameterProperty, value); }
         }
 

@@ -46,7 +46,7 @@ namespace WPFCommonControls.AttachedBehaviors
             DependencyProperty.Register("PostFormatCommandParameter", typeof(object), typeof(FormatTextOnEnterOrLostFocusTextBoxBehavior), new PropertyMetadata(null));
         public object PostFormatCommandParameter
         {
-            get { return (object)GetValue(PostFormatCommandParameterProperty); }
+            get { return GetValue(PostFormatCommandParameterProperty); }
             set { SetValue(PostFormatCommandParameterProperty, value); }
         }
 

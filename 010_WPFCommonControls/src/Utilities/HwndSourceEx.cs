@@ -41,7 +41,7 @@ namespace WPFCommonControls.Utilities
 			}
 
 			// Default lets WPF use hardware rendering again where the system supports it.
-			RenderMode prevRender = hwndTarget.RenderMode = RenderMode.Default;
+			hwndTarget.RenderMode = RenderMode.Default;
 		}
 
 		private IntPtr WndProc(IntPtr hwnd, int msg, IntPtr wparam, IntPtr lparam, ref Boolean handled)
