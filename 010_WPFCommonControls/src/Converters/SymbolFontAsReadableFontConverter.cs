@@ -48,7 +48,7 @@ public class SymbolFontAsReadableFontConverter : IValueConverter
             {
                 return DefaultRenderFont;
             }
-            catch (Exception) // Whatever caused this, lets just default to readable - ADO 17891
+            catch (Exception) // Whatever caused this, lets just default to readable
             {
                 return DefaultRenderFont;
             }
