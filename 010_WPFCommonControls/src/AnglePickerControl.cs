@@ -181,9 +181,9 @@ public class AnglePickerControl : Control
         Vector mousePosition = Mouse.GetPosition(this) - new Point(ActualWidth / 2, ActualHeight / 2);
 
         // calculate the angle between the offset and the vector
-        Vector zeroAghast = new Vector(ZeroPositionX, ZeroPositionY);
-        zeroAghast.Normalize();
-        double angle = Vector.AngleBetween(zeroAghast, mousePosition);
+        Vector zeroDirection = new Vector(ZeroPositionX, ZeroPositionY);
+        zeroDirection.Normalize();
+        double angle = Vector.AngleBetween(zeroDirection, mousePosition);
 
         if (!ClockwiseRotation)
         {
@@ -224,11 +224,11 @@ public class AnglePickerControl : Control
         Matrix matrix = Matrix.Identity;
         matrix.Rotate(ClockwiseRotation ? Angle : -Angle);
 
-        Vector zeroAghast = new Vector(ZeroPositionX, ZeroPositionY);
-        zeroAghast.Normalize();
+        Vector zeroDirection = new Vector(ZeroPositionX, ZeroPositionY);
+        zeroDirection.Normalize();
 
-        Vector tempOffset = matrix.Transform(new Vector(zeroAghast.X * DesiredMagnitude,
-                                                        zeroAghast.Y * DesiredMagnitude));
+        Vector tempOffset = matrix.Transform(new Vector(zeroDirection.X * DesiredMagnitude,
+                                                        zeroDirection.Y * DesiredMagnitude));
         XOffset = tempOffset.X;
         YOffset = tempOffset.Y;
 
@@ -247,9 +247,9 @@ public class AnglePickerControl : Control
 
         // Calculate angle between zero and offset
         Vector offsetVector = new Vector(XOffset, YOffset);
-        Vector zeroAghast = new Vector(ZeroPositionX, ZeroPositionY);
-        zeroAghast.Normalize();
-        double angle = Vector.AngleBetween(zeroAghast, offsetVector);
+        Vector zeroDirection = new Vector(ZeroPositionX, ZeroPositionY);
+        zeroDirection.Normalize();
+        double angle = Vector.AngleBetween(zeroDirection, offsetVector);
 
         if (!ClockwiseRotation)
         {

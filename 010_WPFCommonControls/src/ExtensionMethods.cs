@@ -372,9 +372,9 @@ namespace WPFCommonControls.ExtensionMethods
             return new Thickness(element.Left + inflateBy.Left, element.Top + inflateBy.Top, element.Right + inflateBy.Right, element.Bottom + inflateBy.Bottom);
         }
 
-        public static string ConvertToString(this Enum eff)
+        public static string ConvertToString(this Enum value)
         {
-            return Enum.GetName(eff.GetType(), eff);
+            return Enum.GetName(value.GetType(), value);
         }
     
 

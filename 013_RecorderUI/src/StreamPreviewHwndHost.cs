@@ -117,8 +117,8 @@ namespace RecorderUI
 			{
 				var evt = OnHwndHostResize;
 
-				TestUnion convert = new TestUnion() { Number = (int) lParam };
-				ResizeMessageEventArgs eArgs = new ResizeMessageEventArgs { Width = convert.Low, Height = convert.High };
+				LParamWords words = new LParamWords() { Number = (int) lParam };
+				ResizeMessageEventArgs eArgs = new ResizeMessageEventArgs { Width = words.Low, Height = words.High };
 				evt?.Invoke( this, eArgs );
 			}
 
@@ -129,7 +129,7 @@ namespace RecorderUI
 		/// <summary>
 		/// A structure to define an int where both the high and low are independently accessible.
 		/// </summary>
-		[StructLayout( LayoutKind.Explicit )] private struct TestUnion
+		[StructLayout( LayoutKind.Explicit )] private struct LParamWords
 		{
 			[FieldOffset( 0 )] public int Number;
 			[FieldOffset( 0 )] public short Low;

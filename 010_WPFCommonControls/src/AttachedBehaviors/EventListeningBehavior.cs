@@ -68,8 +68,8 @@ public abstract class EventListeningBehavior : Behavior<FrameworkElement>
 		this._currentEvent = this._currentTarget.GetType().GetEvent(this.EventName);
 		if (this._currentEvent != null)
 		{
-			var dospEventFiredMethod = this.GetType().GetMethod(NeverTranslateClass.NeverTranslate("OnEvent"), BindingFlags.Instance | BindingFlags.NonPublic );
-			this._currentDelegate = Delegate.CreateDelegate(this._currentEvent.EventHandlerType, this, dospEventFiredMethod);
+			var onEventMethod = this.GetType().GetMethod(NeverTranslateClass.NeverTranslate("OnEvent"), BindingFlags.Instance | BindingFlags.NonPublic );
+			this._currentDelegate = Delegate.CreateDelegate(this._currentEvent.EventHandlerType, this, onEventMethod);
 			this._currentEvent.AddEventHandler(this._currentTarget, this._currentDelegate);
 		}
 	}

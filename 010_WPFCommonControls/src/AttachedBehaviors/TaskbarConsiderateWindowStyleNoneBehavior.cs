@@ -143,10 +143,10 @@ public class TaskbarConsiderateWindowStyleNoneBehavior : Behavior<Window>
 
     private static MINMAXINFO AdjustWorkingAreaForAutoHide( IntPtr monitorContainingApplication, MINMAXINFO mmi )
     {
-        var hWnd = NeverTranslateClass.NeverTranslate("Shell_TrayWnd");
+        var trayWindowClassName = NeverTranslateClass.NeverTranslate("Shell_TrayWnd");
 
         // get the handle for the shell task bar
-        var taskBarHWnd = FindWindow( hWnd, null );
+        var taskBarHWnd = FindWindow( trayWindowClassName, null );
         if( taskBarHWnd == IntPtr.Zero )
         {
             // no taskbar found! leave...

@@ -129,12 +129,12 @@ public class WindowMover : Behavior<FrameworkElement>
         ObsaDexUser32Interop.ScreenToClient(handle, ref calcMouse);
 
         // Calculate percentage from left of window, and then calculate where we want the left position of the restored window to be
-        double mouseYPercent = calcMouse.x / currentScreenBounds.Width;
-        double desiredLeftPosition = maximizedWindowWidthInPixels * mouseYPercent;
+        double mouseXPercent = calcMouse.x / currentScreenBounds.Width;
+        double desiredLeftPosition = maximizedWindowWidthInPixels * mouseXPercent;
 
         // Calculate percentage from top of window, and then calculate where we want the top position of the restored window to be
-        double mouseXPercent = calcMouse.y / currentScreenBounds.Height;
-        double desiredTopPosition = maximizedWindowHeightInPixels * mouseXPercent;
+        double mouseYPercent = calcMouse.y / currentScreenBounds.Height;
+        double desiredTopPosition = maximizedWindowHeightInPixels * mouseYPercent;
 
         // Calculate the window top left location in screen co-ordinates then convert to pixels to pass to MoveWindow
         double newWindowLeft = calcMouse.x - desiredLeftPosition;
@@ -143,7 +143,7 @@ public class WindowMover : Behavior<FrameworkElement>
         ObsaDexUser32Interop.ClientToScreen(handle, ref newTopLeft);
 
         _window.WindowState = WindowState.Normal;
-        _window.MoveWindow((int)newTopLeft.x, (int)newTopLeft.y, maximizedWindowWidthInPixels, maximizedWindowHeightInPixels);
+        _window.MoveWindow(newTopLeft.x, newTopLeft.y, maximizedWindowWidthInPixels, maximizedWindowHeightInPixels);
         _window.DragMove();
     }
 }

@@ -18,15 +18,15 @@ public class MultiBoolOrToVisibilityConverter : IMultiValueConverter
 
     public object Convert(object[] values, Type targetType, object parameter, CultureInfo culture)
     {
-        var areAllFalse = false;
+        var anyTrue = false;
         foreach (var value in values)
         {
             // An unset value counts as false
             var boolValue = value != DependencyProperty.UnsetValue && System.Convert.ToBoolean(value);
-            areAllFalse |= boolValue;
+            anyTrue |= boolValue;
         }
 
-        return areAllFalse ? TrueValue : FalseValue;
+        return anyTrue ? TrueValue : FalseValue;
     }
 
     public object[] ConvertBack(

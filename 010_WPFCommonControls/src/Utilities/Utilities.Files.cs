@@ -55,17 +55,17 @@ namespace WPFCommonControls.Utilities
 
 			// The diagonal factor scales red, green and blue; for example 1.5 turns a channel
 			// value of 100 into 150.
-			var image = new ImageAttributes();
-			image.SetColorMatrix(colormatrix);
+			var attributes = new ImageAttributes();
+			attributes.SetColorMatrix(colormatrix);
 
 			// draw bitmap with changed property
 			Graphics g = Graphics.FromImage(img);
 			// Source and destination are the same bitmap, so img itself is changed and returned,
 			// not a copy.
-			g.DrawImage(img , new Rectangle(0,0,img.Width, img.Height), 0 , 0 , img.Width , img.Height , GraphicsUnit.Pixel , image);
+			g.DrawImage(img , new Rectangle(0,0,img.Width, img.Height), 0 , 0 , img.Width , img.Height , GraphicsUnit.Pixel , attributes);
 
 			// dispose and return result
-			image.Dispose();
+			attributes.Dispose();
 			g.Dispose();
 			return img;
 		}

@@ -284,7 +284,7 @@ namespace Identity.Product.UI.AttachedBehaviors
 
             bool internalAnchor = hlink[0] == '#';
             Uri uri = internalAnchor ? new Uri(hlink, UriKind.Relative) : new Uri(hlink);
-            ICommand cmmmand = internalAnchor ? IdentityWindowCommands.InternalAnchorCommand : command;
+            ICommand linkCommand = internalAnchor ? IdentityWindowCommands.InternalAnchorCommand : command;
 
             TextDecorationCollection decorations = TextDecorations.Underline;
             if (!ulined)
@@ -297,7 +297,7 @@ namespace Identity.Product.UI.AttachedBehaviors
                 Foreground = linkColor,
                 TextDecorations = decorations,
                 NavigateUri = uri,
-                Command = cmmmand,
+                Command = linkCommand,
                 CommandParameter = hlink
             };
 

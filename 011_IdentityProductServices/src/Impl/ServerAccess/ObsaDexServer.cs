@@ -159,11 +159,11 @@ namespace Identity.Product.Services.Impl.ServerAccess
 
 		public void GetAccessToken(UserProfile profile)
 		{
-			ObsaDexAccessToken tspcat = OAuthObjectFactory.ObsaDexAccessToken(profile);
+			ObsaDexAccessToken accessToken = OAuthObjectFactory.ObsaDexAccessToken(profile);
 			var httpClient = _httpClientFactory.GetHttpClient();
-			if (tspcat.IsExpired())
+			if (accessToken.IsExpired())
 			{
-				var provider = OAuthObjectFactory.AccessTokenProvider(tspcat, _oauthCredentials, httpClient);
+				var provider = OAuthObjectFactory.AccessTokenProvider(accessToken, _oauthCredentials, httpClient);
 				var result = provider.GetAuthorizationHeadersAsync().Result;
 				profile.Token.Copy(Convert(result.AccessToken));
 			}
