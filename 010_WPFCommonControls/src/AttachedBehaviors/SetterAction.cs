@@ -54,16 +54,19 @@ public class SetterAction : TargetedTriggerAction<FrameworkElement>
         // null. For example, the string "3" for a double? property becomes 3.0.
         if( Property!.PropertyType.IsGenericType && Property.PropertyType.GetGenericTypeDefinition() == typeof( Nullable<> ) )
         {
-            var underlyingType = Property.PropertyType.GetGenericArguments()[0];
-            Target.SetValue( Property, Value == null || underlyingType.IsInstanceOfType( Value ) ? Value
-                : underlyingType.IsEnum && Value is string text ? Enum.Parse( underlyingType, text, true )
-                : Convert.ChangeType( Value, underlyingType ) );
+            Target.SetValue( Property, Value == null ? null : ConvertValue( Property.PropertyType.GetGenericArguments()[0] ) );
         }
         else
         {
-            Target.SetValue( Property, Property.PropertyType.IsInstanceOfType( Value ) ? Value
-                : Property.PropertyType.IsEnum && Value is string text ? Enum.Parse( Property.PropertyType, text, true )
-                : Convert.ChangeType( Value, Property.PropertyType ) );
+            Target.SetValue( Property, ConvertValue( Property.PropertyType ) );
         }
+    }
+
+    // A value of the type already is kept, a string names an enum member, anything else goes through Convert.ChangeType.
+    private object ConvertValue( Type type )
+    {
+        return type.IsInstanceOfType( Value ) ? Value
+            : type.IsEnum && Value is string text ? Enum.Parse( type, text, true )
+            : Convert.ChangeType( Value, type );
     }
 }

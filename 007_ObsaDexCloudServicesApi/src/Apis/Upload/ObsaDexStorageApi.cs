@@ -131,6 +131,17 @@ namespace ObsaDex.CloudServices.Api.Apis.Upload
 			var uploadEndpoint = new Uri(_storageApiBaseUrl, id).AddQueryString("chunkIndex", chunkIndex.ToString());
 
 			//Read sizeInBytes from stream into a byte array to avoid locking the stream until the POST operation is complete
+			var chunkData = ReadChunk(stream, sizeInBytes);
+			var content = new List<(string, string, object)> { ($"chunkData.{chunkIndex}", "chunkData", chunkData) };
+
+			using (await HttpClient.ExecuteFileUploadRequestAsync(uploadEndpoint, HttpMethod.Put, content, _accessTokenProvider, exceptionTranslator: TranslateException).ConfigureAwait(false))
+			{
+			}
+		}
+
+		private static byte[] ReadChunk(IReadOnlyStreamWrap stream, int sizeInBytes)
+		{
+			// A stream may return fewer bytes than asked for, so reading goes on until the chunk is full or the stream ends.
 			var chunkData = new byte[sizeInBytes];
 			var totalRead = 0;
 			while (totalRead < sizeInBytes)
@@ -142,11 +153,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Upload
 				}
 				totalRead += bytesRead;
 			}
-			var content = new List<(string, string, object)> { ($"chunkData.{chunkIndex}", "chunkData", chunkData) };
-
-			using (await HttpClient.ExecuteFileUploadRequestAsync(uploadEndpoint, HttpMethod.Put, content, _accessTokenProvider, exceptionTranslator: TranslateException).ConfigureAwait(false))
-			{
-			}
+			return chunkData;
 		}
 
 		public async Task UploadFileChunkMultipleAsync(string id, IDictionary<ChunkMetadata, IReadOnlyStreamWrap> chunks)
@@ -167,17 +174,7 @@ namespace ObsaDex.CloudServices.Api.Apis.Upload
 						var partName = $"chunkData.{chunk.Key.Index}";
 						var chunkSize = chunk.Key.SizeInBytes;
 						//Read sizeInBytes from stream into a byte array to avoid locking the stream until the POST operation is complete
-						var chunkData = new byte[chunkSize];
-						var totalRead = 0;
-						while (totalRead < chunkSize)
-						{
-							var bytesRead = chunk.Value.Read(chunkData, totalRead, chunkSize - totalRead);
-							if (bytesRead <= 0)
-							{
-								break;
-							}
-							totalRead += bytesRead;
-						}
+						var chunkData = ReadChunk(chunk.Value, chunkSize);
 						multipartContent.Add(new ByteArrayContent(chunkData), partName, "chunkData");
 					}
 					using (var request = new HttpRequestMessage(HttpMethod.Put, uploadEndpoint))
