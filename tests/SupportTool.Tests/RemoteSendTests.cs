@@ -31,5 +31,17 @@ namespace SupportTool.Tests
             Assert.Empty(Directory.GetFiles(Env.Desktop));
             Assert.False(File.Exists(Path.Combine(Path.GetTempPath(), "7001-ObsaDexSupport.zip")));
         }
+
+        [Fact]
+        public void ACancelledSendIsNotReportedAsSent()
+        {
+            Env.Reset();
+            Env.Set("SendApiHost", "127.0.0.1:" + Env.Server.Port);
+            Env.Set("SendApiScheme", "http");
+            var sender = new Internet.Sender("7002", "adam@example.com", new System.Threading.CancellationToken(true));
+
+            Assert.Equal(SendResult.Fail, sender.SendFiles(Env.WriteFile(Path.Combine(Env.Root, "7002.zip"), "zip")));
+            Assert.Equal(Resources.SendingHeader, sender.StatusHeader);
+        }
     }
 }

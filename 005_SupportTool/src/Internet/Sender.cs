@@ -21,8 +21,8 @@ namespace SupportTool.Internet
     class Sender : ISender
     {
         /// <summary>
-        /// These start as the sending texts and switch to the sent texts only once SendFiles leaves
-        /// its loop without a failed step.
+        /// These start as the sending texts and switch to the sent texts only once SendFiles has run
+        /// every step, none failed and none cancelled.
         /// </summary>
         public string StatusHeader { get; private set; }
         public string StatusMessage { get; private set; }
@@ -81,12 +81,12 @@ namespace SupportTool.Internet
 
             foreach (var s in steps)
             {
-                // On cancellation, the open file set is closed with Stop before the loop exits.
-                // Stop's own result is not checked.
+                // On cancellation, the open file set is closed with Stop and the send fails, so the
+                // sending texts stay. Stop's own result is not checked.
                 if (_cancellationToken.IsCancellationRequested)
                 {
                     Stop();
-                    break;
+                    return SendResult.Fail;
                 }
 
                 // The first failing step ends the send at once, and every later step, including
