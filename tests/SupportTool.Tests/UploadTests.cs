@@ -48,32 +48,39 @@ namespace SupportTool.Tests
             Assert.Equal(Resources.SavedHeader, vm.ProgressHeaderText);
         }
 
-        // Holds the real manager at CollectFiles until the test has pressed Cancel or closed the window.
+        // Holds the real manager at CollectFiles, or at SendFiles, until the test has pressed Cancel or closed the window.
         class GatedManager : IManager
         {
             readonly Manager _inner;
+            readonly bool _atSend;
             public readonly ManualResetEventSlim Reached = new ManualResetEventSlim(), Release = new ManualResetEventSlim();
-            public GatedManager(Manager inner) { _inner = inner; }
+            public bool FailToCollect;
+            public GatedManager(Manager inner, bool atSend = false) { _inner = inner; _atSend = atSend; }
+            void Gate() { Reached.Set(); Release.Wait(); }
             public string Email => _inner.Email;
             public string TicketId => _inner.TicketId;
             public void CreateTempWorkspace() => _inner.CreateTempWorkspace();
-            public void CollectFiles() { Reached.Set(); Release.Wait(); _inner.CollectFiles(); }
+            public void CollectFiles() { if (FailToCollect) throw new IOException("disk full"); if (!_atSend) Gate(); _inner.CollectFiles(); }
             public void ZipWorkspace() => _inner.ZipWorkspace();
-            public SendResult SendFiles(ISender sender) => _inner.SendFiles(sender);
+            public SendResult SendFiles(ISender sender) { if (_atSend) Gate(); return _inner.SendFiles(sender); }
             public void CleanUp() => _inner.CleanUp();
         }
 
+        static int Workspaces() => Directory.GetDirectories(Path.GetTempPath(), "SOLVOFEN_*").Length;
+
         [Theory]
-        [InlineData(false)]
-        [InlineData(true)]
-        public async Task CancelStopsBeforeZippingAndCleansUp(bool byClosingTheWindow)
+        [InlineData(false, false)]
+        [InlineData(true, false)]
+        [InlineData(false, true)] // the cancelled send is neither retried nor saved to the desktop
+        public async Task CancelStopsTheRunAndCleansUp(bool byClosingTheWindow, bool whileSending)
         {
             Env.Reset();
-            int Workspaces() => Directory.GetDirectories(Path.GetTempPath(), "SOLVOFEN_*").Length;
+            Env.Set("SendApiHost", new Uri(DeadUrl()).Authority);
+            Env.Set("SendApiScheme", "http");
             var before = Workspaces();
-            var manager = new GatedManager(new Manager("agent@example.com", "6001"));
+            var manager = new GatedManager(new Manager("agent@example.com", "6001"), whileSending);
 
-            var vm = new UploadViewModel(manager, false);
+            var vm = new UploadViewModel(manager, whileSending);
             manager.Reached.Wait(TimeSpan.FromSeconds(30));
             var closing = new CancelEventArgs();
             if (byClosingTheWindow)
@@ -93,6 +100,22 @@ namespace SupportTool.Tests
             Assert.Equal(before, Workspaces());
 
             closing = new CancelEventArgs();
+            vm.WindowClosing.Execute(closing);
+            Assert.False(closing.Cancel);
+        }
+
+        [Fact]
+        public async Task AFailingStepEndsTheRunAndCleansUp()
+        {
+            Env.Reset();
+            var before = Workspaces();
+            var manager = new GatedManager(new Manager("agent@example.com", "6002")) { FailToCollect = true };
+
+            var vm = new UploadViewModel(manager, false);
+            await Env.Until(() => !vm.ProcessRunning, 10);
+
+            Assert.Equal(before, Workspaces());
+            var closing = new CancelEventArgs();
             vm.WindowClosing.Execute(closing);
             Assert.False(closing.Cancel);
         }

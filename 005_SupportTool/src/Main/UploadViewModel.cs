@@ -93,7 +93,20 @@ namespace SupportTool.Main
             var fileProcessor = Task.Run(() => { ProcessFiles(); }, _cancellationTokenSource.Token);
 
             // This task will be canceled if the cancellation token is activated.
-            await fileProcessor;
+            try
+            {
+                await fileProcessor;
+            }
+            catch (Exception) when (ProcessCancelled)
+            {
+                // Cancelled before the task began, or a step failed after cancel: the housekeeping below runs.
+            }
+            catch (Exception)
+            {
+                // A step failed: end the run so the window can close.
+                ProcessRunning = false;
+                _manager.CleanUp();
+            }
 
             // After we wait for the file processor to complete, check for cancellation and 
             // do housekeeping if our work was cancelled. Note that the housekeeping here 
@@ -184,7 +197,7 @@ namespace SupportTool.Main
         {
             var sendResult = SendResult.Fail;
 
-            for (var attempt = 0; sendResult == SendResult.Fail && attempt <= _maxAnyRetry; attempt++)
+            for (var attempt = 0; sendResult == SendResult.Fail && attempt <= _maxAnyRetry && !_cancellationTokenSource.Token.IsCancellationRequested; attempt++)
             {
                 if (_allowRemoteSend && attempt <= _maxInternetRetry)
                     _sender = new Sender(_manager.TicketId, _manager.Email, _cancellationTokenSource.Token);
