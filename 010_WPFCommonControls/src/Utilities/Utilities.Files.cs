@@ -49,8 +49,8 @@ namespace WPFCommonControls.Utilities
 				new[] {factor, 0, 0, 0, 0f},
 				new[] {0, factor, 0, 0, 0f},
 				new[] {0, 0, factor, 0, 0f},
-				new[] {0, 0, 0, .1f, 0f},
-				new[] {0, 0, 0, 1f, 1f}
+				new[] {0, 0, 0, 1f, 0f},
+				new[] {0, 0, 0, 0, 1f}
 			});
 
 			// The diagonal factor scales red, green and blue; for example 1.5 turns a channel
@@ -61,7 +61,8 @@ namespace WPFCommonControls.Utilities
 			// draw bitmap with changed property
 			Graphics g = Graphics.FromImage(img);
 			// Source and destination are the same bitmap, so img itself is changed and returned,
-			// not a copy.
+			// not a copy. The pixels are replaced, not blended over themselves, so alpha is kept.
+			g.CompositingMode = CompositingMode.SourceCopy;
 			g.DrawImage(img , new Rectangle(0,0,img.Width, img.Height), 0 , 0 , img.Width , img.Height , GraphicsUnit.Pixel , attributes);
 
 			// dispose and return result
