@@ -317,7 +317,7 @@ namespace WPFCommonControls.ExtensionMethods
                 element.TranslatePoint(new Point(rect.X+rect.Width, rect.Y+rect.Height), relativeTo));
         }
 
-        public static void ClipToBounds(this Rect rect,Rect clipRect)
+        public static void ClipToBounds(this ref Rect rect,Rect clipRect)
         {
             rect.X = Math.Max(clipRect.X, rect.X);
             rect.Y = Math.Max(clipRect.Y, rect.Y);

@@ -63,19 +63,31 @@ namespace WPFCommonControls.Tests
             }
         }
 
-        [Fact]
-        public void AdjustBrightnessBrightensByTheFactor()
+        [Theory]
+        [InlineData(255)]
+        [InlineData(128)] // a half-transparent bitmap stays half-transparent
+        public void AdjustBrightnessBrightensByTheFactor(int alpha)
         {
             using (var bmp = new Bitmap(4, 4))
             {
                 using (var g = Graphics.FromImage(bmp))
-                    g.Clear(Color.FromArgb(255, 100, 100, 100));
+                    g.Clear(Color.FromArgb(alpha, 100, 100, 100));
 
                 var pixel = BitmapUtils.AdjustBrightnessOfBitmap(bmp, 1.5f).GetPixel(1, 1);
 
                 Assert.True(pixel.R > 100);
-                Assert.Equal(255, pixel.A);
+                Assert.Equal(alpha, pixel.A);
             }
+        }
+
+        [Fact]
+        public void ClipToBoundsClipsTheCallersRect()
+        {
+            var rect = new System.Windows.Rect(0, 0, 100, 100);
+
+            rect.ClipToBounds(new System.Windows.Rect(10, 20, 50, 50));
+
+            Assert.Equal(new System.Windows.Rect(10, 20, 50, 50), rect);
         }
     }
 }
