@@ -87,9 +87,9 @@ namespace WPFCommonControls
 
 
             ShouldUpdateColor = true;
-            // Re-enabled first so this call rebuilds Color from the HSB values, now carrying the
-            // new opacity, and refreshes the hue swatch.
-            OnHueChanged();
+            // Only the hue swatch is refreshed; Color already holds the new opacity and is kept
+            // exactly as set.
+            UpdateHueColor();
         }
     }
 }
