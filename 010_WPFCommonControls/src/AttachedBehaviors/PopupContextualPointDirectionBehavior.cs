@@ -56,7 +56,7 @@ namespace WPFCommonControls.AttachedBehaviors
             else if (AssociatedObject.Placement == PlacementMode.Left
                      || AssociatedObject.Placement == PlacementMode.Right)
             {
-                PointingRectangle.PointPosition = PopupIsLeftOfTarget() ? Position.Left : Position.Right;
+                PointingRectangle.PointPosition = PopupIsLeftOfTarget() ? Position.Right : Position.Left;
             }
         }
 
