@@ -64,6 +64,7 @@ public class ColorPicker : Control, INotifyPropertyChanged
         Unloaded += ColorPicker_Unloaded;
         Focusable = false;
         ColorSwatches = [];
+        SetValue(CustomColorSwatchesProperty, new ObservableCollection<ColorVm>());
     }
 
     public event PropertyChangedEventHandler? PropertyChanged;
