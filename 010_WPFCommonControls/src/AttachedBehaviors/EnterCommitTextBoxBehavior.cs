@@ -53,13 +53,7 @@ namespace WPFCommonControls.AttachedBehaviors
 
             var focusScopeParent = FocusManager.GetFocusScope(AssociatedObject); // remember focusscope before Command executecommand
 
-            if (Command != null && Command.CanExecute(CommandParameter))
-                Command.Execute(CommandParameter);
-
-            if (NewFocusObject != null)
-                FocusManager.SetFocusedElement(focusScopeParent, NewFocusObject);
-
-            // Immediate propagation of textbox content to the bound object.
+            // Immediate propagation of textbox content to the bound object, before the command reads it.
             var binding = AssociatedObject.GetBindingExpression(TextBox.TextProperty);
             if (binding != null)
             {
@@ -68,6 +62,12 @@ namespace WPFCommonControls.AttachedBehaviors
                 else
                     binding.UpdateTarget();
             }
+
+            if (Command != null && Command.CanExecute(CommandParameter))
+                Command.Execute(CommandParameter);
+
+            if (NewFocusObject != null)
+                FocusManager.SetFocusedElement(focusScopeParent, NewFocusObject);
         }
     }
 }
