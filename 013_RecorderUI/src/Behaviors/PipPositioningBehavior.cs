@@ -64,7 +64,8 @@ namespace RecorderUI.Behaviors
 
         private void OnPipPlacementChanged()
         {
-            _positioner.ApplyPlacement();
+            if (AssociatedObject != null)
+                _positioner.ApplyPlacement();
         }
     }
 
