@@ -47,6 +47,9 @@ namespace Identity.Product.UI
                 catch (IOException)
                 {
                 }//use default if anything goes wrong
+                catch (NotSupportedException)
+                {
+                }//use default if anything goes wrong
             }
             return new BitmapImage(new Uri(defaultUri));//fallback
         }
