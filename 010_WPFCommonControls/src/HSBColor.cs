@@ -2,7 +2,7 @@ using System;
 
 namespace WPFCommonControls
 {
-    /// <summary>A colour as hue (degrees, 0-360), saturation and brightness (both 0-255).</summary>
+    /// <summary>A colour as hue (a full turn over 0-255), saturation and brightness (all 0-255).</summary>
     public class HSBColor
     {
         public HSBColor(float h, float s, float b)
@@ -27,7 +27,7 @@ namespace WPFCommonControls
                 if (s <= 0)
                     return System.Drawing.Color.FromArgb(255, ToByte(v), ToByte(v), ToByte(v));
 
-                double h = (H % 360 + 360) % 360 / 60.0;
+                double h = (H % 255 + 255) % 255 / 255.0 * 6;
                 int sector = (int)Math.Floor(h);
                 double f = h - sector;
                 double p = v * (1 - s);
@@ -65,7 +65,7 @@ namespace WPFCommonControls
                     hue += 360;
             }
             float saturation = max == 0 ? 0 : delta * 255 / max;
-            return new HSBColor(hue, saturation, max);
+            return new HSBColor(hue * 255 / 360, saturation, max);
         }
 
         private static System.Drawing.Color FromRgb(double r, double g, double b) =>
