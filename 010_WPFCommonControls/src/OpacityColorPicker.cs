@@ -84,6 +84,7 @@ namespace WPFCommonControls
             Red = Color.R;
             Green = Color.G;
             Blue = Color.B;
+            HexColor = Color;
 
 
             ShouldUpdateColor = true;
